@@ -10,14 +10,16 @@ using UnityEngine.SceneManagement;
 
 public partial class Host
 {
-    // The scenes by the names the scripts load them with; the intro comes first.
+    // The scenes by the names the scripts load them with; the intro comes first. "Wheel" holds the
+    // post-processing example.
     static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>
     {
         ["Intro"] = IntroScene.Create,
         ["Menu"] = MenuScene.Create,
         ["Building Test"] = () => { },
         ["Creator"] = () => { },
-        ["Demo"] = () => { },
+        ["Demo"] = DemoScene.Create,
+        ["Wheel"] = WheelScene.Create,
     };
 
     static Host current;

@@ -234,10 +234,8 @@ public class DemoMapGen : MonoBehaviour {
             dir = Random.Range(0, 4);
             // A step needs the neighbour to be a room tile with no exits yet, so no tile is
             // entered twice.
-            if (directionIsSafe(dir, row, col, (int)room.Unreserved, roomType))
+            if (directionIsSafe(dir, row, col, (int)room.Unreserved, roomType) && directionIsSafe(dir, row,col,(int)connect.Empty, connections))
             {
-                if(directionIsSafe(dir, row,col,(int)connect.Empty, connections))
-                {
                     moveDirection(dir);
                     freeCorRow.Add(row);
                     freeCorCol.Add(col);
@@ -252,7 +250,6 @@ public class DemoMapGen : MonoBehaviour {
                         addExit(freeCorRow[freeCorRow.Count - 2], freeCorCol[freeCorCol.Count - 2], dir);
 
                     }
-                }
             }else if(freeCorRow.Count > 0) {
                 bool infWhile = false;
                 while (!infWhile|| freeCorRow.Count < freeRow.Count)
