@@ -15,7 +15,7 @@ public partial class Host
     {
         ["Intro"] = IntroScene.Create,
         ["Menu"] = MenuScene.Create,
-        ["Building Test"] = () => { },
+        ["Building Test"] = BuildingTestScene.Create,
         ["Creator"] = () => { },
         ["Demo"] = () => { },
     };

@@ -7,7 +7,7 @@ using TMPro;
 public class RoomGen : MonoBehaviour
 {
     private enum connect { N, E, S, W, NE, SE, SW, NW, NS, EW, WNE, NES, ESW, SWN, NESW, Empty };
-    private enum room
+    public enum room
     {
         None = 100, Edge, Unreserved, Landing, Debrief, Corridor, Cargo, Ops,
         Power, Life, Liv, Med, Mess, Bar, Servers, Shops,
