@@ -88,11 +88,11 @@ public static class BuildingTestScene
         loc.volume = Build.Text("Volume Name", volume.gameObject);
         path = Build.Text("Path Text", canvas);
 
-        var gen = mapGen = Build.Object("_Map Gen");
-        var mg = gen.AddComponent<MapGen>();
-        var rg = gen.AddComponent<RoomGen>();
-        var mr = gen.AddComponent<MapRender>();
-        var fw = gen.AddComponent<FogOfWar>();
+        mapGen = Build.Object("_Map Gen");
+        var mg = mapGen.AddComponent<MapGen>();
+        var rg = mapGen.AddComponent<RoomGen>();
+        var mr = mapGen.AddComponent<MapRender>();
+        var fw = mapGen.AddComponent<FogOfWar>();
         generate = Build.Button("Generate Button", canvas, () =>
         {
             mg.generateMap();
