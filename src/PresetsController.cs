@@ -607,7 +607,7 @@ public class PresetsController : MonoBehaviour
         // so no file is touched.
         if (presetter.captionText.text == "Default" || presetter.captionText.text == "Navy" || presetter.captionText.text == "Military" || presetter.captionText.text == "Engineering"
             || presetter.captionText.text == "Support" || presetter.captionText.text == "Civilian" || presetter.captionText.text == "SpaceHotel" || presetter.captionText.text == "Hospital"
-            || presetter.captionText.text == "Shipyard" || presetter.captionText.text == "Farm" || presetter.captionText.text == "Ark" || presetter.captionText.text == "Recreation" || presetter.captionText.text == "Arche" || 
+            || presetter.captionText.text == "ShipYard" || presetter.captionText.text == "Farm" || presetter.captionText.text == "Ark" || presetter.captionText.text == "Recreation" || presetter.captionText.text == "Arche" || 
             presetter.captionText.text == "Zivilisten" || presetter.captionText.text == "Standard" || presetter.captionText.text == "Maschinenraum" || presetter.captionText.text == "Bauernhof" || 
             presetter.captionText.text == "Krankenhaus" || presetter.captionText.text == "Militär" || presetter.captionText.text == "Marine" || presetter.captionText.text == "Freizeit" || 
             presetter.captionText.text == "Schiffswerft" || presetter.captionText.text == "Weltraumhotel" || presetter.captionText.text == "Support")

@@ -136,12 +136,12 @@ public class GeneratorTests : Play
 
         Run("set Preset Name", "click Save Preset Button");
         Assert.True(File.Exists(Path.Combine(presets, "Unnamed.pset")));
-        Run("set Presets Navy", "click Delete Preset Button");
-        Assert.True(File.Exists(Path.Combine(presets, "Navy.pset")));
+        Run("set Presets ShipYard", "click Delete Preset Button");
+        Assert.True(File.Exists(Path.Combine(presets, "ShipYard.pset")));
         Run("set Presets Big", "click Delete Preset Button");
         Assert.False(File.Exists(Path.Combine(presets, "Big.pset")));
         Assert.DoesNotContain(Get<TMP_Dropdown>("Presets").options, o => o.text == "Big");
-        Assert.Contains(Get<TMP_Dropdown>("Presets").options, o => o.text == "Navy");
+        Assert.Contains(Get<TMP_Dropdown>("Presets").options, o => o.text == "ShipYard");
     }
 
     [Fact]
