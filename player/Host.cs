@@ -16,7 +16,7 @@ public partial class Host
     {
         ["Intro"] = IntroScene.Create,
         ["Menu"] = MenuScene.Create,
-        ["Building Test"] = () => { },
+        ["Building Test"] = BuildingTestScene.Create,
         ["Creator"] = () => { },
         ["Demo"] = DemoScene.Create,
         ["Wheel"] = WheelScene.Create,
