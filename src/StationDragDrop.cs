@@ -9,18 +9,18 @@ public class StationDragDrop : MonoBehaviour
     /// The room values start at 100. They are stored as plain ints in the grids and in the saved
     /// JSON, so changing a value breaks existing saved layouts.
     /// </summary>
-    public enum room { None = 100, Edge = 101, Unreserved = 102, Landing = 103, Debrief = 104, Corridor = 105, Cargo = 106, Ops = 107, Power = 108, Life = 109, Liv = 110, Med = 111, Mess = 112, Bar = 113, Servers = 114, Shops = 115, Lecture = 116, Hydroponics = 117, Barracks = 118, Armory = 119, Recroom = 120, Engineering = 121, Brig = 122, Research = 123, Empty = 124, Rotator = 125 };
+    public enum room { None = 100, Edge = 101, Unreserved = 102, Landing = 103, Debrief = 104, Corridor = 105, Cargo = 106, Ops = 107, Power = 108, Life = 109, Liv = 110, Med = 111, Mess = 112, Bar = 113, Servers = 114, Shops = 115, Lecture = 116, Hydroponics = 117, Barracks = 118, Armory = 119, Recroom = 120, Engineering = 121, Brig = 122, Research = 123, Empty = 124, Rotator = 125, CorridorSelect = 126 };
     /// <summary>
     /// The connection values are the exit combinations of a corridor cell. Empty marks a cell
     /// cleared by a drag, and None marks a cell with no exits. Both are saved as ints, so their
     /// numbering must stay fixed.
     /// </summary>
-    public enum connect { N = 0, E = 1, S = 2, W = 3, NE = 4, SE = 5, SW = 6, NW = 7, NS = 8, EW = 9, WNE = 10, NES = 11, ESW = 12, SWN = 13, NESW = 14, Empty = 15, None = 16 };
+    public enum connect { N = 0, E = 1, S = 2, W = 3, NE = 4, SE = 5, SW = 6, NW = 7, NS = 8, EW = 9, WNE = 10, NES = 11, ESW = 12, SWN = 13, NESW = 14, Empty = 15, None = 16, Dead = 17 };
     /// <summary>
     /// The rotation codes 1 to 8 are saved as ints, and the drag copy interprets them when it is
     /// built.
     /// </summary>
-    public enum rotations { None = 1, Ninety = 2, OneEighty = 3, TwoSeventy = 4, FlipH = 5, FlipHrot90 = 6, FlipHrot180 = 7, FlipHrot270 = 8 };
+    public enum rotations { None = 1, Ninety = 2, OneEighty = 3, TwoSeventy = 4, FlipH = 5, FlipHrot90 = 6, FlipHrot180 = 7, FlipHrot270 = 8, FlipV = 9, FlipHNinety = FlipHrot90, FlipVNone = FlipHrot180, FlipVNinety = FlipHrot270 };
     public Camera maincamera;
     public AudioClip roomClick;
     public AudioClip corridorClick;
