@@ -21,7 +21,13 @@ public partial class Host
     };
 
     static Host current;
-    static Host() => Application.quitting += () => current.quit = true;
+    static Host()
+    {
+        Application.quitting += () => current.quit = true;
+        // The stand-in opener comes first on the path, where a process started through the shell
+        // looks for the system's handler (xdg-open).
+        Environment.SetEnvironmentVariable("PATH", Path.Combine(AppContext.BaseDirectory, "Opener") + ":" + Environment.GetEnvironmentVariable("PATH"));
+    }
 
     public bool quit;
     readonly HashSet<KeyCode> tapped = new HashSet<KeyCode>();

@@ -113,7 +113,7 @@ public class CreatorSaveStation : MonoBehaviour
             Directory.CreateDirectory(path);
         }
         // Opens the folder with the operating system's default handler.
-        Process.Start(path);
+        Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
     }
     /// <summary>
     /// Starts the save and load coroutines.
