@@ -278,11 +278,10 @@ public class CreatorMapGen : MonoBehaviour
         int rowX = 0, colX = 0;
 
         // The scan below narrows colStart and colEnd to the lowest and highest first index of any
-        // non-None tile. rowStart and rowEnd are swapped in role: rowStart ends as the largest
-        // second index and rowEnd as the smallest.
+        // non-None tile, and rowStart and rowEnd to the lowest and highest second index.
         int colStart = roomTypeCurrent.GetLength(0), colEnd = 0;
 
-        int rowStart = 0, rowEnd = roomTypeCurrent.GetLength(1);
+        int rowStart = roomTypeCurrent.GetLength(1), rowEnd = 0;
 
         //finds the edges of the map by comparing the width to the set size
         for (int i = 0; i < roomTypeCurrent.GetLength(0); i++)
@@ -301,12 +300,12 @@ public class CreatorMapGen : MonoBehaviour
                         colEnd = i;
                     }
 
-                    if (rowStart < j)
+                    if (rowStart > j)
                     {
                         rowStart = j;
                     }
 
-                    if (rowEnd > j)
+                    if (rowEnd < j)
                     {
                         rowEnd = j;
                     }
@@ -316,9 +315,7 @@ public class CreatorMapGen : MonoBehaviour
 
         //set the number of tiles to get from the map we had saved, so it doesn't take too many we don't need
         int widthLength = colEnd - colStart + 1;
-        // Because rowStart holds the maximum and rowEnd the minimum, this is the occupied span
-        // along the second axis; tiles occupying second indices 2 to 6 give 6 - 2 + 1 = 5.
-        int heightLength = rowStart - rowEnd + 1;
+        int heightLength = rowEnd - rowStart + 1;
 
         //which part of the map is placed where center
         int widthCenter = Mathf.CeilToInt(roomType.GetLength(0) / 2);
