@@ -16,7 +16,7 @@ public partial class Host
         ["Intro"] = IntroScene.Create,
         ["Menu"] = MenuScene.Create,
         ["Building Test"] = () => { },
-        ["Creator"] = () => { },
+        ["Creator"] = CreatorScene.Create,
         ["Demo"] = () => { },
     };
 
