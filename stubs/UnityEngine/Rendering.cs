@@ -172,8 +172,7 @@ namespace UnityEngine
         public void ReadPixels(Rect source, int destX, int destY)
         {
             for (int j = 0; j < (int)source.height && destY + j < height; j++)
-                for (int i = 0; i < (int)source.width && destX + i < width; i++)
-                    Put(destX + i, destY + j, Color.clear);
+                Array.Clear(data, ((destY + j) * width + destX) * 4, Math.Min((int)source.width, width - destX) * 4);
         }
 
         public void Apply() { }
@@ -201,6 +200,8 @@ namespace UnityEngine
             for (int row = 0; row < height; row++)
                 Array.Copy(data, (height - 1 - row) * width * 4, flipped, row * width * 4, width * 4);
             using var stream = new MemoryStream();
+            // One row filter for every row, so the writer does not try all five on each.
+            StbImageWriteSharp.StbImageWrite.stbi_write_force_png_filter = 0;
             new StbImageWriteSharp.ImageWriter().WritePng(flipped, width, height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, stream);
             return stream.ToArray();
         }
