@@ -23,7 +23,7 @@ public class CreatorTests : Play
     }
 
     // Leaves a station in "EditStation" as the generator hands it over: the given cells (x, y,
-    // room, exits) on empty ground, fogged where there is a room.
+    // room, exits) on empty ground.
     void Edit(int width, int height, params (int x, int y, room room, connect exits)[] cells)
     {
         Application.persistentDataPath = Persistent;
@@ -34,13 +34,15 @@ public class CreatorTests : Play
             connections = Enumerable.Repeat(15, n).ToArray(), rotations = Enumerable.Repeat(1, n).ToArray(),
         };
         foreach (var c in cells)
-            (save.roomsTiles[c.x * height + c.y], save.connections[c.x * height + c.y], save.fogofwar[c.x * height + c.y]) = ((int)c.room, (int)c.exits, 1);
+            (save.roomsTiles[c.x * height + c.y], save.connections[c.x * height + c.y]) = ((int)c.room, (int)c.exits);
         PlayerPrefs.SetString("EditStation", JsonUtility.ToJson(save));
     }
 
     static SaveFile Station(string key = "SpaceStation") => JsonUtility.FromJson<SaveFile>(PlayerPrefs.GetString(key));
 
     static int Cell(int[] grid, int x, int y) => grid[x * Station().height + y];
+
+    static int Room(int x, int y) => Cell(Station().roomsTiles, x, y);
 
     // The mouse over the centre of map cell (x, y), as the camera shows it.
     static string Over(int x, int y)
@@ -72,7 +74,7 @@ public class CreatorTests : Play
         Start("Creator");
         Run("frames 2");
         Assert.Equal(Station("EditStation").roomsTiles, Station("GenStation").roomsTiles);
-        Assert.Equal((int)room.Landing, Cell(Station().roomsTiles, 1, 1));
+        Assert.Equal((int)room.Landing, Room(1, 1));
         Assert.Equal((6f, 4f), (Get<Slider>("Width Slider").value, Get<Slider>("Height Slider").value));
         Assert.Equal(7 * 1.28f / 2, Camera.main.orthographicSize, 3);
         Assert.Contains(Get<MeshFilter>("Rooms Layer").mesh.vertices, v => v != Vector3.zero);
@@ -115,17 +117,17 @@ public class CreatorTests : Play
         Start("Creator");
         Run("frames 2");
         Drag((1, 1), (3, 3));
-        Assert.Equal((int)room.None, Cell(Station().roomsTiles, 1, 1));
-        Assert.Equal((int)room.Landing, Cell(Station().roomsTiles, 3, 3));
+        Assert.Equal((int)room.None, Room(1, 1));
+        Assert.Equal((int)room.Landing, Room(3, 3));
         Run("hold LeftControl");
         Drag((3, 3), (4, 4));
         Run("release LeftControl");
-        Assert.Equal((int)room.Landing, Cell(Station().roomsTiles, 3, 3));
-        Assert.Equal((int)room.Landing, Cell(Station().roomsTiles, 4, 4));
+        Assert.Equal((int)room.Landing, Room(3, 3));
+        Assert.Equal((int)room.Landing, Room(4, 4));
 
         Run("set Draw Corridors on");
         Drag((0, 5), (1, 5), (1, 4));
-        Assert.Equal((int)room.Corridor, Cell(Station().roomsTiles, 0, 5));
+        Assert.Equal((int)room.Corridor, Room(0, 5));
         Assert.Equal((int)connect.E, Cell(Station().connections, 0, 5));
         Assert.Equal((int)connect.SW, Cell(Station().connections, 1, 5));
         Assert.Equal((int)connect.N, Cell(Station().connections, 1, 4));
@@ -142,14 +144,14 @@ public class CreatorTests : Play
         Assert.Equal("NAVY", Get<TMP_Text>("NAVY").text);
 
         Drop("Landing", 2, 2);
-        Assert.Equal((int)room.Landing, Cell(Station().roomsTiles, 2, 2));
+        Assert.Equal((int)room.Landing, Room(2, 2));
         Assert.Null(GameObject.Find("Landing(Clone)"));
         Drop("Rotate Ninety", 2, 2);
         Assert.Equal((int)rotations.Ninety, Cell(Station().rotations, 2, 2));
         Drop("Rotate FlipH", 2, 2);
         Assert.Equal((int)rotations.FlipHNinety, Cell(Station().rotations, 2, 2));
         Drop("Corridor NS", 5, 5);
-        Assert.Equal((int)room.Corridor, Cell(Station().roomsTiles, 5, 5));
+        Assert.Equal((int)room.Corridor, Room(5, 5));
         Assert.Equal((int)connect.NS, Cell(Station().connections, 5, 5));
 
         Run("enter Expand Up");
@@ -164,14 +166,14 @@ public class CreatorTests : Play
         Drop("Landing", 4, 4);
         Drop("Cargo", 5, 5);
         Run("click Undo");
-        Assert.Equal((int)room.None, Cell(Station().roomsTiles, 5, 5));
-        Assert.Equal((int)room.Landing, Cell(Station().roomsTiles, 4, 4));
+        Assert.Equal((int)room.None, Room(5, 5));
+        Assert.Equal((int)room.Landing, Room(4, 4));
         Run("hold LeftControl", "key Z", "frames 1");
-        Assert.Equal((int)room.None, Cell(Station().roomsTiles, 4, 4));
+        Assert.Equal((int)room.None, Room(4, 4));
         Run("click Redo");
-        Assert.Equal((int)room.Landing, Cell(Station().roomsTiles, 4, 4));
+        Assert.Equal((int)room.Landing, Room(4, 4));
         Run("key Y", "frames 1", "release LeftControl");
-        Assert.Equal((int)room.Cargo, Cell(Station().roomsTiles, 5, 5));
+        Assert.Equal((int)room.Cargo, Room(5, 5));
     }
 
     [Fact]
@@ -189,10 +191,10 @@ public class CreatorTests : Play
         Console.SetIn(new StringReader("\n"));
         Run("click Save Station", "click Load Station", "frames 1");
         Assert.Single(Directory.GetFiles(stations));
-        Assert.Equal((int)room.None, Cell(Station().roomsTiles, 2, 2));
+        Assert.Equal((int)room.None, Room(2, 2));
         Console.SetIn(new StringReader("mine.sas\n"));
         Run("click Load Station", "frames 1");
-        Assert.Equal((int)room.Bar, Cell(Station().roomsTiles, 2, 2));
+        Assert.Equal((int)room.Bar, Room(2, 2));
     }
 
     [Fact]
