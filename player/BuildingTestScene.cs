@@ -257,5 +257,59 @@ public static class BuildingTestScene
 
         var move = cam.gameObject.AddComponent<BuildCameraMovement>();
         (move.feedbackForm, move.audioObject, move.presetName, move.rngSeed) = (feedbackForm, rumble, presetName, seed);
+        PrefabGenerator(loc);
+    }
+
+    // The prefab generator's own controls: the corridor and secondary-room shares and its Create
+    // button.
+    public static Slider corridorDensity, secondaryPercent;
+    public static Button create;
+
+    // createStation clones the "Refactored Station" template, kept under an inactive holder as a
+    // prefab is kept out of the running scene; StationGenRefactored reads the generator's
+    // controls; createPDF composes the baked layers from the Save PNG button.
+    static void PrefabGenerator(Localisation loc)
+    {
+        Shader.provided.Add("Sprites/Diffuse");
+        corridorDensity = Build.Slider("Corridor Density", canvas, 0, 1, 0.4f, false);
+        secondaryPercent = Build.Slider("Secondary Percent", canvas, 0, 1, 1, false);
+        GameObject loadBar = Build.Object("Load Bar", canvas);
+        loadBar.SetActive(false);
+
+        var cs = Build.Add<createStation>("Create Station");
+        cs.gameObject.AddComponent<AudioSource>();
+        create = Build.Button("Create Button", canvas, cs.create);
+        GameObject prefabs = Build.Object("Prefabs");
+        prefabs.SetActive(false);
+        var gen = Build.Add<StationGenRefactored>("Refactored Station", prefabs);
+        (cs.Station, cs.click, cs.createButton, cs.savePNG, cs.sizes, cs.isEnglish) = (gen.gameObject, Build.Clip("Click", 0.2f), create, savePNG, sizes, english);
+
+        // Every tile sprite is a blank placeholder with its own readable 128x128 texture.
+        Sprite Blank(string name) => new Sprite(name, new Texture2D(128, 128));
+        foreach (var f in typeof(StationGenRefactored).GetFields())
+            if (f.FieldType == typeof(Sprite))
+                f.SetValue(gen, Blank(f.Name));
+        gen.baseSprites = new[] { Blank("baseSprite") };
+        (gen.background, gen.LoadBar, gen.createButton, gen.savePNG, gen.savePNGText, gen.audioObject, gen.mainCam) =
+            (Build.Clip("Station Hum", 30), loadBar, create, savePNG, (TextMeshProUGUI)loc.savePNG, rumble, cam);
+        (gen.setMinMaxWidth, gen.setMinMaxHeight, gen.setDensity, gen.setCrossArmWidth, gen.crossArmOffset, gen.innerDiameter, gen.setShape) =
+            (width, height, density, crossArm, armOffset, innerDiameter, stationType);
+        (gen.setpercentCorridors, gen.setpercentSecondaries) = (corridorDensity, secondaryPercent);
+        Slider[] r = roomSliders;
+        (gen.setnumberLanding, gen.setnumberOps, gen.setnumberCargo, gen.setnumberMedbay, gen.setnumberPowergen) = (r[0], r[3], r[2], r[7], r[10]);
+        (gen.setnumberLifesupport, gen.setnumberMess, gen.setnumberQuarters, gen.setnumberEmptyPrimaries) = (r[13], r[17], r[14], r[21]);
+        (gen.setarmoryWeight, gen.setbarWeight, gen.setbarracksWeight, gen.setbrigWeight, gen.setengineeringWeight, gen.sethydroponicsWeight) =
+            (r[4], r[16], r[5], r[6], r[8], r[9]);
+        (gen.setlectureWeight, gen.setrecRoomWeight, gen.setresearchWeight, gen.setserverWeight, gen.setshoppingWeight) = (r[12], r[18], r[11], r[15], r[19]);
+        Toggle[] g = roomGrouped;
+        (gen.groupOps, gen.groupPower, gen.groupCargo, gen.groupMedbay, gen.groupQuarters, gen.groupMesshall, gen.groupLifesupport) =
+            (g[3], g[10], g[2], g[7], g[14], g[17], g[13]);
+        (gen.groupArmory, gen.groupBar, gen.groupBarracks, gen.groupBrig, gen.groupEngineering, gen.groupHydroponics) = (g[4], g[16], g[5], g[6], g[8], g[9]);
+        (gen.groupLecturehall, gen.groupRecroom, gen.groupResearch, gen.groupServers, gen.groupShops) = (g[12], g[18], g[11], g[15], g[19]);
+
+        var pdf = Build.Add<createPDF>("PDF Creator");
+        (pdf.pathText, pdf.sizes) = ((TextMeshProUGUI)path, sizes);
+        savePNG.onClick.AddListener(pdf.savePNG);
+        Build.Hover(savePNG.gameObject, pdf.showPathOnPointerEnter, pdf.showPathOnPointerExit);
     }
 }
