@@ -257,5 +257,116 @@ public static class BuildingTestScene
 
         var move = cam.gameObject.AddComponent<BuildCameraMovement>();
         (move.feedbackForm, move.audioObject, move.presetName, move.rngSeed) = (feedbackForm, rumble, presetName, seed);
+        Extras(loc, names);
+    }
+
+    // The settings panel, achievements, screen helpers, sound, stars and the way out (jobs 12 to
+    // 16 and 19), on the controls above. names are the rooms' name texts.
+    static void Extras(Localisation loc, TMP_Text[] names)
+    {
+        // Everything but the Hide UI button is one interface that HideUI hides; the slide-out menu
+        // sits in it, retracted.
+        GameObject shown = Build.Object("Interface", canvas);
+        foreach (Transform child in canvas.transform)
+            if (child != shown.transform && child != hideUI.transform)
+                child.SetParent(shown.transform);
+        GameObject menu = Build.Object("Menu", shown);
+        menu.GetComponent<RectTransform>().anchoredPosition = new Vector2(1435, 513);
+
+        // SliderUI hides a shape slider by its row and shows the density as a percentage; the
+        // starting text is the one it writes, so ValueBalancer sees no change on the first frame.
+        foreach (Slider s in new[] { width, height, density, crossArm, armOffset, innerDiameter })
+            s.transform.SetParent(Build.Object(s.name + " Row", shown).transform);
+        shapeValues[2].text = "50%";
+        var ui = Build.Add<SliderUI>("Slider UI");
+        GameObject standard = roomSliders[0].transform.parent.gameObject;
+        (ui.shapes, ui.controlLevel, ui.isEnglish, ui.standard) = (stationType, controlLevel, english, standard);
+        (ui.advancedGrouping, ui.advancedNumbers) = (roomGrouped.Concat(sectors).ToArray(), roomCounts);
+        (ui.crossArm, ui.crossArmOffset, ui.innerDiameter, ui.innerDiameterText) = (crossArm, armOffset, innerDiameter, (TextMeshProUGUI)shapeValues[5]);
+        (ui.stationWidth, ui.stationWidthText, ui.stationWidthName) = (width, (TextMeshProUGUI)shapeValues[0], (TextMeshProUGUI)loc.width);
+        (ui.stationHeight, ui.stationHeightText, ui.stationHeightName) = (height, (TextMeshProUGUI)shapeValues[1], (TextMeshProUGUI)loc.height);
+        (ui.stationDensity, ui.stationDensityText) = (density, (TextMeshProUGUI)shapeValues[2]);
+        TextMeshProUGUI Label(string name, GameObject parent, string text = "") => (TextMeshProUGUI)Build.Text(name, parent, text);
+        ui.corridorDensity = Build.Slider("Corridor Density", standard, 0, 1, 0.25f, false);
+        ui.corridorDensityText = Label("Corridor Density Value", ui.corridorDensity.gameObject);
+        ui.secondaryPercent = Build.Slider("Secondary Percent", standard, 0, 1, 0.5f, false);
+        ui.secondaryPercentText = Label("Secondary Percent Value", ui.secondaryPercent.gameObject);
+        ui.primSecond = Label("Primary Secondary Text", Build.Button("Primary Secondary", standard, ui.changePrimarySecondary).gameObject, "Primary < Secondary");
+        controlLevel.onValueChanged.AddListener(level => ui.changeControlLevel());
+        // The room values SliderUI shows, primary counts and secondary weights, one group shown at
+        // a time.
+        GameObject primaries = ui.numberPrimaries = Build.Object("Primary Rooms", standard);
+        GameObject secondaries = ui.secondaryWeighting = Build.Object("Secondary Rooms", standard);
+        secondaries.SetActive(false);
+        Slider[] r = roomSliders;
+        TextMeshProUGUI P(int i) => Label(rooms[i] + " Value", primaries);
+        TextMeshProUGUI S(int i) => Label(rooms[i] + " Value", secondaries);
+        (ui.numberLanding, ui.numberLandingText, ui.numberOps, ui.numberOpsText, ui.numberPower, ui.numberPowerText) = (r[0], P(0), r[3], P(3), r[10], P(10));
+        (ui.numberCargo, ui.numberCargoText, ui.numberMedBay, ui.numberMedBayText, ui.numberQuarters, ui.numberQuartersText) = (r[2], P(2), r[7], P(7), r[14], P(14));
+        (ui.numberMessHall, ui.numberMessHallText, ui.numberLifeSupport, ui.numberLifeSupportText, ui.numberEmpty, ui.numberEmptyText) = (r[17], P(17), r[13], P(13), r[21], P(21));
+        (ui.armoryWeight, ui.armoryWeightText, ui.barWeight, ui.barWeightText, ui.barracksWeight, ui.barracksWeightText) = (r[4], S(4), r[16], S(16), r[5], S(5));
+        (ui.brigWeight, ui.brigWeightText, ui.engineeringWeight, ui.engineeringWeightText, ui.hydroponicsWeight, ui.hydroponicsWeightText) = (r[6], S(6), r[8], S(8), r[9], S(9));
+        (ui.lectureWeight, ui.lectureWeightText, ui.recRoomWeight, ui.recRoomWeightText, ui.researchWeight, ui.researchWeightText) = (r[12], S(12), r[18], S(18), r[11], S(11));
+        (ui.serverWeight, ui.serverWeightText, ui.shopsWeight, ui.shopsWeightText) = (r[15], S(15), r[19], S(19));
+
+        var arm = crossArm.gameObject.AddComponent<CrossArmController>();
+        (arm.stationWidth, arm.crossArmOffset, arm.shapes, arm.crossArmText) = (width, armOffset, stationType, (TextMeshProUGUI)shapeValues[3]);
+        var offset = armOffset.gameObject.AddComponent<CrossArmOffsetController>();
+        (offset.stationWidth, offset.crossArmOffsetText) = (width, (TextMeshProUGUI)shapeValues[4]);
+
+        var ach = Build.Add<Achievements>("Achievements");
+        (ach.shape, ach.resolution, ach.tileset, ach.preset, ach.grid, ach.coords, ach.fow) = (stationType, sizes, tileSet, presets, grid, coords, fog);
+        (ach.los, ach.rng, ach.labels, ach.deletePreset, ach.savePreset, ach.generate, ach.savePNG, ach.hideUI) =
+            (los, seed, labelsButton, deletePreset, savePreset, generate, savePNG, loc.hideUI);
+        (ach.roomNumbers, ach.groupRoomTypes, ach.groupRoomArchTypes, ach.weightChange) = (roomSliders, roomGrouped, sectors, roomWeighted);
+
+        var hider = Build.Add<HideUI>("UI Hider");
+        (hider.changeUI, hider.hideThese, hider.menu, hider.isEnglish) = ((TextMeshProUGUI)loc.hideUI, shown, menu, english);
+        hideUI.onClick.AddListener(hider.disableUI);
+        hideUI.onClick.AddListener(ach.hidenUI);
+        Build.Hover(menu, hider.pointerEnterMenu, hider.pointerExitMenu);
+
+        // Hovering a room's name shows its tiles in the one preview.
+        GameObject preview = Build.Object("Room Preview", shown);
+        preview.SetActive(false);
+        RawImage Image(string name) => Build.Add<RawImage>(name, preview);
+        (RawImage floor, RawImage wall, RawImage room) = (Image("Floor Image"), Image("Wall Image"), Image("Room Image"));
+        Texture[] t = new[] { "Floor", "Walls", "Rooms", "GS Floor", "GS Walls", "GS Rooms", "Let Floor", "Let Walls", "Let Rooms", "Let Rooms German",
+            "Dark Floor", "Dark Walls", "Dark Rooms", "Light Floor", "Light Walls", "Light Rooms" }.Select(n => new Texture { name = n + " Atlas" }).ToArray();
+        foreach (TMP_Text name in names)
+        {
+            var over = name.gameObject.AddComponent<MouseOvers>();
+            (over.mouseOver, over.isEnglish, over.tileSet, over.roomName, over.floorImage, over.wallImage, over.roomImage) = (preview, english, tileSet, name, floor, wall, room);
+            (over.floorAtlas, over.wallAtlas, over.roomAtlas, over.gsFloorAtlas, over.gsWallAtlas, over.gsRoomAtlas) = (t[0], t[1], t[2], t[3], t[4], t[5]);
+            (over.letFloorAtlas, over.letWallAtlas, over.letRoomAtlas, over.letRoomAtlasGerman) = (t[6], t[7], t[8], t[9]);
+            (over.darkFloorAtlas, over.darkWallAtlas, over.darkRoomAtlas, over.lightFloorAtlas, over.lightWallAtlas, over.lightRoomAtlas) = (t[10], t[11], t[12], t[13], t[14], t[15]);
+            Build.Hover(name.gameObject, over.ponterEnterRoom, over.ponterExitRoom);
+        }
+
+        Build.Add<MouseControls>("Mouse Controls").controls = Build.Object("Controls Hint", shown);
+
+        // The music and ambient buttons sit in the slide-out menu; the ambient sound is the hum
+        // ValueBalancer plays on "Rumble".
+        var music = Build.Add<MusicOnOff>("Music");
+        music.gameObject.AddComponent<AudioSource>();
+        (music.musicSource, music.tracks, music.rumbleSource) = (music.gameObject, new[] { Build.Clip("Track 1", 120), Build.Clip("Track 2", 150) }, rumble);
+        (music.musicOn, music.musicOff, music.rumbleOn, music.rumbleOff) = (new Sprite("Music On", null), new Sprite("Music Off", null), new Sprite("Rumble On", null), new Sprite("Rumble Off", null));
+        music.musicButton = Build.Button("Music Button", menu, music.musicClick).gameObject.AddComponent<Image>();
+        music.rumbleButton = Build.Button("Rumble Button", menu, music.rumbleClick).gameObject.AddComponent<Image>();
+        (music.musicButton.sprite, music.rumbleButton.sprite) = (music.musicOn, music.rumbleOn);
+        Build.Add<VolumeControl>("Volume Control").volume = volume;
+
+        Build.Stars("Star Field", 300).gameObject.AddComponent<StarField>().cam = cam.transform;
+
+        // Quit opens the quit screen with its two ways out; Cancel closes it.
+        var exit = Build.Add<Quit>("Scene Changer");
+        GameObject quitScreen = loc.query.transform.parent.gameObject;
+        Button Of(TMP_Text label) => label.transform.parent.GetComponent<Button>();
+        editStation.onClick.AddListener(exit.LoadCreator);
+        Of(loc.title).onClick.AddListener(exit.LoadMenu);
+        Of(loc.desktop).onClick.AddListener(exit.QuitOut);
+        quit.onClick.AddListener(() => quitScreen.SetActive(true));
+        Of(loc.no).onClick.AddListener(() => quitScreen.SetActive(false));
     }
 }
+

@@ -143,7 +143,7 @@ public class MouseOvers : MonoBehaviour {
 
             roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
-        else if (roomName.text == "Briefing" || roomName.text == "Einsatzbesprechung")
+        else if (roomName.text == "Briefing" || roomName.text == "Einsatz-\nbesprechung")
         {
             // Rooms fill four columns per row of the room atlas, from row 0 upward; e.g. Briefing
             // is column 1, row 0, a uvRect x of 0.125.
@@ -157,7 +157,7 @@ public class MouseOvers : MonoBehaviour {
 
             roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
-        else if (roomName.text == "Ops" || roomName.text == "Operationszentrale")
+        else if (roomName.text == "Ops" || roomName.text == "Operations-\nzentrale")
         {
             floorTileIndexX = 3; floorTileIndexY = 0;
 
@@ -218,7 +218,7 @@ public class MouseOvers : MonoBehaviour {
 
             roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
-        else if (roomName.text == "Life Support" || roomName.text == "Lebenserhaltungssysteme")
+        else if (roomName.text == "Life Support" || roomName.text == "Lebenserhal-\ntungssysteme")
         {
             floorTileIndexX = 1; floorTileIndexY = 3;
 
@@ -242,7 +242,7 @@ public class MouseOvers : MonoBehaviour {
 
             roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
-        else if (roomName.text == "Mess Hall" || roomName.text == "KAntine")
+        else if (roomName.text == "Mess Hall" || roomName.text == "Kantine")
         {
             floorTileIndexX = 1; floorTileIndexY = 4;
 

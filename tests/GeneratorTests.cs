@@ -56,7 +56,7 @@ public class GeneratorTests : Play
     public void RoomSlidersAsCountsAndGroupTogglesRefurnishTheStation()
     {
         Start("Building Test");
-        Run("frames 3", "set Corridors Weighted off", "frames 1", "set Corridors 10", "frames 3");
+        Run("frames 3", "set Control Level 2", "set Corridors Weighted off", "frames 1", "set Corridors 10", "frames 3");
         int tiles = Station().roomsTiles.Count(t => t != 100);
         Assert.Equal("Available Rooms: " + tiles, Get<TMP_Text>("Path Text").text);
         Assert.Equal(10, Count(105));
@@ -124,7 +124,7 @@ public class GeneratorTests : Play
         foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Presets")))
             File.Copy(file, Path.Combine(presets, Path.GetFileName(file)));
         Start("Building Test");
-        Run("frames 2", "set Corridors 7", "set Bar Grouped on", "set Preset Name Big", "click Save Preset Button");
+        Run("frames 2", "set Control Level 2", "set Corridors 7", "set Bar Grouped on", "set Preset Name Big", "click Save Preset Button");
         Assert.True(File.Exists(Path.Combine(presets, "Big.pset")));
         Assert.Equal("Big", Get<TMP_Dropdown>("Presets").captionText.text);
         Run("set Presets Default");

@@ -1,0 +1,147 @@
+// Jobs 12 to 16 and 19: the settings panel, achievements with Steam, the camera, the screen
+// helpers, sound, and editing the station.
+using System;
+using System.IO;
+using Facepunch.Steamworks;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class GeneratorExtrasTests : Play
+{
+    [Fact]
+    public void SettingsPanelShowsTheShapesSlidersMovesByLevelAndLimitsTheCrossArms()
+    {
+        Start("Building Test");
+        Run("frames 10");
+        RectTransform panel = Get<RectTransform>("Room Panel");
+        Assert.Equal(-345, panel.anchoredPosition.y);
+        Assert.Null(GameObject.Find("Bar Grouped"));
+        Run("set Control Level 2", "frames 10", "click Primary Secondary");
+        Assert.Equal(0, panel.anchoredPosition.y);
+        Assert.NotNull(GameObject.Find("Bar Grouped"));
+        Assert.Equal("Primary > Secondary", Get<TMP_Text>("Primary Secondary Text").text);
+        Assert.NotNull(GameObject.Find("Secondary Rooms"));
+
+        Run("set Station Type Circle", "frames 1");
+        Assert.Null(GameObject.Find("Height"));
+        Assert.NotNull(GameObject.Find("Inner Diameter"));
+        Assert.Equal("Outer Diameter", Get<TMP_Text>("Width Name").text);
+        Run("set Station Type Cross", "frames 2", "set Width 20", "frames 1");
+        Assert.Equal(9, Get<Slider>("Cross Arm").maxValue);
+        Run("set Station Type B Cross", "frames 2", "set Cross Arm Offset 3", "frames 1");
+        Assert.Equal(9, Get<Slider>("Cross Arm Offset").maxValue);
+        Assert.Equal(7, Get<Slider>("Cross Arm").maxValue);
+    }
+
+    [Fact]
+    public void FeaturesUsedReachAchievesTrackAndFromTheIntroSteam()
+    {
+        Start("Intro");
+        Run("frames 220", "scene Building Test", "frames 1", "set Station Type Circle", "set Seed 5", "frames 2");
+        Assert.Contains("\"circleUsed\":true", PlayerPrefs.GetString("Achieves"));
+        Assert.Contains("\"setRNG\":true", PlayerPrefs.GetString("Achieves"));
+        Assert.True(Client.Instance.Achievements.Find("Random Norgstrom Generator").State);
+        Run("click Quit Button", "click Desktop Button");
+        Assert.True(host.quit);
+        host.Shutdown();
+        Assert.Contains("\"setRNG\":true", File.ReadAllText(Path.Combine(Persistent, "track.ach")));
+        Assert.Contains("\"setRNG\":true", File.ReadAllText(Path.Combine(Persistent, "steam1.ach")));
+    }
+
+    [Fact]
+    public void CameraZoomsByWheelAndKeysAndPansWithinItsBounds()
+    {
+        Start("Building Test");
+        Run("frames 3");
+        Camera cam = Camera.main;
+        var move = cam.GetComponent<BuildCameraMovement>();
+        float size = cam.orthographicSize;
+        Run("scroll 1", "frames 1", "key R", "frames 1");
+        Assert.Equal(size - 5.37f, cam.orthographicSize, 3);
+        Run("scroll -100", "frames 1");
+        Assert.Equal(move.maxCamSize, cam.orthographicSize);
+        Run("hold W", "frames 100", "release W");
+        Assert.Equal(move.yBound, cam.transform.position.y);
+        Run("mouse 960 540", "press 1", "frames 1", "mouse 1152 540", "frames 1", "up 1");
+        Assert.Equal(-0.1f * move.maxCamSize, cam.transform.position.x, 3);
+    }
+
+    [Fact]
+    public void HideUIPinnedMenuRoomPreviewAndTheControlsHintOnAFirstRun()
+    {
+        string home = Environment.GetEnvironmentVariable("HOME");
+        Environment.SetEnvironmentVariable("HOME", folder);
+        try
+        {
+            Start("Building Test");
+            Run("frames 2");
+            GameObject generate = GameObject.Find("Generate Button"), hint = GameObject.Find("Controls Hint");
+            Assert.True(hint.activeSelf);
+            Run("click Hide UI Button");
+            Assert.False(generate.activeInHierarchy);
+            Assert.Equal("Show UI", Get<TMP_Text>("Hide UI Text").text);
+            Run("click Hide UI Button");
+            Assert.True(generate.activeInHierarchy);
+
+            RectTransform menu = Get<RectTransform>("Menu");
+            Run("enter Menu", "frames 10");
+            Assert.Equal(740, menu.anchoredPosition.x);
+            Run("key Escape", "frames 1", "exit Menu", "frames 10");
+            Assert.Equal(740, menu.anchoredPosition.x);
+            Run("key Escape", "frames 1");
+            Assert.Equal(1435, menu.anchoredPosition.x);
+
+            Run("set Language Selector off", "set Tile Set 1", "enter Mess Hall Name");
+            RawImage room = Get<RawImage>("Room Image");
+            Assert.Equal("GS Rooms Atlas", room.texture.name);
+            Assert.Equal(new Rect(0.125f, 0.5f, 0.125f, 0.125f), room.uvRect);
+            Run("exit Mess Hall Name");
+            Assert.Null(GameObject.Find("Room Preview"));
+
+            Run("frames 180");
+            Assert.False(hint.activeSelf);
+            Directory.CreateDirectory(Path.Combine(folder, "Documents", "Space Stations"));
+            Start("Building Test");
+            Run("frames 1");
+            Assert.Null(GameObject.Find("Controls Hint"));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("HOME", home);
+        }
+    }
+
+    [Fact]
+    public void MusicMutesRumbleSwitchesAndTheSliderSetsTheMasterVolume()
+    {
+        Start("Building Test");
+        Run("frames 2");
+        AudioSource music = Get<AudioSource>("Music"), rumble = Get<AudioSource>("Rumble");
+        Assert.True(music.isPlaying);
+        Run("click Music Button");
+        Assert.Equal(0, music.volume);
+        Assert.Equal("Music Off", Get<Image>("Music Button").sprite.name);
+        Run("click Rumble Button");
+        Assert.False(rumble.isPlaying);
+        Run("click Rumble Button");
+        Assert.True(rumble.enabled);
+        Assert.Equal("Rumble On", Get<Image>("Rumble Button").sprite.name);
+        Run("set Volume 0.3", "frames 1");
+        Assert.Equal(0.3f, AudioListener.volume);
+    }
+
+    [Fact]
+    public void EditStationCopiesTheStationForTheEditor()
+    {
+        Start("Building Test");
+        Run("frames 3", "click Edit Station Button", "frames 1");
+        Assert.Equal("Creator", host.Scene);
+        var station = JsonUtility.FromJson<Quit.SaveFile>(PlayerPrefs.GetString("SpaceStation"));
+        var copy = JsonUtility.FromJson<Quit.SaveFile>(PlayerPrefs.GetString("EditStation"));
+        Assert.Equal(station.roomsTiles, copy.roomsTiles);
+        Assert.Equal(station.connections, copy.connections);
+        Assert.Equal(station.freeCol, copy.freeCol);
+    }
+}
