@@ -35,11 +35,12 @@ public class PrefabGeneratorTests : Play, IDisposable
         return (BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(16)), BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(20)));
     }
 
-    // A pyramid's first column spans the whole width; the station keeps a blank tile on each side.
+    // A pyramid's first column spans the whole width and its height follows the width; the station
+    // keeps a blank tile on each side.
     void CreatePyramid(int width)
     {
         Start("Building Test");
-        Run("frames 3", "set Station Type 5", $"set Width {width}", "set Height 5", "frames 2", "click Create Button", "frames 5");
+        Run("frames 3", "set Station Type 5", $"set Width {width}", "frames 2", "click Create Button", "frames 5");
     }
 
     [Fact]
@@ -48,16 +49,16 @@ public class PrefabGeneratorTests : Play, IDisposable
         CreatePyramid(14);
         GameObject station = GameObject.Find("SpaceStation");
         Assert.True(station.transform.childCount > 0);
-        Assert.Equal((16, 7), (PlayerPrefs.GetInt("Station Width"), PlayerPrefs.GetInt("Station Height")));
-        Assert.Equal(16 * 7, PlayerPrefs.GetString("Room Type").Split(',').Length);
+        Assert.Equal((16, 9), (PlayerPrefs.GetInt("Station Width"), PlayerPrefs.GetInt("Station Height")));
+        Assert.Equal(16 * 9, PlayerPrefs.GetString("Room Type").Split(',').Length);
         Assert.True(PlayerPrefs.HasKey("Station Seed"));
         Assert.Equal(new[] { "Small", "Medium", "Large" }, Get<TMP_Dropdown>("Sizes").options.Select(o => o.text));
         Assert.False(Get<Button>("Save PNG Button").interactable);
 
-        Run("frames 70");
+        Run("frames 90");
         Assert.True(Get<Button>("Save PNG Button").interactable);
         Assert.True(Get<Button>("Create Button").interactable);
-        Assert.All(new[] { "floor", "wall", "room" }, l => Assert.Equal((16 * 128, 7 * 128), Size(Path.Combine(folder, l + "Texture.png"))));
+        Assert.All(new[] { "floor", "wall", "room" }, l => Assert.Equal((16 * 128, 9 * 128), Size(Path.Combine(folder, l + "Texture.png"))));
 
         Run("click Create Button", "frames 5");
         Assert.Single(GameObject.all, g => g.name == "SpaceStation");
