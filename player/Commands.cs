@@ -181,6 +181,8 @@ public partial class Host
                 RawImage r => $"raw image {r.texture?.name}",
                 AudioSource a => $"audio {a.clip?.name} {(a.isPlaying ? "playing" : "silent")} at {a.volume}",
                 Camera cam => $"camera size {cam.orthographicSize}",
+                Rigidbody r => $"spin {r.angularVelocity}",
+                Renderer r when r.material.floats.Count > 0 => $"material {r.material.name} {string.Join(", ", r.material.floats.Select(f => Shader.properties[f.Key] + " " + f.Value))}",
                 ParticleSystem p => $"particles {p.GetParticles(new ParticleSystem.Particle[p.maxParticles])}",
                 _ => null,
             };

@@ -57,8 +57,12 @@ public partial class Host
 
     void Load(string scene)
     {
+        // As in Unity, a scene that is not in the build is logged and nothing loads.
         if (!scenes.TryGetValue(scene, out Action build))
-            throw new ArgumentException("no scene named " + scene);
+        {
+            Debug.LogError("Scene '" + scene + "' couldn't be loaded because it is not in the build");
+            return;
+        }
         foreach (GameObject go in GameObject.all.Where(g => g.transform.parent == null && !g.keepOnLoad).ToList())
             DestroyTree(go);
         var before = new HashSet<GameObject>(GameObject.all);

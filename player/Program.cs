@@ -12,8 +12,15 @@ Console.WriteLine("scene " + host.Scene + "; commands: " + Host.Help);
 string line;
 while (!host.quit && (line = Console.ReadLine()) != null)
 {
-    string shown = host.Command(line);
-    if (shown != "")
-        Console.WriteLine(shown);
+    try
+    {
+        string shown = host.Command(line);
+        if (shown != "")
+            Console.WriteLine(shown);
+    }
+    catch (FormatException)
+    {
+        Console.WriteLine("not understood: " + line + "\ncommands: " + Host.Help);
+    }
 }
 host.Shutdown();

@@ -15,12 +15,7 @@ public class CreatorTests : Play
 {
     readonly string stations;
 
-    public CreatorTests()
-    {
-        // Documents comes from the system; .NET finds it under HOME, pointed into the test's folder.
-        Environment.SetEnvironmentVariable("HOME", folder);
-        stations = Path.Combine(Directory.CreateDirectory(Path.Combine(folder, "Documents")).FullName, "Space Stations");
-    }
+    public CreatorTests() => stations = Path.Combine(folder, "Documents", "Space Stations");
 
     // Leaves a station in "EditStation" as the generator hands it over: the given cells (x, y,
     // room, exits) on empty ground.

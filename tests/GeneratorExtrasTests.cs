@@ -71,46 +71,37 @@ public class GeneratorExtrasTests : Play
     [Fact]
     public void HideUIPinnedMenuRoomPreviewAndTheControlsHintOnAFirstRun()
     {
-        string home = Environment.GetEnvironmentVariable("HOME");
-        Environment.SetEnvironmentVariable("HOME", folder);
-        try
-        {
-            Start("Building Test");
-            Run("frames 2");
-            GameObject generate = GameObject.Find("Generate Button"), hint = GameObject.Find("Controls Hint");
-            Assert.True(hint.activeSelf);
-            Run("click Hide UI Button");
-            Assert.False(generate.activeInHierarchy);
-            Assert.Equal("Show UI", Get<TMP_Text>("Hide UI Text").text);
-            Run("click Hide UI Button");
-            Assert.True(generate.activeInHierarchy);
+        Start("Building Test");
+        Run("frames 2");
+        GameObject generate = GameObject.Find("Generate Button"), hint = GameObject.Find("Controls Hint");
+        Assert.True(hint.activeSelf);
+        Run("click Hide UI Button");
+        Assert.False(generate.activeInHierarchy);
+        Assert.Equal("Show UI", Get<TMP_Text>("Hide UI Text").text);
+        Run("click Hide UI Button");
+        Assert.True(generate.activeInHierarchy);
 
-            RectTransform menu = Get<RectTransform>("Menu");
-            Run("enter Menu", "frames 10");
-            Assert.Equal(740, menu.anchoredPosition.x);
-            Run("key Escape", "frames 1", "exit Menu", "frames 10");
-            Assert.Equal(740, menu.anchoredPosition.x);
-            Run("key Escape", "frames 1");
-            Assert.Equal(1435, menu.anchoredPosition.x);
+        RectTransform menu = Get<RectTransform>("Menu");
+        Run("enter Menu", "frames 10");
+        Assert.Equal(740, menu.anchoredPosition.x);
+        Run("key Escape", "frames 1", "exit Menu", "frames 10");
+        Assert.Equal(740, menu.anchoredPosition.x);
+        Run("key Escape", "frames 1");
+        Assert.Equal(1435, menu.anchoredPosition.x);
 
-            Run("set Language Selector off", "set Tile Set 1", "enter Mess Hall Name");
-            RawImage room = Get<RawImage>("Room Image");
-            Assert.Equal("GS Rooms Atlas", room.texture.name);
-            Assert.Equal(new Rect(0.125f, 0.5f, 0.125f, 0.125f), room.uvRect);
-            Run("exit Mess Hall Name");
-            Assert.Null(GameObject.Find("Room Preview"));
+        Run("set Language Selector off", "set Tile Set 1", "enter Mess Hall Name");
+        RawImage room = Get<RawImage>("Room Image");
+        Assert.Equal("GS Rooms Atlas", room.texture.name);
+        Assert.Equal(new Rect(0.125f, 0.5f, 0.125f, 0.125f), room.uvRect);
+        Run("exit Mess Hall Name");
+        Assert.Null(GameObject.Find("Room Preview"));
 
-            Run("frames 180");
-            Assert.False(hint.activeSelf);
-            Directory.CreateDirectory(Path.Combine(folder, "Documents", "Space Stations"));
-            Start("Building Test");
-            Run("frames 1");
-            Assert.Null(GameObject.Find("Controls Hint"));
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("HOME", home);
-        }
+        Run("frames 180");
+        Assert.False(hint.activeSelf);
+        Directory.CreateDirectory(Path.Combine(folder, "Documents", "Space Stations"));
+        Start("Building Test");
+        Run("frames 1");
+        Assert.Null(GameObject.Find("Controls Hint"));
     }
 
     [Fact]

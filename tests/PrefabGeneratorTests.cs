@@ -1,5 +1,4 @@
-// Jobs 17 and 18: the prefab station generator and Save PNG. HOME points at the test's folder, so
-// the system's Pictures folder is the test's own.
+// Jobs 17 and 18: the prefab station generator and Save PNG.
 using System;
 using System.Buffers.Binary;
 using System.IO;
@@ -9,25 +8,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class PrefabGeneratorTests : Play, IDisposable
+public class PrefabGeneratorTests : Play
 {
-    static readonly string[] homeVariables = { "HOME", "XDG_CONFIG_HOME" };
-    readonly string[] home = homeVariables.Select(Environment.GetEnvironmentVariable).ToArray();
-
-    public PrefabGeneratorTests()
-    {
-        Environment.SetEnvironmentVariable("HOME", Path.Combine(folder, "home"));
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
-        Directory.CreateDirectory(Path.Combine(folder, "home", "Pictures"));
-    }
-
-    void IDisposable.Dispose()
-    {
-        for (int i = 0; i < homeVariables.Length; i++)
-            Environment.SetEnvironmentVariable(homeVariables[i], home[i]);
-        Dispose();
-    }
-
     // The width and height a PNG file's header gives.
     static (int, int) Size(string file)
     {
@@ -71,7 +53,7 @@ public class PrefabGeneratorTests : Play, IDisposable
     {
         CreatePyramid(5);
         Run("frames 60");
-        string stations = Path.Combine(folder, "home", "Pictures", "Space Stations") + "/";
+        string stations = Path.Combine(folder, "Pictures", "Space Stations") + "/";
         Run("enter Save PNG Button");
         Assert.Equal(stations + "Space Station 0 Small.png", Get<TMP_Text>("Path Text").text);
         // Once cleared, the label goes back to ValueBalancer's room count.

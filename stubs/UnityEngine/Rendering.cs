@@ -40,7 +40,7 @@ namespace UnityEngine
     {
         // The shaders the player's scenes provide.
         internal static readonly HashSet<string> provided = new HashSet<string>();
-        static readonly List<string> properties = new List<string>();
+        internal static readonly List<string> properties = new List<string>();
 
         public static Shader Find(string name) => provided.Contains(name) ? new Shader { name = name } : null;
 
