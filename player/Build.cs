@@ -17,9 +17,9 @@ public static class Build
 
     public static T Add<T>(string name, GameObject parent = null) where T : Component, new() => Object(name, parent).AddComponent<T>();
 
-    public static TMP_Text Text(string name, GameObject parent, string text = "")
+    public static TextMeshProUGUI Text(string name, GameObject parent, string text = "")
     {
-        TMP_Text t = Add<TextMeshProUGUI>(name, parent);
+        TextMeshProUGUI t = Add<TextMeshProUGUI>(name, parent);
         t.text = text;
         return t;
     }
@@ -73,6 +73,15 @@ public static class Build
         if (over != null)
             p.over.AddListener(over);
         return p;
+    }
+
+    // An object that draws one of the station's meshes.
+    public static GameObject Layer(string name, GameObject parent = null)
+    {
+        GameObject layer = Object(name, parent);
+        layer.AddComponent<MeshFilter>();
+        layer.AddComponent<MeshRenderer>();
+        return layer;
     }
 
     // A blank placeholder for a sound: a clip of the given length.

@@ -29,7 +29,7 @@ public static class BuildingTestScene
     public static TMP_InputField seed, presetName;
     public static Toggle english;
     public static Button generate, labelsButton, savePNG, hideUI, editStation, quit, savePreset, deletePreset;
-    public static TMP_Text path;
+    public static TextMeshProUGUI path;
     public static Slider[] roomSliders;
     public static TMP_Text[] roomCounts, roomWeights;
     public static Toggle[] roomWeighted, roomGrouped, sectors;
@@ -189,18 +189,11 @@ public static class BuildingTestScene
             (g[15], g[16], g[17], g[18], g[19], g[20], g[21]);
 
         // The six layers, each a mesh on its own renderer, and the parent of the coordinates.
-        GameObject Layer(string name)
-        {
-            GameObject layer = Build.Object(name);
-            layer.AddComponent<MeshFilter>();
-            layer.AddComponent<MeshRenderer>();
-            return layer;
-        }
         Material M(string name) => new Material(null) { name = name };
         (mr.mainCam, mr.tileSet, mr.gridSet, mr.fow, mr.coordsDropdown, mr.coordPos, mr.isEnglish) =
             (cam, tileSet, grid, fog, coords, coordPos, english);
-        (mr.floorRenderer, mr.wallsRenderer, mr.roomsRenderer) = (Layer("Floor Renderer"), Layer("Walls Renderer"), Layer("Rooms Renderer"));
-        (mr.gridRenderer, mr.fowRenderer, mr.labels) = (Layer("Grid Renderer"), Layer("FoW Renderer"), Layer("Labels Renderer"));
+        (mr.floorRenderer, mr.wallsRenderer, mr.roomsRenderer) = (Build.Layer("Floor Renderer"), Build.Layer("Walls Renderer"), Build.Layer("Rooms Renderer"));
+        (mr.gridRenderer, mr.fowRenderer, mr.labels) = (Build.Layer("Grid Renderer"), Build.Layer("FoW Renderer"), Build.Layer("Labels Renderer"));
         mr.coords = Build.Object("Coordinate Labels");
         mr.orbitusR = new TMP_FontAsset { name = "Orbitus" };
         (mr.floorAtlas, mr.wallsAtlas, mr.roomsAtlas) = (M("Floor Atlas"), M("Walls Atlas"), M("Rooms Atlas"));
@@ -309,7 +302,7 @@ public static class BuildingTestScene
         (gen.groupLecturehall, gen.groupRecroom, gen.groupResearch, gen.groupServers, gen.groupShops) = (g[12], g[18], g[11], g[15], g[19]);
 
         var pdf = Build.Add<createPDF>("PDF Creator");
-        (pdf.pathText, pdf.sizes) = ((TextMeshProUGUI)path, sizes);
+        (pdf.pathText, pdf.sizes) = (path, sizes);
         savePNG.onClick.AddListener(pdf.savePNG);
         Build.Hover(savePNG.gameObject, pdf.showPathOnPointerEnter, pdf.showPathOnPointerExit);
     }
@@ -340,13 +333,12 @@ public static class BuildingTestScene
         (ui.stationWidth, ui.stationWidthText, ui.stationWidthName) = (width, (TextMeshProUGUI)shapeValues[0], (TextMeshProUGUI)loc.width);
         (ui.stationHeight, ui.stationHeightText, ui.stationHeightName) = (height, (TextMeshProUGUI)shapeValues[1], (TextMeshProUGUI)loc.height);
         (ui.stationDensity, ui.stationDensityText) = (density, (TextMeshProUGUI)shapeValues[2]);
-        TextMeshProUGUI Label(string name, GameObject parent, string text = "") => (TextMeshProUGUI)Build.Text(name, parent, text);
         (ui.corridorDensity, ui.secondaryPercent) = (corridorDensity, secondaryPercent);
         corridorDensity.transform.SetParent(standard.transform);
         secondaryPercent.transform.SetParent(standard.transform);
-        ui.corridorDensityText = Label("Corridor Density Value", corridorDensity.gameObject);
-        ui.secondaryPercentText = Label("Secondary Percent Value", secondaryPercent.gameObject);
-        ui.primSecond = Label("Primary Secondary Text", Build.Button("Primary Secondary", standard, ui.changePrimarySecondary).gameObject, "Primary < Secondary");
+        ui.corridorDensityText = Build.Text("Corridor Density Value", corridorDensity.gameObject);
+        ui.secondaryPercentText = Build.Text("Secondary Percent Value", secondaryPercent.gameObject);
+        ui.primSecond = Build.Text("Primary Secondary Text", Build.Button("Primary Secondary", standard, ui.changePrimarySecondary).gameObject, "Primary < Secondary");
         controlLevel.onValueChanged.AddListener(level => ui.changeControlLevel());
         // The room values SliderUI shows, primary counts and secondary weights, one group shown at
         // a time.
@@ -354,8 +346,8 @@ public static class BuildingTestScene
         GameObject secondaries = ui.secondaryWeighting = Build.Object("Secondary Rooms", standard);
         secondaries.SetActive(false);
         Slider[] r = roomSliders;
-        TextMeshProUGUI P(int i) => Label(rooms[i] + " Value", primaries);
-        TextMeshProUGUI S(int i) => Label(rooms[i] + " Value", secondaries);
+        TextMeshProUGUI P(int i) => Build.Text(rooms[i] + " Value", primaries);
+        TextMeshProUGUI S(int i) => Build.Text(rooms[i] + " Value", secondaries);
         (ui.numberLanding, ui.numberLandingText, ui.numberOps, ui.numberOpsText, ui.numberPower, ui.numberPowerText) = (r[0], P(0), r[3], P(3), r[10], P(10));
         (ui.numberCargo, ui.numberCargoText, ui.numberMedBay, ui.numberMedBayText, ui.numberQuarters, ui.numberQuartersText) = (r[2], P(2), r[7], P(7), r[14], P(14));
         (ui.numberMessHall, ui.numberMessHallText, ui.numberLifeSupport, ui.numberLifeSupportText, ui.numberEmpty, ui.numberEmptyText) = (r[17], P(17), r[13], P(13), r[21], P(21));

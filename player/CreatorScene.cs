@@ -36,15 +36,13 @@ public static class CreatorScene
         CreatorRoomEdit roomEdit = mapGen.AddComponent<CreatorRoomEdit>();
         CreatorUndo undo = mapGen.AddComponent<CreatorUndo>();
         mapGen.AddComponent<AudioSource>();
-        foreach (string layer in new[] { "Plan", "Floor", "Walls", "Rooms", "Grid", "Fog of War", "Labels" })
-            Build.Add<MeshFilter>(layer + " Layer", mapGen).gameObject.AddComponent<MeshRenderer>();
-        renderer.planRenderer = GameObject.Find("Plan Layer");
-        renderer.floorRenderer = GameObject.Find("Floor Layer");
-        renderer.wallsRenderer = GameObject.Find("Walls Layer");
-        renderer.roomsRenderer = GameObject.Find("Rooms Layer");
-        renderer.gridRenderer = GameObject.Find("Grid Layer");
-        renderer.fowRenderer = GameObject.Find("Fog of War Layer");
-        renderer.labels = GameObject.Find("Labels Layer");
+        renderer.planRenderer = Build.Layer("Plan Layer", mapGen);
+        renderer.floorRenderer = Build.Layer("Floor Layer", mapGen);
+        renderer.wallsRenderer = Build.Layer("Walls Layer", mapGen);
+        renderer.roomsRenderer = Build.Layer("Rooms Layer", mapGen);
+        renderer.gridRenderer = Build.Layer("Grid Layer", mapGen);
+        renderer.fowRenderer = Build.Layer("Fog of War Layer", mapGen);
+        renderer.labels = Build.Layer("Labels Layer", mapGen);
         renderer.coords = Build.Object("Coords", mapGen);
 
         Camera cam = Build.MainCamera();
@@ -65,7 +63,7 @@ public static class CreatorScene
         GameObject canvas = Build.Object("Canvas", tag: "Canvas");
         canvas.AddComponent<GraphicRaycaster>();
         GameObject ui = Build.Object("UI", canvas);
-        TMP_Text pathText = Build.Text("Path Text", ui);
+        TextMeshProUGUI pathText = Build.Text("Path Text", ui);
 
         // The settings menu slides out on hover; the language toggle lives in it.
         GameObject menu = Build.Object("Settings Menu", canvas);
@@ -111,9 +109,9 @@ public static class CreatorScene
         png.PNGCamera = pngCam;
         png.sizes = sizes;
         png.tileSet = tileSet;
-        png.pathText = (TextMeshProUGUI)pathText;
+        png.pathText = pathText;
         png.savePNGButton = Build.Button("Save PNG", standard, png.startPNGRender);
-        png.savePNGText = (TextMeshProUGUI)Build.Text("Save PNG Text", png.savePNGButton.gameObject);
+        png.savePNGText = Build.Text("Save PNG Text", png.savePNGButton.gameObject);
         loc.savePNG = png.savePNGText;
         Build.Hover(png.savePNGButton.gameObject, png.showPathOnPointerEnter, png.showPathOnPointerExit);
 
@@ -239,7 +237,7 @@ public static class CreatorScene
 
         // Settings menu: volume, music and rumble, generator, feedback and quit.
         var hide = Build.Add<HideUI>("Hide UI", canvas);
-        hide.changeUI = (TextMeshProUGUI)Build.Text("Hide UI Text", Build.Button("Hide UI Button", canvas, hide.disableUI).gameObject);
+        hide.changeUI = Build.Text("Hide UI Text", Build.Button("Hide UI Button", canvas, hide.disableUI).gameObject);
         (hide.hideThese, hide.menu, hide.isEnglish) = (ui, menu, english);
         loc.hideUI = hide.changeUI;
         Build.Hover(menu, hide.pointerEnterMenu, hide.pointerExitMenu);

@@ -26,9 +26,9 @@ public static class DemoScene
         mapGen.AddComponent<DemoRoomGen>();
         DemMapRender render = mapGen.AddComponent<DemMapRender>();
         render.mainCam = cam;
-        render.floorRenderer = Layer("Floor Renderer");
-        render.wallsRenderer = Layer("Walls Renderer");
-        render.roomsRenderer = Layer("Rooms Renderer");
+        render.floorRenderer = Build.Layer("Floor Renderer");
+        render.wallsRenderer = Build.Layer("Walls Renderer");
+        render.roomsRenderer = Build.Layer("Rooms Renderer");
         render.coords = Build.Object("Coords");
         render.floorAtlas = new Material(null) { name = "Floor Atlas" };
         render.wallsAtlas = new Material(null) { name = "Walls Atlas" };
@@ -41,12 +41,12 @@ public static class DemoScene
         ui.shapes = Build.Dropdown("Station Shape", panel, "Random Path", "Circle", "Cross", "B Cross", "Diamond", "Pyramid", "Spindle");
         ui.controlLevel = Build.Dropdown("Control Level", panel, "Basic", "Standard", "Advanced");
         ui.controlLevel.onValueChanged.AddListener(level => ui.changeControlLevel());
-        ui.primSecond = Label("Primary Secondary Text", Build.Button("Primary Secondary", panel, ui.changePrimarySecondary).gameObject, "Primary < Secondary");
+        ui.primSecond = Build.Text("Primary Secondary Text", Build.Button("Primary Secondary", panel, ui.changePrimarySecondary).gameObject, "Primary < Secondary");
 
         ui.stationWidth = Slider("Width", panel, 10, 50, 50, out ui.stationWidthText);
-        ui.stationWidthName = Label("Width Name", ui.stationWidth.gameObject);
+        ui.stationWidthName = Build.Text("Width Name", ui.stationWidth.gameObject);
         ui.stationHeight = Slider("Height", Build.Object("Height Group", panel), 10, 50, 25, out ui.stationHeightText);
-        ui.stationHeightName = Label("Height Name", ui.stationHeight.gameObject);
+        ui.stationHeightName = Build.Text("Height Name", ui.stationHeight.gameObject);
         ui.stationDensity = Slider("Station Density", Build.Object("Density Group", panel), 0, 1, 0.5f, out ui.stationDensityText, false);
         ui.crossArm = Slider("Cross Arm", Build.Object("Cross Arm Group", panel), 1, 20, 3, out _);
         ui.crossArmOffset = Slider("Cross Arm Offset", Build.Object("Cross Arm Offset Group", panel), 0, 20, 0, out _);
@@ -84,22 +84,11 @@ public static class DemoScene
         ui.shopsWeight = Slider("Shops", secondaries, 0, 10, 5, out ui.shopsWeightText);
     }
 
-    // An object that draws one of the station's meshes.
-    static GameObject Layer(string name)
-    {
-        GameObject go = Build.Object(name);
-        go.AddComponent<MeshFilter>();
-        go.AddComponent<MeshRenderer>();
-        return go;
-    }
-
-    static TextMeshProUGUI Label(string name, GameObject parent, string text = "") => (TextMeshProUGUI)Build.Text(name, parent, text);
-
     // A slider of the panel with the text showing its value.
     static Slider Slider(string name, GameObject parent, float min, float max, float value, out TextMeshProUGUI text, bool wholeNumbers = true)
     {
         Slider slider = Build.Slider(name, parent, min, max, value, wholeNumbers);
-        text = Label(name + " Text", slider.gameObject);
+        text = Build.Text(name + " Text", slider.gameObject);
         return slider;
     }
 }
