@@ -24,7 +24,7 @@ namespace UnityEngine
         // and the frame goes on, as in Unity.
         internal void Send(string message)
         {
-            MethodInfo method = GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            MethodInfo method = Method(message);
             if (method == null)
                 return;
             try
@@ -37,13 +37,13 @@ namespace UnityEngine
             }
         }
 
+        // The script's method of that name that takes no arguments, whatever its access.
+        MethodInfo Method(string name) =>
+            GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+
         public Coroutine StartCoroutine(IEnumerator routine) => Begin(routine, null);
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-            return Begin((IEnumerator)method.Invoke(this, null), methodName);
-        }
+        public Coroutine StartCoroutine(string methodName) => Begin((IEnumerator)Method(methodName).Invoke(this, null), methodName);
 
         public void StopCoroutine(string methodName)
         {
