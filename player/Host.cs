@@ -44,6 +44,7 @@ public partial class Host
         Time.frameCount = 0;
         Input.held.Clear();
         Input.pressed.Clear();
+        Array.Clear(Input.buttons);
         Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
         AudioListener.volume = 1;
         Application.persistentDataPath = persistentDataPath;
