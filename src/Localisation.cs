@@ -803,12 +803,13 @@ public class Localisation : MonoBehaviour
 
         for (int i = 0; i < fileInfo.Length; i++)
         {
-            // A file is added only when its name equals one of these exact strings; the comparison
-            // is case-sensitive and uses the name as GetFiles returns it.
-            if (fileInfo[i].Name == "Ark" || fileInfo[i].Name == "Civilian" || fileInfo[i].Name == "Default" ||
-                fileInfo[i].Name == "Egnineering" || fileInfo[i].Name == "Farm" || fileInfo[i].Name == "Hospital" ||
-                fileInfo[i].Name == "Military" || fileInfo[i].Name == "Navy" || fileInfo[i].Name == "Recreation" ||
-                fileInfo[i].Name == "Shipyard" || fileInfo[i].Name == "SpaceHotel" || fileInfo[i].Name == "Support")
+            // A file is added only when its name, without ".pset", is none of the built-in presets,
+            // which the list above already holds; the comparison is case-sensitive.
+            string name = Path.GetFileNameWithoutExtension(fileInfo[i].Name);
+            if (!(name == "Ark" || name == "Civilian" || name == "Default" ||
+                name == "Engineering" || name == "Farm" || name == "Hospital" ||
+                name == "Military" || name == "Navy" || name == "Recreation" ||
+                name == "ShipYard" || name == "SpaceHotel" || name == "Support"))
             {
                 StreamReader stream = File.OpenText(path + fileInfo[i].Name); // Path is created this way so we can stay crossplatform
                 // As with the config, a preset file holds its JSON on one line and only that line

@@ -513,6 +513,8 @@ public class ValueBalancer : MonoBehaviour
     private void manageCamera()
     {
         float newSize = 1;
+        // The station MapGen has just written, not the one read at the start of the frame.
+        savefile = JsonUtility.FromJson<SaveFile>(PlayerPrefs.GetString("MapGen"));
         // Fits the larger side. Example: height 10 gives (11 * 1.28) / 2 = 7.04.
         if (savefile.height >= savefile.width)
         {
@@ -530,10 +532,8 @@ public class ValueBalancer : MonoBehaviour
         BuildCameraMovement skriptInstanz = Camera.main.GetComponent<BuildCameraMovement>();
         skriptInstanz.maxCamSize = newSize;
         skriptInstanz.orthoSize = newSize;
-        // xBound uses height and yBound uses width. Keep this pairing consistent with how
-        // BuildCameraMovement reads them.
-        skriptInstanz.xBound = savefile.height * 1.28f / 2;
-        skriptInstanz.yBound = savefile.width * 1.28f / 2;
+        skriptInstanz.xBound = savefile.width * 1.28f / 2;
+        skriptInstanz.yBound = savefile.height * 1.28f / 2;
         // Recenter the camera. z = -10 keeps it in front of the map.
         Camera.main.transform.position = new Vector3(0, 0, -10);
     }

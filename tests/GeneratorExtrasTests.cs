@@ -51,12 +51,16 @@ public class GeneratorExtrasTests : Play
     }
 
     [Fact]
-    public void CameraZoomsByWheelAndKeysAndPansWithinItsBounds()
+    public void CameraFitsTheNewStationZoomsByWheelAndKeysAndPansWithinItsBounds()
     {
         Start("Building Test");
-        Run("frames 3");
+        Run("frames 3", "set Seed 4242", "frames 3", "set Seed 77", "frames 3");
         Camera cam = Camera.main;
         var move = cam.GetComponent<BuildCameraMovement>();
+        var station = JsonUtility.FromJson<MapRender.SaveFile>(PlayerPrefs.GetString("SpaceStation"));
+        Assert.Equal((17, 16), (station.width, station.height));
+        Assert.Equal(18 * 1.28f / 2, cam.orthographicSize, 3);
+        Assert.Equal(17 * 1.28f / 2, move.xBound, 3);
         float size = cam.orthographicSize;
         Run("scroll 1", "frames 1", "key R", "frames 1");
         Assert.Equal(size - 5.37f, cam.orthographicSize, 3);

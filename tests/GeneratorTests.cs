@@ -127,6 +127,10 @@ public class GeneratorTests : Play
         Run("frames 2", "set Control Level 2", "set Corridors 7", "set Bar Grouped on", "set Preset Name Big", "click Save Preset Button");
         Assert.True(File.Exists(Path.Combine(presets, "Big.pset")));
         Assert.Equal("Big", Get<TMP_Dropdown>("Presets").captionText.text);
+        Start("Building Test");
+        Run("frames 2", "set Control Level 2");
+        Assert.Equal(13, Get<TMP_Dropdown>("Presets").options.Count);
+        Assert.Single(Get<TMP_Dropdown>("Presets").options, o => o.text == "Big");
         Run("set Presets Default");
         Assert.Equal(3, Get<Slider>("Corridors").value);
         Assert.False(Get<Toggle>("Bar Grouped").isOn);
