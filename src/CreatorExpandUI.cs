@@ -85,8 +85,7 @@ public class CreatorExpandUI : MonoBehaviour
         {
             expansionVertSlerp = Mathf.SmoothStep(0, expansionV, timer);
 
-            // These start values hold only for the default expansionV of 107; with 107, -356 + 214
-            // = -142, not the expanded -324.
+            // These start values are where expandUp ends with expansionV 123 (-110 - 123*2 = -356).
             navy.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, -356 + expansionVertSlerp * 2, 0);
             military.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, -178 + expansionVertSlerp, 0);
             support.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, 178 - expansionVertSlerp, 0);

@@ -242,7 +242,7 @@ public class RoomDragDrop : MonoBehaviour {
                                             roomRotations[xLocation, yLocation] = (int)rotations.FlipH;
                                         }
                                         else if (currentRot == rotations.Ninety) {
-                                            roomRotations[xLocation, yLocation] = (int)rotations.FlipHNinety;
+                                            roomRotations[xLocation, yLocation] = (int)rotations.TwoSeventy;
                                         }
                                         else if (currentRot == rotations.OneEighty) {
                                             roomRotations[xLocation, yLocation] = (int)rotations.None;
@@ -336,10 +336,10 @@ public class RoomDragDrop : MonoBehaviour {
                                     }
                                     else if (roomRotations[xLocation, yLocation] == (int)rotations.FlipHNinety) {
                                         if (currentRot == rotations.FlipH) {
-                                            roomRotations[xLocation, yLocation] = (int)rotations.TwoSeventy;
+                                            roomRotations[xLocation, yLocation] = (int)rotations.Ninety;
                                         }
                                         else if (currentRot == rotations.FlipV) {
-                                            roomRotations[xLocation, yLocation] = (int)rotations.Ninety;
+                                            roomRotations[xLocation, yLocation] = (int)rotations.TwoSeventy;
                                         }
                                         else if (currentRot == rotations.Ninety) {
                                             roomRotations[xLocation, yLocation] = (int)rotations.FlipH;

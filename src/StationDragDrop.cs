@@ -169,8 +169,8 @@ public class StationDragDrop : MonoBehaviour
                             {
 
 
-                                getClickCoords();
                                 readFromFile();
+                                getClickCoords();
 
 
                                 // Corridor drawing can start on any cell inside the grid.
@@ -602,12 +602,12 @@ public class StationDragDrop : MonoBehaviour
 
         //Remove the original value
         //Remove any corridor exits that would connect with the old tile.
+        //A copy (Ctrl held) leaves both as they are.
         if (!Input.GetKey(KeyCode.LeftControl))
         {
             roomType[xLocation, yLocation] = (int)room.None;
             roomRotations[xLocation, yLocation] = (int)rotations.None;
             connections[xLocation, yLocation] = (int)connect.Empty;
-        }
 
         //Removing corridors from OUTSIDE of the station
 
@@ -680,6 +680,7 @@ public class StationDragDrop : MonoBehaviour
             {
                 removeExit(xLocation, yLocation - 1, 0); //exit goes away.
             }
+        }
         }
 
 

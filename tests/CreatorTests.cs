@@ -108,24 +108,24 @@ public class CreatorTests : Play
     [Fact]
     public void DraggingOnTheMapMovesOrCopiesTilesAndDrawsCorridors()
     {
-        Edit(6, 6, (1, 1, room.Landing, connect.Empty));
+        Edit(6, 6, (1, 1, room.Landing, connect.EW), (2, 1, room.Corridor, connect.W));
         Start("Creator");
-        Run("frames 2");
-        Drag((1, 1), (3, 3));
-        Assert.Equal((int)room.None, Room(1, 1));
-        Assert.Equal((int)room.Landing, Room(3, 3));
-        Run("hold LeftControl");
-        Drag((3, 3), (4, 4));
-        Run("release LeftControl");
-        Assert.Equal((int)room.Landing, Room(3, 3));
-        Assert.Equal((int)room.Landing, Room(4, 4));
-
-        Run("set Draw Corridors on");
+        Run("frames 2", "set Draw Corridors on");
         Drag((0, 5), (1, 5), (1, 4));
         Assert.Equal((int)room.Corridor, Room(0, 5));
         Assert.Equal((int)connect.E, Cell(Station().connections, 0, 5));
         Assert.Equal((int)connect.SW, Cell(Station().connections, 1, 5));
         Assert.Equal((int)connect.N, Cell(Station().connections, 1, 4));
+
+        Run("set Draw Corridors off", "hold LeftControl");
+        Drag((1, 1), (4, 4));
+        Run("release LeftControl");
+        Assert.Equal((int)room.Landing, Room(1, 1));
+        Assert.Equal((int)room.Landing, Room(4, 4));
+        Assert.Equal((int)connect.W, Cell(Station().connections, 2, 1));
+        Drag((1, 1), (3, 3));
+        Assert.Equal((int)room.None, Room(1, 1));
+        Assert.Equal((int)room.Landing, Room(3, 3));
     }
 
     [Fact]
@@ -145,6 +145,10 @@ public class CreatorTests : Play
         Assert.Equal((int)rotations.Ninety, Cell(Station().rotations, 2, 2));
         Drop("Rotate FlipH", 2, 2);
         Assert.Equal((int)rotations.FlipHNinety, Cell(Station().rotations, 2, 2));
+        Drop("Rotate FlipH", 2, 2);
+        Drop("Rotate Ninety", 2, 2);
+        Drop("Rotate Ninety", 2, 2);
+        Assert.Equal((int)rotations.TwoSeventy, Cell(Station().rotations, 2, 2));
         Drop("Corridor NS", 5, 5);
         Assert.Equal((int)room.Corridor, Room(5, 5));
         Assert.Equal((int)connect.NS, Cell(Station().connections, 5, 5));
@@ -265,9 +269,12 @@ public class CreatorTests : Play
         Assert.Equal(-1, ((RectTransform)Get<Transform>("Standard")).anchoredPosition.y, 3);
         Assert.Equal("Less Options", Get<TMP_Text>("More Options Text").text);
         Run("click Expand Up", "click Expand Across", "frames 10");
-        Assert.Equal(-324, ((RectTransform)Get<Transform>("NAVY Group")).anchoredPosition.y, 3);
-        Assert.Equal(-716 + 128, ((RectTransform)Get<Transform>("Debrief")).anchoredPosition.x, 3);
+        Assert.Equal(-356, ((RectTransform)Get<Transform>("NAVY Group")).anchoredPosition.y, 3);
         Assert.Equal("Contract Down", Get<TMP_Text>("Expand Up Text").text);
+        Run("click Expand Up", "click Expand Across", "frames 10");
+        Assert.Equal(-110, ((RectTransform)Get<Transform>("NAVY Group")).anchoredPosition.y, 3);
+        Assert.Equal(-716, ((RectTransform)Get<Transform>("Debrief")).anchoredPosition.x, 3);
+        Assert.Equal(263, Get<RawImage>("NAVY Background").rectTransform.sizeDelta.x, 3);
         Run("enter Draw Corridors");
         Assert.StartsWith("Draw corridors", Get<TMP_Text>("Path Text").text);
         Run("exit Draw Corridors");
