@@ -122,49 +122,49 @@ public class Achievements : MonoBehaviour
     {
         // Matches on visible caption text. Renaming an option in the UI silently stops its
         // achievement from unlocking.
-        if(shape.captionText.text == "Random Path" && !tracker.randomUsed)
+        if((shape.captionText.text == "Random Path" || shape.captionText.text == "Zufällig") && !tracker.randomUsed)
         {
             tracker.randomUsed = true;
             PlayerPrefs.SetString("Achieves", JsonUtility.ToJson(tracker));
             Debug.Log("Achieved randomness");
         }
 
-        if(shape.captionText.text == "Circle" && !tracker.circleUsed)
+        if((shape.captionText.text == "Circle" || shape.captionText.text == "Kreis") && !tracker.circleUsed)
         {
             tracker.circleUsed = true;
             PlayerPrefs.SetString("Achieves", JsonUtility.ToJson(tracker));
             Debug.Log("Achieved roundness");
         }
 
-        if(shape.captionText.text == "Cross" && !tracker.crossUsed)
+        if((shape.captionText.text == "Cross" || shape.captionText.text == "Kreuz A") && !tracker.crossUsed)
         {
             tracker.crossUsed = true;
             PlayerPrefs.SetString("Achieves", JsonUtility.ToJson(tracker));
             Debug.Log("Achieved plusness");
         }
 
-        if(shape.captionText.text == "B Cross" && !tracker.bCrossUsed)
+        if((shape.captionText.text == "B Cross" || shape.captionText.text == "Kreuz B") && !tracker.bCrossUsed)
         {
             tracker.bCrossUsed = true;
             PlayerPrefs.SetString("Achieves", JsonUtility.ToJson(tracker));
             Debug.Log("Achieved extra plusness");
         }
 
-        if(shape.captionText.text == "Diamond" && !tracker.diamondUsed)
+        if((shape.captionText.text == "Diamond" || shape.captionText.text == "Diamant") && !tracker.diamondUsed)
         {
             tracker.diamondUsed = true;
             PlayerPrefs.SetString("Achieves", JsonUtility.ToJson(tracker));
             Debug.Log("Achieved engagement");
         }
 
-        if(shape.captionText.text == "Pyramid" && !tracker.pyramidUsed)
+        if((shape.captionText.text == "Pyramid" || shape.captionText.text == "Pyramide") && !tracker.pyramidUsed)
         {
             tracker.pyramidUsed = true;
             PlayerPrefs.SetString("Achieves", JsonUtility.ToJson(tracker));
             Debug.Log("Achieved chi chen itza");
         }
 
-        if(shape.captionText.text == "Spindle" && !tracker.spindleUsed)
+        if((shape.captionText.text == "Spindle" || shape.captionText.text == "Spindel") && !tracker.spindleUsed)
         {
             tracker.spindleUsed = true;
             PlayerPrefs.SetString("Achieves", JsonUtility.ToJson(tracker));
@@ -174,42 +174,42 @@ public class Achievements : MonoBehaviour
         // Fires for any caption other than "Small". If the dropdown starts on another value, it
         // unlocks on the first frame. The same holds for the preset, grid, coords and fog checks
         // below.
-        if(resolution.captionText.text != "Small" && !tracker.reschange)
+        if(resolution.captionText.text != "Small" && resolution.captionText.text != "Klein" && !tracker.reschange)
         {
             tracker.reschange = true;
             PlayerPrefs.SetString("Achieves", JsonUtility.ToJson(tracker));
             Debug.Log("Enhance!");
         }
 
-        if(tileset.captionText.text == "Standard Tiles" && !tracker.standard)
+        if((tileset.captionText.text == "Standard Tiles" || tileset.captionText.text == "Normale") && !tracker.standard)
         {
             tracker.standard = true;
             PlayerPrefs.SetString("Achieves", JsonUtility.ToJson(tracker));
             Debug.Log("Ship Shape... Station Shape!");
         }
 
-        if(tileset.captionText.text == "Greyscale Tiles" && !tracker.greyscale)
+        if((tileset.captionText.text == "Greyscale Tiles" || tileset.captionText.text == "Graustufen") && !tracker.greyscale)
         {
             tracker.greyscale = true;
             PlayerPrefs.SetString("Achieves", JsonUtility.ToJson(tracker));
             Debug.Log("Ye olde dayes void dock");
         }
 
-        if(tileset.captionText.text == "Lettered Tiles" && !tracker.lettered)
+        if((tileset.captionText.text == "Lettered Tiles" || tileset.captionText.text == "Nur Raumnamen") && !tracker.lettered)
         {
             tracker.lettered = true;
             PlayerPrefs.SetString("Achieves", JsonUtility.ToJson(tracker));
             Debug.Log("This station has been to university don't you know");
         }
 
-        if(tileset.captionText.text == "Alien Dark Tiles" && !tracker.alienDark)
+        if((tileset.captionText.text == "Alien Dark Tiles" || tileset.captionText.text == "Alien (dunkel)") && !tracker.alienDark)
         {
             tracker.alienDark = true;
             PlayerPrefs.SetString("Achieves", JsonUtility.ToJson(tracker));
             Debug.Log("It's quiet, too quite... take out the motion trackers");
         }
 
-        if(tileset.captionText.text == "Alien Light Tiles" && !tracker.alienLight)
+        if((tileset.captionText.text == "Alien Light Tiles" || tileset.captionText.text == "Alien (hell)") && !tracker.alienLight)
         {
             tracker.alienLight = true;
             PlayerPrefs.SetString("Achieves", JsonUtility.ToJson(tracker));
@@ -224,28 +224,28 @@ public class Achievements : MonoBehaviour
             Debug.Log("To improbability, and beyond!");
         }
 
-        if(preset.captionText.text != "Default" && !tracker.presetUsed)
+        if(preset.captionText.text != "Default" && preset.captionText.text != "Standard" && !tracker.presetUsed)
         {
             tracker.presetUsed = true;
             PlayerPrefs.SetString("Achieves", JsonUtility.ToJson(tracker));
             Debug.Log("Something different");
         }
 
-        if(grid.captionText.text != "No Grid" && !tracker.gridUsed)
+        if(grid.captionText.text != "No Grid" && grid.captionText.text != "Raster Aus" && !tracker.gridUsed)
         {
             tracker.gridUsed = true;
             PlayerPrefs.SetString("Achieves", JsonUtility.ToJson(tracker));
             Debug.Log("Off grid");
         }
 
-        if(coords.captionText.text != "No Coords" && !tracker.coordsUsed)
+        if(coords.captionText.text != "No Coords" && coords.captionText.text != "Keine Koordinaten" && !tracker.coordsUsed)
         {
             tracker.coordsUsed = true;
             PlayerPrefs.SetString("Achieves", JsonUtility.ToJson(tracker));
             Debug.Log("bishop to queen 9");
         }
 
-        if(fow.captionText.text != "No Fog of War" && !tracker.fowUsed)
+        if(fow.captionText.text != "No Fog of War" && fow.captionText.text != "Kein Fog of War" && !tracker.fowUsed)
         {
             tracker.fowUsed = true;
             PlayerPrefs.SetString("Achieves", JsonUtility.ToJson(tracker));

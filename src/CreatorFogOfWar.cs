@@ -81,7 +81,7 @@ using TMPro;
         fowNumber.text = fowDistance.value.ToString();
         if (Input.GetMouseButtonDown(0) && fow.value != 0 )
         {
-            if(controlType.captionText.text == "Basic")
+            if(controlType.captionText.text == "Basic" || controlType.captionText.text == "Einfach")
             {
                 // Clicks over the bottom option bar are ignored; the bar is taller in the expanded
                 // control mode.
@@ -142,7 +142,7 @@ using TMPro;
             clickListY.Clear();
         }
         
-        if (fow.captionText.text == "No Fog of War")
+        if (fow.captionText.text == "No Fog of War" || fow.captionText.text == "Kein Fog of War")
         {
             fowDistance.interactable = false;
         }

@@ -30,27 +30,27 @@ public class CreatorUISwap : MonoBehaviour
     {
         for (int i = 0; i < uiTex.Length; i++)
         {
-            if (tileset.captionText.text == "Standard Tiles")
+            if (tileset.captionText.text == "Standard Tiles" || tileset.captionText.text == "Normale")
             {
                 uiTex[i].texture = standard;
             }
 
-            if (tileset.captionText.text == "Greyscale Tiles")
+            if (tileset.captionText.text == "Greyscale Tiles" || tileset.captionText.text == "Graustufen")
             {
                 uiTex[i].texture = greyscale;
             }
 
-            if (tileset.captionText.text == "Lettered Tiles")
+            if (tileset.captionText.text == "Lettered Tiles" || tileset.captionText.text == "Nur Raumnamen")
             {
                 uiTex[i].texture = lettered;
             }
 
-            if (tileset.captionText.text == "Alien Dark Tiles")
+            if (tileset.captionText.text == "Alien Dark Tiles" || tileset.captionText.text == "Alien (dunkel)")
             {
                 uiTex[i].texture = aliendark;
             }
 
-            if (tileset.captionText.text == "Alien Light Tiles")
+            if (tileset.captionText.text == "Alien Light Tiles" || tileset.captionText.text == "Alien (hell)")
             {
                 uiTex[i].texture = alienlight;
             }
@@ -59,27 +59,27 @@ public class CreatorUISwap : MonoBehaviour
         // Corridor images have their own atlas set, switched in step with the room atlases.
         for (int i = 0; i < corUITex.Length; i++)
         {
-            if (tileset.captionText.text == "Standard Tiles")
+            if (tileset.captionText.text == "Standard Tiles" || tileset.captionText.text == "Normale")
             {
                 corUITex[i].texture = corStandard;
             }
 
-            if (tileset.captionText.text == "Greyscale Tiles")
+            if (tileset.captionText.text == "Greyscale Tiles" || tileset.captionText.text == "Graustufen")
             {
                 corUITex[i].texture = corGreyscale;
             }
 
-            if (tileset.captionText.text == "Lettered Tiles")
+            if (tileset.captionText.text == "Lettered Tiles" || tileset.captionText.text == "Nur Raumnamen")
             {
                 corUITex[i].texture = corLettered;
             }
 
-            if (tileset.captionText.text == "Alien Dark Tiles")
+            if (tileset.captionText.text == "Alien Dark Tiles" || tileset.captionText.text == "Alien (dunkel)")
             {
                 corUITex[i].texture = corAliendark;
             }
 
-            if (tileset.captionText.text == "Alien Light Tiles")
+            if (tileset.captionText.text == "Alien Light Tiles" || tileset.captionText.text == "Alien (hell)")
             {
                 corUITex[i].texture = corAlienlight;
             }

@@ -28,9 +28,9 @@ public class CrossArmController : MonoBehaviour
 
     void controlValues()
     {
-        // The dropdown is matched by its shown caption, so renaming or translating "Cross" or "B
-        // Cross" disables these limits.
-        if (shapes.captionText.text == "Cross")
+        // The dropdown is matched by its shown caption in either language, so renaming "Cross" or
+        // "B Cross" disables these limits.
+        if (shapes.captionText.text == "Cross" || shapes.captionText.text == "Kreuz A")
         {        //If Statements for Uneven and Even Numbers
             // Odd and even widths are split because a centre column exists only on odd widths; a
             // value of neither kind leaves the limits unchanged.
@@ -51,7 +51,7 @@ public class CrossArmController : MonoBehaviour
                 crossArmText.text = ((crossArm.value * 2f)).ToString();
             }
         }
-        else if (shapes.captionText.text == "B Cross")
+        else if (shapes.captionText.text == "B Cross" || shapes.captionText.text == "Kreuz B")
         {
             //If Statements for Uneven and Even Numbers
             if (stationWidth.value % 2 == 1f)

@@ -67,7 +67,7 @@ public class FogOfWar : MonoBehaviour
         fowNumber.text = fowDistance.value.ToString();
         if (Input.GetMouseButtonDown(0) && fow.value != 0)
         {
-            if (controlType.captionText.text == "Basic")
+            if (controlType.captionText.text == "Basic" || controlType.captionText.text == "Einfach")
             {
                 
                 // The lowest part of the screen is kept for UI: the bottom 27 of 540 reference

@@ -396,15 +396,15 @@ public class StationGenRefactored : MonoBehaviour {
 		serverWeight = Mathf.FloorToInt(setserverWeight.value);
 		shoppingWeight = Mathf.FloorToInt(setshoppingWeight.value);
 
-		if (setShape.captionText.text == "Random Path") 
+		if (setShape.captionText.text == "Random Path" || setShape.captionText.text == "Zufällig") 
 		{
 			genShape = (int)shapes.walk;
 		}
-		else if (setShape.captionText.text == "Diamond") 
+		else if (setShape.captionText.text == "Diamond" || setShape.captionText.text == "Diamant") 
 		{
 			genShape = (int)shapes.diamond;
 		}
-		else if (setShape.captionText.text == "Cross") 
+		else if (setShape.captionText.text == "Cross" || setShape.captionText.text == "Kreuz A") 
 		{
 			genShape = (int)shapes.cross;
 			// The arm width is converted to a tile count that keeps the arm centred on the grid's
@@ -417,20 +417,20 @@ public class StationGenRefactored : MonoBehaviour {
 				crossArmSize = (int)(setCrossArmWidth.value * 2);
 			}
 		}
-		else if (setShape.captionText.text == "B Cross") 
+		else if (setShape.captionText.text == "B Cross" || setShape.captionText.text == "Kreuz B") 
 		{
 			genShape = (int)shapes.bridgetCross;
 			crossArmSize = (int)(setCrossArmWidth.value);
 		}
-		else if (setShape.captionText.text == "Circle") 
+		else if (setShape.captionText.text == "Circle" || setShape.captionText.text == "Kreis") 
 		{
 			genShape = (int)shapes.circle;
 		}
-		else if (setShape.captionText.text == "Spindle") 
+		else if (setShape.captionText.text == "Spindle" || setShape.captionText.text == "Spindel") 
 		{
 			genShape = (int)shapes.spindle;
 		}
-		else if (setShape.captionText.text == "Pyramid")
+		else if (setShape.captionText.text == "Pyramid" || setShape.captionText.text == "Pyramide")
 		{
 			genShape = (int)shapes.pyramid;
 		}

@@ -229,7 +229,9 @@ public class CreatorTests : Play
     {
         Edit(5, 5, (1, 2, room.Landing, connect.E), (2, 2, room.Corridor, connect.EW), (3, 2, room.Bar, connect.W), (1, 3, room.Ops, connect.None));
         Start("Creator");
-        Run("frames 2", "mouse 1800 1000", "set Line of Sight 1", "set Fog of War Style 1");
+        Run("frames 2", "set Language Selector off", "frames 1");
+        Assert.False(Get<Slider>("Line of Sight").interactable);
+        Run("mouse 1800 1000", "set Fog of War Style 1", "set Line of Sight 1");
         Run(Over(1, 2), "press 0", "frames 1", "up 0");
         SaveFile s = Station();
         Assert.Equal(0, Cell(s.fogofwar, 1, 2));
@@ -279,5 +281,7 @@ public class CreatorTests : Play
         Assert.StartsWith("Draw corridors", Get<TMP_Text>("Path Text").text);
         Run("exit Draw Corridors");
         Assert.Equal("", Get<TMP_Text>("Path Text").text);
+        Run("set Language Selector off", "set Tile Set Graustufen");
+        Assert.Equal("Greyscale Rooms", Get<RawImage>("Landing").texture.name);
     }
 }

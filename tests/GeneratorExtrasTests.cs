@@ -30,7 +30,7 @@ public class GeneratorExtrasTests : Play
         Assert.Equal("Outer Diameter", Get<TMP_Text>("Width Name").text);
         Run("set Station Type Cross", "frames 2", "set Width 20", "frames 1");
         Assert.Equal(9, Get<Slider>("Cross Arm").maxValue);
-        Run("set Station Type B Cross", "frames 2", "set Cross Arm Offset 3", "frames 1");
+        Run("set Language Selector off", "set Station Type Kreuz B", "frames 2", "set Cross Arm Offset 3", "frames 1");
         Assert.Equal(9, Get<Slider>("Cross Arm Offset").maxValue);
         Assert.Equal(7, Get<Slider>("Cross Arm").maxValue);
     }
@@ -48,6 +48,18 @@ public class GeneratorExtrasTests : Play
         host.Shutdown();
         Assert.Contains("\"setRNG\":true", File.ReadAllText(Path.Combine(Persistent, "track.ach")));
         Assert.Contains("\"setRNG\":true", File.ReadAllText(Path.Combine(Persistent, "steam1.ach")));
+    }
+
+    [Fact]
+    public void InGermanTheLanguageSwitchAloneSetsNoFlagAndGermanShapesAndTileSetsCount()
+    {
+        Start("Building Test");
+        Run("frames 2", "set Language Selector off", "frames 2");
+        string achieves = PlayerPrefs.GetString("Achieves");
+        Assert.All(new[] { "reschange", "presetUsed", "gridUsed", "coordsUsed", "fowUsed" }, f => Assert.Contains($"\"{f}\":false", achieves));
+        Run("set Station Type Kreis", "set Tile Set Graustufen", "frames 1");
+        Assert.Contains("\"circleUsed\":true", PlayerPrefs.GetString("Achieves"));
+        Assert.Contains("\"greyscale\":true", PlayerPrefs.GetString("Achieves"));
     }
 
     [Fact]

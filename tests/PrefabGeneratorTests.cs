@@ -46,6 +46,10 @@ public class PrefabGeneratorTests : Play
         Assert.Single(GameObject.all, g => g.name == "SpaceStation");
         Assert.Single(GameObject.all, g => g.name == "Refactored Station(Clone)");
         Assert.NotEqual(station, GameObject.Find("SpaceStation"));
+
+        Run("frames 90", "set Language Selector off", "set Station Type Pyramide", "set Width 10", "frames 2", "click Create Button", "frames 5");
+        Assert.Equal("Pyramide", Get<TMP_Dropdown>("Station Type").captionText.text);
+        Assert.Equal((12, 7), (PlayerPrefs.GetInt("Station Width"), PlayerPrefs.GetInt("Station Height")));
     }
 
     [Fact]
