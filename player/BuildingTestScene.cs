@@ -109,6 +109,7 @@ public static class BuildingTestScene
         }
         labelsButton = Labelled("Room Labels", out loc.roomlabels);
         savePNG = Labelled("Save PNG", out loc.savePNG);
+        savePNG.interactable = false; // until the prefab generator's first bake turns it on
         hideUI = Labelled("Hide UI", out loc.hideUI);
         editStation = Labelled("Edit Station", out loc.editStation);
         quit = Labelled("Quit", out loc.quit);

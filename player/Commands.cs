@@ -165,7 +165,7 @@ public partial class Host
             return "nothing by that name";
         var lines = new List<string>
         {
-            $"{go.name}: {(go.activeInHierarchy ? "shown" : "hidden")} at {go.transform.position}, scale {go.transform.localScale}"
+            $"{go.name}: {(go.activeInHierarchy ? "shown" : "hidden")} at {go.transform.position}, anchored {((RectTransform)go.transform).anchoredPosition}, scale {go.transform.localScale}"
         };
         foreach (Component c in go.components)
         {
@@ -178,8 +178,9 @@ public partial class Host
                 TMP_InputField f => $"input \"{f.text}\"",
                 Button b => $"button{(b.interactable ? "" : " locked")}",
                 Image i => $"image {i.sprite?.name}",
-                RawImage r => $"raw image {r.texture?.name}",
+                RawImage r => $"raw image {r.texture?.name} uv ({r.uvRect.x}, {r.uvRect.y}, {r.uvRect.width}, {r.uvRect.height})",
                 AudioSource a => $"audio {a.clip?.name} {(a.isPlaying ? "playing" : "silent")} at {a.volume}",
+                VolumeControl => $"master volume {AudioListener.volume}",
                 Camera cam => $"camera size {cam.orthographicSize}",
                 Rigidbody r => $"spin {r.angularVelocity}",
                 Renderer r when r.material.floats.Count > 0 => $"material {r.material.name} {string.Join(", ", r.material.floats.Select(f => Shader.properties[f.Key] + " " + f.Value))}",

@@ -51,6 +51,9 @@ public partial class Host
         Application.dataPath = dataPath;
         Directory.CreateDirectory(persistentDataPath);
         Directory.CreateDirectory(dataPath);
+        // The user's Documents and Pictures folders are there, as on a desktop.
+        Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments, Environment.SpecialFolderOption.Create);
+        Environment.GetFolderPath(Environment.SpecialFolder.MyPictures, Environment.SpecialFolderOption.Create);
         Load(scene);
     }
 

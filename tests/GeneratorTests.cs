@@ -25,7 +25,7 @@ public class GeneratorTests : Play
         Assert.Equal(Station().roomsTiles.Count(t => t != 100), Quads("Floor Renderer"));
         Assert.All(new[] { "Walls", "Rooms", "Grid", "FoW", "Labels" }, l => Assert.NotNull(Get<MeshFilter>(l + " Renderer").mesh));
         string first = PlayerPrefs.GetString("SpaceStation");
-        Assert.Equal("clicked Generate Button", host.Command("click Generate Button"));
+        Run("click Generate Button");
         Assert.NotEqual(first, PlayerPrefs.GetString("SpaceStation"));
 
         Run("set Seed 42", "frames 3");

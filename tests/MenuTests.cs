@@ -71,7 +71,7 @@ public class MenuTests : Play
     {
         Start("Menu");
         Run("frames 120");
-        Assert.Equal("clicked Create Button", host.Command("click Create Button"));
+        Run("click Create Button");
         Assert.NotNull(GameObject.Find("Loading Bar"));
         Assert.Contains("can't be clicked", host.Command("click Generate Button"));
         Run("frames 3");

@@ -20,8 +20,6 @@ public abstract class Play : IDisposable
     {
         Environment.SetEnvironmentVariable("HOME", folder);
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
-        Directory.CreateDirectory(Path.Combine(folder, "Documents"));
-        Directory.CreateDirectory(Path.Combine(folder, "Pictures"));
     }
 
     protected string Persistent => Path.Combine(folder, "persistent");

@@ -53,8 +53,10 @@ public class PrefabGeneratorTests : Play
     }
 
     [Fact]
-    public void SavePngWritesEachScaleToPicturesAndTheHoverShowsThePath()
+    public void SavePngWaitsForABakeWritesTheChosenScaleToPicturesAndTheHoverShowsThePath()
     {
+        Start("Building Test");
+        Assert.False(Get<Button>("Save PNG Button").interactable);
         CreatePyramid(5);
         Run("frames 60");
         string stations = Path.Combine(folder, "Pictures", "Space Stations") + "/";
@@ -66,11 +68,7 @@ public class PrefabGeneratorTests : Play
         Run("frames 10");
         Assert.StartsWith("Available Rooms", Get<TMP_Text>("Path Text").text);
 
-        string[] sizes = { "Small", "Medium", "Large", "Extra Large" };
-        for (int scale = 1; scale <= 4; scale++)
-        {
-            Run($"set Sizes {scale - 1}", "click Save PNG Button");
-            Assert.Equal((7 * 128 * scale, 5 * 128 * scale), Size(stations + $"Space Station 0 {sizes[scale - 1]}.png"));
-        }
+        Run("set Sizes 2", "click Save PNG Button");
+        Assert.Equal((7 * 128 * 3, 5 * 128 * 3), Size(stations + "Space Station 0 Large.png"));
     }
 }

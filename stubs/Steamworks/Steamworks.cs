@@ -41,12 +41,10 @@ namespace Facepunch.Steamworks
         };
 
         public static Client Instance { get; private set; }
-        public uint AppId { get; }
         public Achievements Achievements { get; } = new Achievements(gameAchievements);
 
         public Client(uint appId)
         {
-            AppId = appId;
             Instance = this;
         }
 

@@ -61,22 +61,8 @@ namespace TMPro
 
     public class TMP_InputField : Selectable
     {
-        public class OnChangeEvent : UnityEvent<string> { }
         string current = "";
-        public OnChangeEvent onValueChanged { get; } = new OnChangeEvent();
         public bool isFocused { get; internal set; }
-
-        public string text
-        {
-            get => current;
-            set
-            {
-                value ??= "";
-                if (value == current)
-                    return;
-                current = value;
-                onValueChanged.Invoke(value);
-            }
-        }
+        public string text { get => current; set => current = value ?? ""; }
     }
 }

@@ -25,10 +25,9 @@ namespace UnityEngine
     public class Display
     {
         public static Display[] displays = { new Display() };
-        internal bool active = true;
         public int systemWidth => Screen.width;
         public int systemHeight => Screen.height;
-        public void Activate(int width, int height, int refreshRate) => active = true;
+        public void Activate(int width, int height, int refreshRate) { }
     }
 
     public static class Time

@@ -34,7 +34,6 @@ namespace UnityEngine
             "down" => KeyCode.DownArrow,
             "left" => KeyCode.LeftArrow,
             "right" => KeyCode.RightArrow,
-            "escape" => KeyCode.Escape,
             _ => System.Enum.TryParse(name, true, out KeyCode k) ? k : KeyCode.None,
         };
     }

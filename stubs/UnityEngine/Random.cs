@@ -16,7 +16,6 @@ namespace UnityEngine
 
         public static State state { get => current; set => current = value; }
 
-        [Obsolete("Use Random.InitState")]
         public static int seed { get => current.s0; set => InitState(value); }
 
         public static void InitState(int seed) => current = Seeded(seed);

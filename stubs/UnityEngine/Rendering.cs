@@ -7,8 +7,8 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum TransparencySortMode { Default, Perspective, Orthographic }
-    public enum FilterMode { Point, Bilinear, Trilinear }
+    public enum TransparencySortMode { Orthographic }
+    public enum FilterMode { Point, Bilinear }
     public enum TextureFormat { RGBA32 = 4, ARGB32 = 5 }
 
     public class Camera : Behaviour
