@@ -53,8 +53,9 @@ public class Achievements : MonoBehaviour
             }
 
             // Replaces the default tracker. Fields absent from the JSON keep their default of
-            // false.
-            tracker = JsonUtility.FromJson<AchievementTracker>(constructor);
+            // false; an empty file keeps the all-false tracker.
+            if (!string.IsNullOrEmpty(constructor))
+                tracker = JsonUtility.FromJson<AchievementTracker>(constructor);
         }
         else
         {

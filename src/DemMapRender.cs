@@ -251,9 +251,10 @@ public class DemMapRender : MonoBehaviour
 
         MeshFilter floorFilter = floorRenderer.GetComponent<MeshFilter>();
         // A fresh Mesh is made on each render and assigned to the filter, so later writes through
-        // floorFilter.mesh reach this same object.
+        // floorFilter.mesh reach this same object. The previous render's mesh is destroyed.
         Mesh floor = new Mesh();
 
+        Destroy(floorFilter.mesh);
         floorFilter.mesh = floor;
         floor.Clear();
 
@@ -271,6 +272,7 @@ public class DemMapRender : MonoBehaviour
         MeshFilter wallFilter = wallsRenderer.GetComponent<MeshFilter>();
         Mesh mesh = new Mesh();
 
+        Destroy(wallFilter.mesh);
         wallFilter.mesh = mesh;
         mesh.Clear();
         int indexCount2 = 0;
@@ -284,6 +286,7 @@ public class DemMapRender : MonoBehaviour
         MeshFilter roomFilter = roomsRenderer.GetComponent<MeshFilter>();
         Mesh roomMesh = new Mesh();
 
+        Destroy(roomFilter.mesh);
         roomFilter.mesh = roomMesh;
         roomMesh.Clear();
         // index3 and vert3 are the running write positions in the room buffers. They advance only

@@ -142,10 +142,11 @@ public class SteamWorks : MonoBehaviour
         {
             StreamReader SR = File.OpenText(filePathName);
             // Only the first line is read, which matches the single line that every write in this
-            // class produces.
+            // class produces. An empty file keeps the all-false flags.
             constructor = SR.ReadLine();
             SR.Close();
-            steam = JsonUtility.FromJson<SteamAchieves>(constructor);
+            if (!string.IsNullOrEmpty(constructor))
+                steam = JsonUtility.FromJson<SteamAchieves>(constructor);
         }
         else
         {
