@@ -399,9 +399,9 @@ public class PresetsController : MonoBehaviour
             Preset prst;
             prst = JsonUtility.FromJson<Preset>(file);
 
-            // English shows each stored name as it is. German shows only names listed below. Any
-            // other preset, including ones the user saved, gets no option when German is on, so
-            // indices after it stop matching the file order.
+            // English shows each stored name as it is. German shows the names listed below by
+            // their German label and any other preset, such as one the user saved, by its stored
+            // name, so every file gets one option and the indices follow the file order.
             if (isEnglish.isOn)
             {
                 presetter.options.Add(new TMP_Dropdown.OptionData(prst.name));
@@ -459,9 +459,13 @@ public class PresetsController : MonoBehaviour
                 {
                     presetter.options.Add(new TMP_Dropdown.OptionData("Weltraumhotel"));
                 }
+                else
+                {
+                    presetter.options.Add(new TMP_Dropdown.OptionData(prst.name));
+                }
             }
-            // Selects the default preset. The index is the file's position, which only equals the
-            // option index when every earlier file added an option.
+            // Selects the default preset. The index is the file's position, which equals the option
+            // index because every file adds one option.
             if (prst.name == "Default" || prst.name == "Standard")
             {
                 presetter.value = i;
@@ -469,8 +473,8 @@ public class PresetsController : MonoBehaviour
         }
     }
     /// <summary>
-    /// Saves the current slider and toggle state under the name in the input field. It overwrites
-    /// any file with the same final name and then selects the last dropdown entry.
+    /// Saves the current slider and toggle state under the name in the input field, made unique
+    /// against the options and the files on disk, and then selects the last dropdown entry.
     /// </summary>
     public void savePresets()
     {
@@ -490,12 +494,12 @@ public class PresetsController : MonoBehaviour
             }
             
         }
-        // Each match adds a "+". The scan goes on from the next index with the longer name, so a
-        // name is only cleared of options found later in the list. For example, if "A+" comes
-        // before "A", typing "A" gives "A+", not "A++".
+        // Each match with an option or with a preset file on disk adds a "+", and the scan goes on
+        // with the longer name. The file check also catches an English built-in name typed while
+        // German labels are shown, and an "A+" listed before "A": typing "A" then gives "A++".
         for (int i = 0; i < presetter.options.Count; i++)
         {
-            if(presetName.text == presetter.options[i].text)
+            if(presetName.text == presetter.options[i].text || System.IO.File.Exists(path + presetName.text + ".pset"))
             {
                 presetName.text = presetName.text + "+";
             }
@@ -573,8 +577,8 @@ public class PresetsController : MonoBehaviour
         prst.shopsWeight = shopsWeight.isOn;
         #endregion
 
-        // File.CreateText replaces an existing file, so saving under a name used on disk
-        // overwrites it.
+        // The renaming above leaves no preset file of this name on disk, so File.CreateText
+        // overwrites none.
         System.IO.StreamWriter writer = System.IO.File.CreateText(path + prst.name + ".pset");
         writer.WriteLine(JsonUtility.ToJson(prst));
         writer.Close();
@@ -689,6 +693,10 @@ public class PresetsController : MonoBehaviour
                 {
                     presetter.options.Add(new TMP_Dropdown.OptionData("Weltraumhotel"));
                 }
+                else
+                {
+                    presetter.options.Add(new TMP_Dropdown.OptionData(prst.name));
+                }
             }
             if (prst.name == "Default" || prst.name == "Standard")
             {
@@ -768,7 +776,7 @@ public class PresetsController : MonoBehaviour
                 prst = temp;
                 continue;
             }
-            else if (presetter.captionText.text == "Werfthafen" && temp.name == "Shipyard")
+            else if (presetter.captionText.text == "Schiffswerft" && temp.name == "ShipYard")
             {
                 prst = temp;
                 continue;

@@ -146,6 +146,13 @@ public class GeneratorTests : Play
         Assert.False(File.Exists(Path.Combine(presets, "Big.pset")));
         Assert.DoesNotContain(Get<TMP_Dropdown>("Presets").options, o => o.text == "Big");
         Assert.Contains(Get<TMP_Dropdown>("Presets").options, o => o.text == "ShipYard");
+
+        // In German a built-in's English name is still taken, and its German label loads it.
+        File.WriteAllText(Path.Combine(presets, "ShipYard.pset"), "{\"name\":\"ShipYard\",\"corridors\":9}");
+        Run("set Language Selector off", "set Preset Name ShipYard", "click Save Preset Button");
+        Assert.True(File.Exists(Path.Combine(presets, "ShipYard+.pset")));
+        Run("set Presets Schiffswerft");
+        Assert.Equal(9, Get<Slider>("Corridors").value);
     }
 
     [Fact]
