@@ -180,7 +180,9 @@ public class ValueBalancer : MonoBehaviour
             }
             else if (lastType[i] != toggleNumberWeight[i].isOn)
             {
-                totalWeight += tempWeight;
+                // The slider still holds its count this frame, so its weight is the one its own
+                // "#" label showed, read as the conversion below reads it.
+                totalWeight += (sliderWeights[i].text == "#" || sliderWeights[i].text == "#10+") ? 10 : int.Parse(sliderWeights[i].text.Substring(1));
             }
             else
             {
@@ -188,8 +190,8 @@ public class ValueBalancer : MonoBehaviour
             }
         }
         // Example: 50 rooms, 10 taken by counts, weights 8 and 12 give ratio (50-10)/20 = 2, so
-        // weight 8 gets 16 rooms.
-        ratio = ((float)maxRooms - takenRooms) / (float)totalWeight;
+        // weight 8 gets 16 rooms. With no weight at all it divides by 1, so every share stays 0.
+        ratio = ((float)maxRooms - takenRooms) / (float)(totalWeight == 0 ? 1 : totalWeight);
 
         for (int i = 0; i < balanceSlider.Length; i++)
         {
