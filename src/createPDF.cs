@@ -82,6 +82,7 @@ public class createPDF : MonoBehaviour
         filePath += "Space Station " + stationSeed + " " + sizes.captionText.text + ".png";
         // Each map tile is 128 pixels. Example: 3x2 tiles at scale 2 gives 768x512 pixels.
         Texture2D newTex = new Texture2D(stationWidth * 128 * resMultiplier, stationHeight * 128 * resMultiplier, TextureFormat.ARGB32, false);
+        Destroy(newTex);
         newTex = new Texture2D(stationWidth * 128 * resMultiplier, stationHeight * 128 * resMultiplier, TextureFormat.ARGB32, false);
 
         Color[] floorPixels = new Color[stationWidth * 128 * (stationHeight * 128)];
@@ -155,6 +156,11 @@ public class createPDF : MonoBehaviour
         newTex.Apply();
         byte[] bytes = newTex.EncodeToPNG();
         System.IO.File.WriteAllBytes(filePath, bytes);
+        // The four textures are created per export, so they are destroyed once the file is written.
+        Destroy(floorTex);
+        Destroy(wallTex);
+        Destroy(roomTex);
+        Destroy(newTex);
         pathText.GetComponent<TMP_Text>().text = "Saved to: " + filePath;
         StartCoroutine(disableText());
     }
