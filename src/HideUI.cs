@@ -35,6 +35,9 @@ public class HideUI : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
+            // A slide still running from hover would go on moving the menu, so it stops here.
+            StopCoroutine("menuExtract");
+            StopCoroutine("menuRetract");
             if (escaped == false)
             {
                 // Escape snaps the menu straight to the open x of 740 with no animation, pinning

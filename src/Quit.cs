@@ -121,8 +121,8 @@ public class Quit : MonoBehaviour
         save.height = stationHeight;
         save.numberOfEdgeTiles = totalEdge;
         save.maxCorridors = maxCorridors;
-        // Stores the current generator state, not the one that was loaded.
-        save.state = UnityEngine.Random.state;
+        // Stores the generator state that was loaded, so the copy can pick up the same sequence.
+        save.state = savefile.state;
         save.roomsTiles = new int[stationHeight * stationWidth];
         save.connections = new int[stationHeight * stationWidth];
         save.rotations = new int[stationHeight * stationWidth];
