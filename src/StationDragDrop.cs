@@ -205,6 +205,17 @@ public class StationDragDrop : MonoBehaviour
                     }
                 }
             }
+
+            // A release over a side panel, the bottom band or the quit screen still ends the drag,
+            // so the picked tile is dropped and its image destroyed.
+            if (Input.GetMouseButtonUp(0) && dragging == true)
+            {
+                if (dragCor.isOn == false)
+                {
+                    tileDrop();
+                }
+                dragging = false;
+            }
         }
 
         //redo/undo
@@ -817,6 +828,10 @@ public class StationDragDrop : MonoBehaviour
     {
         readFromFile();
         getClickCoords();
+        // One cell a call, first across and then up or down, so a cursor that jumps or moves
+        // diagonally is followed through the cells between over the next frames.
+        xLocation = prevX + System.Math.Sign(xLocation - prevX);
+        yLocation = xLocation != prevX ? prevY : prevY + System.Math.Sign(yLocation - prevY);
         if (prevX != xLocation || prevY != yLocation)
         {
 

@@ -126,6 +126,17 @@ public class CreatorTests : Play
         Drag((1, 1), (3, 3));
         Assert.Equal((int)room.None, Room(1, 1));
         Assert.Equal((int)room.Landing, Room(3, 3));
+
+        // A tile let go over the right panel, off the station, is dropped there and its image goes.
+        Run(Over(3, 3), "press 0", "frames 1", "mouse 1800 500", "frames 1", "up 0", "frames 1");
+        Assert.Null(GameObject.Find("New Game Object"));
+        Assert.Equal((int)room.None, Room(3, 3));
+
+        // A corridor drawn by a cursor that jumps two cells and one row goes through the cells between.
+        Run("set Draw Corridors on", Over(3, 0), "press 0", "frames 1", Over(5, 1), "frames 3", "up 0", "frames 1");
+        Assert.Equal((int)connect.EW, Cell(Station().connections, 4, 0));
+        Assert.Equal((int)connect.NW, Cell(Station().connections, 5, 0));
+        Assert.Equal((int)connect.S, Cell(Station().connections, 5, 1));
     }
 
     [Fact]
