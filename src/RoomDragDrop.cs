@@ -592,8 +592,8 @@ public class RoomDragDrop : MonoBehaviour {
                 fixExits(row, col);
             }
             else if (r == 2) {
-                connections[row, col] = (int)connect.E;
-                currentCor = connect.E;
+                connections[row, col] = (int)connect.W;
+                currentCor = connect.W;
                 fixExits(row, col);
             }
         }

@@ -1159,8 +1159,8 @@ public class StationDragDrop : MonoBehaviour
             }
             else if (r == 2)
             {
-                connections[row, col] = (int)connect.E;
-                currentCor = (int)connect.E;
+                connections[row, col] = (int)connect.W;
+                currentCor = (int)connect.W;
                 fixExits(row, col);
             }
         }
