@@ -198,11 +198,10 @@ using TMPro;
         if (clickListX.Count > 0 && fogOfWar[clickListX[clickListX.Count - 1], clickListY[clickListY.Count - 1]] == 0)
         {
             int temp = (int)fowDistance.value;
-            // The limit is clamped to the grid edge, but k + 1 can still reach stationHeight
-            // itself.
-            if (clickListY[clickListY.Count - 1] + temp > stationHeight)
+            // The limit is clamped to the last row, so k + 1 stays inside the grid.
+            if (clickListY[clickListY.Count - 1] + temp > stationHeight - 1)
             {
-                temp = stationHeight;
+                temp = stationHeight - 1;
             }
             else
             {
@@ -259,9 +258,9 @@ using TMPro;
             }
 
             temp = (int)fowDistance.value;
-            if (clickListX[clickListX.Count - 1] + temp > stationWidth)
+            if (clickListX[clickListX.Count - 1] + temp > stationWidth - 1)
             {
-                temp = stationWidth;
+                temp = stationWidth - 1;
             }
             else
             {

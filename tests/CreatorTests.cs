@@ -249,6 +249,14 @@ public class CreatorTests : Play
         Assert.Equal(2, Cell(s.fogofwar, 2, 2));
         Assert.Equal(1, Cell(s.fogofwar, 3, 2));
         Assert.Equal(1, Cell(s.fogofwar, 1, 3));
+
+        // Corridors leading off the top and right edges reveal up to the edge.
+        Edit(5, 5, (3, 3, room.Corridor, connect.NE), (3, 4, room.Corridor, connect.NS), (4, 3, room.Corridor, connect.EW));
+        Start("Creator");
+        Run("frames 2", "mouse 1800 1000", "set Fog of War Style 1", "set Line of Sight 3");
+        Run(Over(3, 3), "press 0", "frames 1", "up 0");
+        s = Station();
+        Assert.Equal(new[] { 0, 2, 2 }, new[] { Cell(s.fogofwar, 3, 3), Cell(s.fogofwar, 3, 4), Cell(s.fogofwar, 4, 3) });
     }
 
     [Fact]
