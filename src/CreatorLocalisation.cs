@@ -93,8 +93,12 @@ public class CreatorLocalisation : MonoBehaviour
           file.Close();
         }
       // Replaces the default config with whatever the file holds. A file written by this class
-      // always contains the isEnglish field.
-      configs = JsonUtility.FromJson<config>(constructor);
+      // always contains the isEnglish field; an empty or cut-short one keeps the default, which
+      // changeLanguage below writes back.
+      try {
+        configs = JsonUtility.FromJson<config>(constructor) ?? configs;
+      } catch (ArgumentException) {
+      }
       } else {
       // On the first run the default (English) config is written out, so the file exists for later
       // saves.

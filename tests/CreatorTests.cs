@@ -273,6 +273,13 @@ public class CreatorTests : Play
         Run("frames 2");
         Assert.False(Get<Toggle>("Language Selector").isOn);
         Assert.Equal("Station Laden", Get<TMP_Text>("Load Station Text").text);
+
+        // A settings file cut short starts in English and is written anew.
+        File.WriteAllText(Path.Combine(Persistent, "config.ini"), "{\"isEngl");
+        Start("Creator");
+        Run("frames 2");
+        Assert.Equal("Load Station", Get<TMP_Text>("Load Station Text").text);
+        Assert.Contains("true", File.ReadAllText(Path.Combine(Persistent, "config.ini")));
     }
 
     [Fact]
