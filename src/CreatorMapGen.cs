@@ -328,7 +328,7 @@ public class CreatorMapGen : MonoBehaviour
         //don't let us grab more tiles than are available in the new station - only really protects against going smaller
         if (widthLength > roomType.GetLength(0))
         {
-            colStart = Mathf.Abs(rowX);
+            colStart += Mathf.Abs(rowX);
             widthLength = roomType.GetLength(0);
             rowX = 0;
         }
@@ -351,7 +351,7 @@ public class CreatorMapGen : MonoBehaviour
         //don't let us grab more tiles than are available in the new station - only really protects against going smaller
         if (heightLength > roomType.GetLength(1))
         {
-            rowStart = Mathf.Abs(colX);
+            rowStart += Mathf.Abs(colX);
             heightLength = roomType.GetLength(1);
             colX = 0;
         }

@@ -103,6 +103,14 @@ public class CreatorTests : Play
         Assert.Equal((int)connect.Empty, Cell(Station().connections, 2, 2));
         Run("click Clear Station");
         Assert.All(Station().roomsTiles, r => Assert.Equal((int)room.None, r));
+
+        // Shrinking below the occupied span keeps its middle part along either axis.
+        Edit(8, 8, (2, 4, room.Landing, connect.Empty), (7, 5, room.Bar, connect.Empty), (3, 2, room.Med, connect.Empty),
+            (4, 7, room.Mess, connect.Empty), (5, 3, room.Cargo, connect.Empty), (6, 6, room.Ops, connect.Empty));
+        Start("Creator");
+        Run("frames 2", "set Width Slider 4", "set Height Slider 4");
+        Assert.Equal((int)room.Cargo, Room(2, 0));
+        Assert.Equal((int)room.Ops, Room(3, 3));
     }
 
     [Fact]
