@@ -13,14 +13,14 @@ public class CreatorExpandUI : MonoBehaviour
     public GameObject military;
     public GameObject support;
     public GameObject civilian;
-    public float expansionV = 107f;
+    public float expansionV = 123f;
     public TMP_Text expandV;
     private bool expandedV = false;
     public GameObject[] second;
     public GameObject[] third;
     public GameObject[] fourth;
     public RawImage[] background;
-    public float expansionH = 128f;
+    public float expansionH = 83f;
     public TMP_Text expandH;
     public Button expandVButton;
     public Button expandHButton;
@@ -62,7 +62,7 @@ public class CreatorExpandUI : MonoBehaviour
         {
             expansionVertSlerp = Mathf.SmoothStep(0, expansionV, timer);
             // Outer panels move twice as far as inner ones to keep equal gaps, for example navy
-            // reaches -110 - 107*2 = -324.
+            // reaches -110 - 123*2 = -356.
             navy.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, -110 - expansionVertSlerp * 2, 0);
             military.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, -55 - expansionVertSlerp, 0);
             support.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, 55 + expansionVertSlerp, 0);
@@ -125,8 +125,8 @@ public class CreatorExpandUI : MonoBehaviour
                 second[a].GetComponent<RectTransform>().anchoredPosition = new Vector3(-716 + expansionHorSlerp, 175, 0);
                 third[a].GetComponent<RectTransform>().anchoredPosition = new Vector3(-671 + expansionHorSlerp * 2, 175, 0);
                 fourth[a].GetComponent<RectTransform>().anchoredPosition = new Vector3(-626 + expansionHorSlerp * 3, 175, 0);
-                // The background widens by three column steps; with expansionH 128 it goes from
-                // 263 to 647 wide.
+                // The background widens by three column steps; with expansionH 83 it goes from
+                // 263 to 512 wide.
                 background[a].rectTransform.sizeDelta = new Vector2(263 + expansionHorSlerp * 3, 178);
                 // Moving the centre by half the growth keeps the left edge fixed while the width
                 // grows.
@@ -153,7 +153,8 @@ public class CreatorExpandUI : MonoBehaviour
                 second[a].GetComponent<RectTransform>().anchoredPosition = new Vector3(-633 - expansionHorSlerp, 175, 0);
                 third[a].GetComponent<RectTransform>().anchoredPosition = new Vector3(-505 - expansionHorSlerp * 2, 175, 0);
                 fourth[a].GetComponent<RectTransform>().anchoredPosition = new Vector3(-377 - expansionHorSlerp * 3, 175, 0);
-                // 64 * 8 is 512, so with expansionH 128 this narrows to 128 wide.
+                // These start values are where expandOut ends with the default expansionH of 83
+                // (64 * 8 = 512 wide), so the background narrows back to 263 wide.
                 background[a].rectTransform.sizeDelta = new Vector2(64 * 8 - expansionHorSlerp * 3, 178);
                 background[a].GetComponent<RectTransform>().anchoredPosition = new Vector3(-569f - expansionHorSlerp * 3 / 2, 200f, 0);
             }
