@@ -296,9 +296,11 @@ public class CreatorMapRenderer : MonoBehaviour
         var Plan_TriList = new int[numberOfQuads * 6];
         
         MeshFilter PlanfilterComp = planRenderer.GetComponent<MeshFilter>(); 
-        // The new mesh is assigned before it is filled. The .mesh reads near the end of this
-        // method therefore return these same Mesh objects, and the UVs land on the meshes built
-        // here.
+        // Each layer's previous mesh is destroyed as its new one is assigned, so re-rendering does
+        // not pile up meshes. The new mesh is assigned before it is filled. The .mesh reads near
+        // the end of this method therefore return these same Mesh objects, and the UVs land on the
+        // meshes built here.
+        Destroy(PlanfilterComp.mesh);
         PlanfilterComp.mesh = PlanMesh;
         PlanMesh.Clear();
 
@@ -311,6 +313,7 @@ public class CreatorMapRenderer : MonoBehaviour
         
         MeshFilter FloorfilterComp = floorRenderer.GetComponent<MeshFilter>();
         var FloorMesh = new Mesh();
+        Destroy(FloorfilterComp.mesh);
         FloorfilterComp.mesh = FloorMesh;
         FloorMesh.Clear();
         
@@ -323,6 +326,7 @@ public class CreatorMapRenderer : MonoBehaviour
         
         MeshFilter WallfilterComp = wallsRenderer.GetComponent<MeshFilter>();
         var WallMesh = new Mesh();
+        Destroy(WallfilterComp.mesh);
         WallfilterComp.mesh = WallMesh;
         WallMesh.Clear();
         
@@ -335,6 +339,7 @@ public class CreatorMapRenderer : MonoBehaviour
         
         MeshFilter RoomfilterComp = roomsRenderer.GetComponent<MeshFilter>();
         var RoomMesh = new Mesh();
+        Destroy(RoomfilterComp.mesh);
         RoomfilterComp.mesh = RoomMesh;
         RoomMesh.Clear();
 
@@ -347,6 +352,7 @@ public class CreatorMapRenderer : MonoBehaviour
         
         MeshFilter GridfilterComp = gridRenderer.GetComponent<MeshFilter>();
         var GridMesh = new Mesh();
+        Destroy(GridfilterComp.mesh);
         GridfilterComp.mesh = GridMesh;
         GridMesh.Clear();
         
@@ -359,6 +365,7 @@ public class CreatorMapRenderer : MonoBehaviour
         
         MeshFilter FogofWarfilterComp = fowRenderer.GetComponent<MeshFilter>();
         var FogofWarMesh = new Mesh();
+        Destroy(FogofWarfilterComp.mesh);
         FogofWarfilterComp.mesh = FogofWarMesh;
         FogofWarMesh.Clear();
         
@@ -371,6 +378,7 @@ public class CreatorMapRenderer : MonoBehaviour
         
         MeshFilter LabelfilterComp = labels.GetComponent<MeshFilter>();
         var LabelMesh = new Mesh();
+        Destroy(LabelfilterComp.mesh);
         LabelfilterComp.mesh = LabelMesh;
         LabelMesh.Clear();
 
