@@ -103,6 +103,14 @@ public class CreatorTests : Play
         Assert.Equal((int)connect.Empty, Cell(Station().connections, 2, 2));
         Run("click Clear Station");
         Assert.All(Station().roomsTiles, r => Assert.Equal((int)room.None, r));
+
+        // Shrinking below the occupied span keeps its middle part along either axis.
+        Edit(8, 8, (2, 4, room.Landing, connect.Empty), (7, 5, room.Bar, connect.Empty), (3, 2, room.Med, connect.Empty),
+            (4, 7, room.Mess, connect.Empty), (5, 3, room.Cargo, connect.Empty), (6, 6, room.Ops, connect.Empty));
+        Start("Creator");
+        Run("frames 2", "set Width Slider 4", "set Height Slider 4");
+        Assert.Equal((int)room.Cargo, Room(2, 0));
+        Assert.Equal((int)room.Ops, Room(3, 3));
     }
 
     [Fact]
@@ -126,6 +134,17 @@ public class CreatorTests : Play
         Drag((1, 1), (3, 3));
         Assert.Equal((int)room.None, Room(1, 1));
         Assert.Equal((int)room.Landing, Room(3, 3));
+
+        // A tile let go over the right panel, off the station, is dropped there and its image goes.
+        Run(Over(3, 3), "press 0", "frames 1", "mouse 1800 500", "frames 1", "up 0", "frames 1");
+        Assert.Null(GameObject.Find("New Game Object"));
+        Assert.Equal((int)room.None, Room(3, 3));
+
+        // A corridor drawn by a cursor that jumps two cells and one row goes through the cells between.
+        Run("set Draw Corridors on", Over(3, 0), "press 0", "frames 1", Over(5, 1), "frames 3", "up 0", "frames 1");
+        Assert.Equal((int)connect.EW, Cell(Station().connections, 4, 0));
+        Assert.Equal((int)connect.NW, Cell(Station().connections, 5, 0));
+        Assert.Equal((int)connect.S, Cell(Station().connections, 5, 1));
     }
 
     [Fact]
@@ -238,6 +257,14 @@ public class CreatorTests : Play
         Assert.Equal(2, Cell(s.fogofwar, 2, 2));
         Assert.Equal(1, Cell(s.fogofwar, 3, 2));
         Assert.Equal(1, Cell(s.fogofwar, 1, 3));
+
+        // Corridors leading off the top and right edges reveal up to the edge.
+        Edit(5, 5, (3, 3, room.Corridor, connect.NE), (3, 4, room.Corridor, connect.NS), (4, 3, room.Corridor, connect.EW));
+        Start("Creator");
+        Run("frames 2", "mouse 1800 1000", "set Fog of War Style 1", "set Line of Sight 3");
+        Run(Over(3, 3), "press 0", "frames 1", "up 0");
+        s = Station();
+        Assert.Equal(new[] { 0, 2, 2 }, new[] { Cell(s.fogofwar, 3, 3), Cell(s.fogofwar, 3, 4), Cell(s.fogofwar, 4, 3) });
     }
 
     [Fact]
@@ -254,6 +281,13 @@ public class CreatorTests : Play
         Run("frames 2");
         Assert.False(Get<Toggle>("Language Selector").isOn);
         Assert.Equal("Station Laden", Get<TMP_Text>("Load Station Text").text);
+
+        // A settings file cut short starts in English and is written anew.
+        File.WriteAllText(Path.Combine(Persistent, "config.ini"), "{\"isEngl");
+        Start("Creator");
+        Run("frames 2");
+        Assert.Equal("Load Station", Get<TMP_Text>("Load Station Text").text);
+        Assert.Contains("true", File.ReadAllText(Path.Combine(Persistent, "config.ini")));
     }
 
     [Fact]
