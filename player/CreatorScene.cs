@@ -184,8 +184,6 @@ public static class CreatorScene
 
         GameObject palette = Build.Object("Palette", ui);
         var expand = Build.Add<CreatorExpandUI>("Expand UI", ui);
-        // The distances that CreatorExpandUI's fixed start positions fit.
-        (expand.expansionV, expand.expansionH) = (123, 83);
         var panels = new GameObject[5];
         var items = new RawImage[5][];
         var titles = new TMP_Text[5];

@@ -401,8 +401,15 @@ public class Localisation : MonoBehaviour
                 stream.Close();
             }
             // FromJson replaces configs entirely, so any field missing from the file takes its
-            // type default, which for isEnglish is false, not the true the constructor sets.
-            configs = JsonUtility.FromJson<config>(constructor);
+            // type default, which for isEnglish is false, not the true the constructor sets. An
+            // empty or cut-short file keeps the default, which changeLanguage below writes back.
+            try
+            {
+                configs = JsonUtility.FromJson<config>(constructor) ?? configs;
+            }
+            catch (System.ArgumentException)
+            {
+            }
         }
         else
         {

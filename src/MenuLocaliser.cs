@@ -47,7 +47,14 @@ public class MenuLocaliser : MonoBehaviour
                 constructor = sR.ReadLine();
                 sR.Close();
             }
-            configs = JsonUtility.FromJson<config>(constructor);
+            // An empty or cut-short file keeps the default, which changeLanguage below writes back.
+            try
+            {
+                configs = JsonUtility.FromJson<config>(constructor) ?? configs;
+            }
+            catch (System.ArgumentException)
+            {
+            }
         }
         else
         {

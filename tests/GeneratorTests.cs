@@ -172,5 +172,11 @@ public class GeneratorTests : Play
         Run("frames 1");
         Assert.Equal("Zufällig", Get<TMP_Dropdown>("Station Type").captionText.text);
         Assert.Equal("Raster Aus", Get<TMP_Dropdown>("Grid").captionText.text);
+
+        // An empty settings file starts in English and is written anew.
+        File.WriteAllText(config, "");
+        Start("Building Test");
+        Run("frames 1");
+        Assert.Equal("{\"isEnglish\":true}", File.ReadAllText(config).Trim());
     }
 }

@@ -64,6 +64,11 @@ public class MenuTests : Play
 
         Start("Menu");
         Assert.Equal("NEUBAU", GameObject.all.First(g => g.name == "Create Text").GetComponent<TMP_Text>().text);
+
+        // A settings file cut short starts in English and is written anew.
+        File.WriteAllText(Path.Combine(Persistent, "config.ini"), "{\"isEngl");
+        Start("Menu");
+        Assert.Equal("{\"isEnglish\":true}", File.ReadAllText(Path.Combine(Persistent, "config.ini")).Trim());
     }
 
     [Fact]
