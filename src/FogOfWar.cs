@@ -161,9 +161,8 @@ public class FogOfWar : MonoBehaviour
         {
             yLocation = Mathf.FloorToInt(clickLocation.y / 1.28f + (stationHeight / 2)+0.5f);
         }
-        // Index 0 is rejected as well as any index past the far side, so clicks in row 0 and
-        // column 0 never register.
-        if (xLocation < stationWidth && xLocation > 0 && yLocation < stationHeight && yLocation > 0)
+        // Clicks outside the station's grid are ignored.
+        if (xLocation < stationWidth && xLocation >= 0 && yLocation < stationHeight && yLocation >= 0)
         {
             if (roomType[xLocation, yLocation] != 100)
             {
@@ -195,11 +194,10 @@ public class FogOfWar : MonoBehaviour
                 int distance = (int)fowDistance.value;
 
                 //Limits the reach to the station bounds
-                if (clickListY[clickListY.Count - 1] + distance > stationHeight)
+                if (clickListY[clickListY.Count - 1] + distance > stationHeight - 1)
                 {
-                    // The end is clamped to the station height. The loop writes to j+1, so on the
-                    // last row this can go past the array's edge.
-                    distance = stationHeight;
+                    // The end is clamped to the last row, as the loop writes to j+1.
+                    distance = stationHeight - 1;
                 }
                 else
                 {
@@ -274,9 +272,9 @@ public class FogOfWar : MonoBehaviour
                 }
                 distance = (int)fowDistance.value;
                 //Limits the reach to the station bounds
-                if (clickListX[clickListX.Count - 1] + distance > stationWidth)
+                if (clickListX[clickListX.Count - 1] + distance > stationWidth - 1)
                 {
-                    distance = stationWidth;
+                    distance = stationWidth - 1;
                 }
                 else
                 {
