@@ -179,7 +179,9 @@ public class MapGen : MonoBehaviour
         freeRow.Clear();
         Destroy(GameObject.Find("SpaceStation"));
         stationWidth = Mathf.RoundToInt(setMinMaxWidth.value);
-        stationHeight = Mathf.RoundToInt(setMinMaxHeight.value);
+        // The diamond is as high as it is wide; its height slider is hidden and follows the width
+        // only from the settings panel's next update.
+        stationHeight = stationType.value == 4 ? stationWidth : Mathf.RoundToInt(setMinMaxHeight.value);
         roomType = new int[stationWidth, stationHeight];
         connections = new int[stationWidth, stationHeight];
         roomRotations = new int[stationWidth, stationHeight];
@@ -722,17 +724,6 @@ public class MapGen : MonoBehaviour
 
                 }
             }
-            // The count is rebuilt on every pass. It counts the free tiles whose exit code is not
-            // a single direction, that is, tiles that are not dead ends.
-            maxCorridors = 0;
-            for (int k = 0; k < freeCol.Count; k++)
-            {
-                if (connections[freeRow[k], freeCol[k]] != (int)connect.N && connections[freeRow[k], freeCol[k]] != (int)connect.E && connections[freeRow[k], freeCol[k]] != (int)connect.S && connections[freeRow[k], freeCol[k]] != (int)connect.W)
-                {
-                    maxCorridors++;
-                }
-            }
-            
         }
         // For the spindle, the middle row (two middle rows for an even width) is also linked to
         // every station neighbour. This adds a through-spine on top of the tree.
@@ -803,6 +794,16 @@ public class MapGen : MonoBehaviour
                         addExit((stationWidth / 2), col, 0);
                     }
                 }
+            }
+        }
+        // Counted once every exit is in, the spine's too. It counts the free tiles whose exit code
+        // is not a single direction, that is, tiles that are not dead ends.
+        maxCorridors = 0;
+        for (int k = 0; k < freeCol.Count; k++)
+        {
+            if (connections[freeRow[k], freeCol[k]] != (int)connect.N && connections[freeRow[k], freeCol[k]] != (int)connect.E && connections[freeRow[k], freeCol[k]] != (int)connect.S && connections[freeRow[k], freeCol[k]] != (int)connect.W)
+            {
+                maxCorridors++;
             }
         }
     }

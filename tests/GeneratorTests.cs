@@ -50,6 +50,11 @@ public class GeneratorTests : Play
         }
         Assert.Contains("FormatException", errors.ToString());
         Assert.Equal(seven, Station().roomsTiles);
+
+        // A diamond is as high as it is wide, whatever the hidden height slider held.
+        Run("set Width 30", "set Height 10", "frames 3", "set Station Type Diamond", "frames 1");
+        MapGen.SaveFile map = JsonUtility.FromJson<MapGen.SaveFile>(PlayerPrefs.GetString("MapGen"));
+        Assert.Equal((32, 32), (map.width, map.height));
     }
 
     [Fact]
