@@ -336,6 +336,10 @@ public class RoomGen : MonoBehaviour
                 // the outline. A pick that is no longer Unreserved is skipped without counting
                 // toward the total.
                 findEdgeTiles(room.Unreserved.GetHashCode());
+                if (edgeCol.Count == 0)
+                {
+                    break;
+                }
                 int pos = Random.Range(0, edgeCol.Count);
                 row = edgeRow[pos];
                 col = edgeCol[pos];
@@ -552,7 +556,7 @@ public class RoomGen : MonoBehaviour
                 // Landing pads start on the first edge tile that touches a None tile. None marks
                 // cells outside the station, so this puts the pad on the outer hull. If no edge
                 // tile touches None, row and col keep their last values.
-                if (roomName == room.Landing.GetHashCode())
+                if (roomName == room.Landing.GetHashCode() && edgeCol.Count > 0)
                 {
                     for (int i = 0; i < edgeCol.Count; i++)
                     {
@@ -832,43 +836,39 @@ public class RoomGen : MonoBehaviour
         //Engineering 
         if (groupENGINEERING.isOn)
         {
-
-            // The engineering sector is reserved and filled using the militaryRooms value. When
-            // both MILITARY and ENGINEERING grouping are on, military rooms left unplaced can land
-            // on tiles that were reserved for engineering.
-            groupSector(room.militaryRooms.GetHashCode(), numberEngineering + numberHydroponics + numberPowergen + numberResearch);
+            groupSector(room.engineeringRooms.GetHashCode(), numberEngineering + numberHydroponics + numberPowergen + numberResearch);
             if (groupEngineering.isOn)
             {
-                groupRoom(room.militaryRooms.GetHashCode(), room.Engineering.GetHashCode(), numberEngineering);
+                groupRoom(room.engineeringRooms.GetHashCode(), room.Engineering.GetHashCode(), numberEngineering);
             }
             if (groupHydroponics.isOn)
             {
-                groupRoom(room.militaryRooms.GetHashCode(), room.Hydroponics.GetHashCode(), numberHydroponics);
+                groupRoom(room.engineeringRooms.GetHashCode(), room.Hydroponics.GetHashCode(), numberHydroponics);
             }
             if (groupPower.isOn)
             {
-                groupRoom(room.militaryRooms.GetHashCode(), room.Power.GetHashCode(), numberPowergen);
+                groupRoom(room.engineeringRooms.GetHashCode(), room.Power.GetHashCode(), numberPowergen);
             }
             if (groupResearch.isOn)
             {
-                groupRoom(room.militaryRooms.GetHashCode(), room.Research.GetHashCode(), numberResearch);
+                groupRoom(room.engineeringRooms.GetHashCode(), room.Research.GetHashCode(), numberResearch);
             }
 
             if (groupEngineering.isOn == false)
             {
-                addRoomByNumber(room.militaryRooms.GetHashCode(), room.Engineering.GetHashCode(), numberEngineering);
+                addRoomByNumber(room.engineeringRooms.GetHashCode(), room.Engineering.GetHashCode(), numberEngineering);
             }
             if (groupHydroponics.isOn == false)
             {
-                addRoomByNumber(room.militaryRooms.GetHashCode(), room.Hydroponics.GetHashCode(), numberHydroponics);
+                addRoomByNumber(room.engineeringRooms.GetHashCode(), room.Hydroponics.GetHashCode(), numberHydroponics);
             }
             if (groupPower.isOn == false)
             {
-                addRoomByNumber(room.militaryRooms.GetHashCode(), room.Power.GetHashCode(), numberPowergen);
+                addRoomByNumber(room.engineeringRooms.GetHashCode(), room.Power.GetHashCode(), numberPowergen);
             }
             if (groupResearch.isOn == false)
             {
-                addRoomByNumber(room.militaryRooms.GetHashCode(), room.Research.GetHashCode(), numberResearch);
+                addRoomByNumber(room.engineeringRooms.GetHashCode(), room.Research.GetHashCode(), numberResearch);
             }
         }
 
@@ -1240,7 +1240,7 @@ public class RoomGen : MonoBehaviour
     void addRoomByNumber(int sector, int roomToAdd, int numberOfRooms)
     {
         int i = 0;
-        while (numberOfRooms > 0 && randomCol.Count > 0)
+        while (numberOfRooms > 0 && i < randomCol.Count)
         {
             if (roomType[randomRow[i], randomCol[i]] != sector)
             {
@@ -1259,11 +1259,9 @@ public class RoomGen : MonoBehaviour
             else if (roomType[randomRow[i], randomCol[i]] == sector)
             {
                 roomType[randomRow[i], randomCol[i]] = roomToAdd;
+                removeCoords(ref freeRow, ref freeCol, randomRow[i], randomCol[i]);
                 randomCol.RemoveAt(i);
                 randomRow.RemoveAt(i);
-                // row and col here are the shared cursor fields, not the tile that was just
-                // assigned.
-                removeCoords(ref freeRow, ref freeCol, row, col);
                 numberOfRooms--;
             }
         }

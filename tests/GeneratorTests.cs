@@ -61,7 +61,17 @@ public class GeneratorTests : Play
     public void RoomSlidersAsCountsAndGroupTogglesRefurnishTheStation()
     {
         Start("Building Test");
-        Run("frames 3", "set Control Level 2", "set Corridors Weighted off", "frames 1", "set Corridors 10", "frames 3");
+        // A station shrunk below the rooms counted for the larger one is still furnished, with its
+        // landing pads scattered and within the navy sector.
+        Run("frames 3", "set Control Level 2");
+        foreach (string navy in new[] { "off", "on" })
+        {
+            Run($"set Navy Sector {navy}", "set Width 40", "set Height 40", "frames 3", "set Width 5", "set Height 5", "frames 5");
+            Assert.True(Station().width <= 7);
+            Assert.Equal("Available Rooms: " + Station().roomsTiles.Count(t => t != 100), Get<TMP_Text>("Path Text").text);
+        }
+
+        Run("set Navy Sector off", "set Width 16", "set Height 16", "frames 3", "set Corridors Weighted off", "frames 1", "set Corridors 10", "frames 3");
         int tiles = Station().roomsTiles.Count(t => t != 100);
         Assert.Equal("Available Rooms: " + tiles, Get<TMP_Text>("Path Text").text);
         Assert.Equal(10, Count(105));
@@ -72,6 +82,10 @@ public class GeneratorTests : Play
         Assert.NotEqual(before, PlayerPrefs.GetString("SpaceStation"));
         Assert.Equal(10, Count(105));
         Assert.Equal(Get<TMP_Text>("Bar Count").text, Count(113).ToString());
+        // The saved free tiles are the ones no room took.
+        MapRender.SaveFile st = Station();
+        Assert.Equal(Count(102), st.freeCol.Count);
+        Assert.All(st.freeCol.Select((c, k) => st.roomsTiles[st.freeRow[k] * st.height + c]), t => Assert.Equal(102, t));
     }
 
     [Fact]
