@@ -259,6 +259,7 @@ public class MapRender : MonoBehaviour {
 
         MeshFilter meshFilter1 = floorRenderer.GetComponent<MeshFilter>();
         Mesh mesh1 = new Mesh();
+        Destroy(meshFilter1.mesh);
         meshFilter1.mesh = mesh1;
         mesh1.Clear();
 
@@ -275,6 +276,7 @@ public class MapRender : MonoBehaviour {
 
         MeshFilter meshFilter2 = wallsRenderer.GetComponent<MeshFilter>();
         Mesh mesh2 = new Mesh();
+        Destroy(meshFilter2.mesh);
         meshFilter2.mesh = mesh2;
         mesh2.Clear();
 
@@ -288,6 +290,7 @@ public class MapRender : MonoBehaviour {
 
         MeshFilter meshFilter3 = roomsRenderer.GetComponent<MeshFilter>();
         Mesh mesh3 = new Mesh();
+        Destroy(meshFilter3.mesh);
         meshFilter3.mesh = mesh3;
         mesh3.Clear();
 
@@ -301,6 +304,7 @@ public class MapRender : MonoBehaviour {
 
         MeshFilter meshFilter4 = gridRenderer.GetComponent<MeshFilter>();
         Mesh mesh4 = new Mesh();
+        Destroy(meshFilter4.mesh);
         meshFilter4.mesh = mesh4;
         mesh4.Clear();
 
@@ -314,6 +318,7 @@ public class MapRender : MonoBehaviour {
 
         MeshFilter meshFilter5 = fowRenderer.GetComponent<MeshFilter>();
         Mesh mesh5 = new Mesh();
+        Destroy(meshFilter5.mesh);
         meshFilter5.mesh = mesh5;
         mesh5.Clear();
 
@@ -327,6 +332,7 @@ public class MapRender : MonoBehaviour {
 
         MeshFilter meshFilter6 = labels.GetComponent<MeshFilter>();
         Mesh mesh6 = new Mesh();
+        Destroy(meshFilter6.mesh);
         meshFilter6.mesh = mesh6;
         mesh6.Clear();
 
