@@ -719,7 +719,7 @@ public class StationGenRefactored : MonoBehaviour {
 						// Odd width: distance is measured from the centre tile. The -.5 lets tiles
 						// whose centres lie up to half a tile past the radius count as inside.
 						distanceFromCenter = Mathf.Sqrt(Mathf.Abs(row - center) * Mathf.Abs(row - center) + Mathf.Abs(col - center) * Mathf.Abs(col - center));
-						if (distanceFromCenter - .5f <= center && distanceFromCenter >= innerDiameter.value / 2f) 
+						if (distanceFromCenter - .5f <= center && distanceFromCenter >= innerDiameter.value) 
 						{
 							roomType[row,col] = (int)room.Unreserved;
 							freeRow.Add(row);
@@ -1217,10 +1217,10 @@ public class StationGenRefactored : MonoBehaviour {
 						roomType[row,col] = (int)room.Corridor;
 						removeCoords(ref freeRow, ref freeCol, row, col);
 					}
-					else if (directionIsSafe(exits[pickEdge],row,col,(int)connect.N, connections) && 
-						directionIsSafe(exits[pickEdge],row,col,(int)connect.E, connections) && 
-						directionIsSafe(exits[pickEdge],row,col,(int)connect.S, connections) && 
-						directionIsSafe(exits[pickEdge],row,col,(int)connect.W, connections) && 
+					else if ((directionIsSafe(exits[pickEdge],row,col,(int)connect.N, connections) || 
+						directionIsSafe(exits[pickEdge],row,col,(int)connect.E, connections) || 
+						directionIsSafe(exits[pickEdge],row,col,(int)connect.S, connections) || 
+						directionIsSafe(exits[pickEdge],row,col,(int)connect.W, connections)) && 
 						!directionIsSafe(exits[pickEdge],row,col,(int)room.Landing, roomType)) {
 
 						moveDirection(exits[pickEdge]);
@@ -1355,7 +1355,7 @@ public class StationGenRefactored : MonoBehaviour {
 						delCounter++;
 					}
 				}
-				if (delCounter % 7 == 6) {
+				if (delCounter % 7 == 3) {
 					// delete numbers quarters
 					if (numberQuarters > 0) {
 						numberQuarters--;
