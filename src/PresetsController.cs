@@ -577,8 +577,8 @@ public class PresetsController : MonoBehaviour
         prst.shopsWeight = shopsWeight.isOn;
         #endregion
 
-        // The renaming above leaves no preset file of this name on disk, so File.CreateText
-        // overwrites none.
+        // The renaming above steps past names that an option or a preset file already holds, so
+        // File.CreateText does not overwrite those it checked.
         System.IO.StreamWriter writer = System.IO.File.CreateText(path + prst.name + ".pset");
         writer.WriteLine(JsonUtility.ToJson(prst));
         writer.Close();
