@@ -462,77 +462,77 @@ public class StationDragDrop : MonoBehaviour
                 roomImg.texture = alienLightCor;
             }
             //place corridor picture
-            if (currentCor == 0)
+            if (currentCor == (int)connect.N)
             {
                 xPos = 0;
                 yPos = 1;
             }
-            if (currentCor == 1)
+            if (currentCor == (int)connect.E)
             {
                 xPos = 3;
                 yPos = 6;
             }
-            if (currentCor == 2)
+            if (currentCor == (int)connect.S)
             {
                 xPos = 0;
                 yPos = 3;
             }
-            if (currentCor == 3)
+            if (currentCor == (int)connect.W)
             {
                 xPos = 5;
                 yPos = 6;
             }
-            if (currentCor == 4)
+            if (currentCor == (int)connect.NE)
             {
                 xPos = 0;
                 yPos = 4;
             }
-            if (currentCor == 7)
+            if (currentCor == (int)connect.NW)
             {
                 xPos = 2;
                 yPos = 4;
             }
-            if (currentCor == 5)
+            if (currentCor == (int)connect.SE)
             {
                 xPos = 0;
                 yPos = 6;
             }
-            if (currentCor == 6)
+            if (currentCor == (int)connect.SW)
             {
                 xPos = 2;
                 yPos = 6;
             }
-            if (currentCor == 8)
+            if (currentCor == (int)connect.NS)
             {
                 xPos = 0;
                 yPos = 2;
             }
-            if (currentCor == 9)
+            if (currentCor == (int)connect.EW)
             {
                 xPos = 4;
                 yPos = 6;
             }
-            if (currentCor == 11)
+            if (currentCor == (int)connect.NES)
             {
                 xPos = 0;
                 yPos = 5;
             }
-            if (currentCor == 12)
+            if (currentCor == (int)connect.ESW)
             {
                 xPos = 1;
                 yPos = 6;
             }
-            if (currentCor == 13)
+            if (currentCor == (int)connect.SWN)
             {
                 xPos = 2;
                 yPos = 5;
             }
-            if (currentCor == 10)
+            if (currentCor == (int)connect.WNE)
             {
                 xPos = 1;
                 yPos = 4;
             }
-            if (currentCor == 14)
+            if (currentCor == (int)connect.NESW)
             {
                 xPos = 1;
                 yPos = 5;
@@ -574,38 +574,38 @@ public class StationDragDrop : MonoBehaviour
         // Rotation codes 1 to 4 turn the copy clockwise by 0, 90, 180 and 270 degrees, since a
         // negative z angle is clockwise on screen. Codes 5 to 8 apply the same turns and then
         // negate the y scale, which mirrors the image.
-        if (currentRot == 1) { }
+        if (currentRot == (int)rotations.None) { }
 
-        else if (currentRot == 2)
+        else if (currentRot == (int)rotations.Ninety)
         {
             roomDragCopy.transform.Rotate(new Vector3(0, 0, -90));
         }
-        else if (currentRot == 3)
+        else if (currentRot == (int)rotations.OneEighty)
         {
             roomDragCopy.transform.Rotate(new Vector3(0, 0, -180));
         }
-        else if (currentRot == 4)
+        else if (currentRot == (int)rotations.TwoSeventy)
         {
             roomDragCopy.transform.Rotate(new Vector3(0, 0, -270));
         }
-        else if (currentRot == 5)
+        else if (currentRot == (int)rotations.FlipH)
         {
             // The flip is applied after any rotation, so it mirrors along the copy's own rotated y
             // axis.
             roomDragCopy.transform.localScale = new Vector3(roomDragCopy.transform.localScale.x, roomDragCopy.transform.localScale.y * -1, roomDragCopy.transform.localScale.z);
         }
-        else if (currentRot == 6)
+        else if (currentRot == (int)rotations.FlipHrot90)
         {
             roomDragCopy.transform.Rotate(new Vector3(0, 0, -90));
             roomDragCopy.transform.localScale = new Vector3(roomDragCopy.transform.localScale.x, roomDragCopy.transform.localScale.y * -1, roomDragCopy.transform.localScale.z);
         }
-        else if (currentRot == 7)
+        else if (currentRot == (int)rotations.FlipHrot180)
         {
             roomDragCopy.transform.Rotate(new Vector3(0, 0, -180));
             roomDragCopy.transform.localScale = new Vector3(roomDragCopy.transform.localScale.x, roomDragCopy.transform.localScale.y * -1, roomDragCopy.transform.localScale.z);
         }
 
-        else if (currentRot == 8)
+        else if (currentRot == (int)rotations.FlipHrot270)
         {
             roomDragCopy.transform.Rotate(new Vector3(0, 0, -270));
             roomDragCopy.transform.localScale = new Vector3(roomDragCopy.transform.localScale.x, roomDragCopy.transform.localScale.y * -1, roomDragCopy.transform.localScale.z);
