@@ -1002,46 +1002,45 @@ public class CreatorMapGen : MonoBehaviour
 
     /// <summary>
     /// When a neighbour already has an exit pointing at this tile, the matching exit is added here
-    /// so both sides agree. The numeric lists are connect values: for example, the east neighbour
-    /// is checked for a W component, which is W, SW, NW, EW, WNE, ESW, SWN or NESW, that is 3, 6,
-    /// 7, 9, 10, 12, 13 or 14.
+    /// so both sides agree. For example, the east neighbour is checked for a W component, which is
+    /// W, SW, NW, EW, WNE, ESW, SWN or NESW.
     /// </summary>
     private void addNESWCors(int row, int col)
     {
         if (row == 0)
         {
-            if (connectionsCurrent[row + 1, col] == 3 || connectionsCurrent[row + 1, col] == 7 ||
-                connectionsCurrent[row + 1, col] == 6 || connectionsCurrent[row + 1, col] == 9 ||
-                connectionsCurrent[row + 1, col] == 10 || connectionsCurrent[row + 1, col] == 12 ||
-                connectionsCurrent[row + 1, col] == 13 || connectionsCurrent[row + 1, col] == 14)
+            if (connectionsCurrent[row + 1, col] == (int) connect.W || connectionsCurrent[row + 1, col] == (int) connect.NW ||
+                connectionsCurrent[row + 1, col] == (int) connect.SW || connectionsCurrent[row + 1, col] == (int) connect.EW ||
+                connectionsCurrent[row + 1, col] == (int) connect.WNE || connectionsCurrent[row + 1, col] == (int) connect.ESW ||
+                connectionsCurrent[row + 1, col] == (int) connect.SWN || connectionsCurrent[row + 1, col] == (int) connect.NESW)
             {
                 addExit(row, col, 1);
             }
         }
         else if (row == savecurrent.width - 1)
         {
-            if (connectionsCurrent[row - 1, col] == 1 || connectionsCurrent[row - 1, col] == 4 ||
-                connectionsCurrent[row - 1, col] == 5 || connectionsCurrent[row - 1, col] == 9 ||
-                connectionsCurrent[row - 1, col] == 11 || connectionsCurrent[row - 1, col] == 12 ||
-                connectionsCurrent[row - 1, col] == 10 || connectionsCurrent[row - 1, col] == 14)
+            if (connectionsCurrent[row - 1, col] == (int) connect.E || connectionsCurrent[row - 1, col] == (int) connect.NE ||
+                connectionsCurrent[row - 1, col] == (int) connect.SE || connectionsCurrent[row - 1, col] == (int) connect.EW ||
+                connectionsCurrent[row - 1, col] == (int) connect.NES || connectionsCurrent[row - 1, col] == (int) connect.ESW ||
+                connectionsCurrent[row - 1, col] == (int) connect.WNE || connectionsCurrent[row - 1, col] == (int) connect.NESW)
             {
                 addExit(row, col, 3);
             }
         }
         else if (row > 0 && row < savecurrent.width - 1)
         {
-            if (connectionsCurrent[row + 1, col] == 3 || connectionsCurrent[row + 1, col] == 7 ||
-                connectionsCurrent[row + 1, col] == 6 || connectionsCurrent[row + 1, col] == 9 ||
-                connectionsCurrent[row + 1, col] == 10 || connectionsCurrent[row + 1, col] == 12 ||
-                connectionsCurrent[row + 1, col] == 13 || connectionsCurrent[row + 1, col] == 14)
+            if (connectionsCurrent[row + 1, col] == (int) connect.W || connectionsCurrent[row + 1, col] == (int) connect.NW ||
+                connectionsCurrent[row + 1, col] == (int) connect.SW || connectionsCurrent[row + 1, col] == (int) connect.EW ||
+                connectionsCurrent[row + 1, col] == (int) connect.WNE || connectionsCurrent[row + 1, col] == (int) connect.ESW ||
+                connectionsCurrent[row + 1, col] == (int) connect.SWN || connectionsCurrent[row + 1, col] == (int) connect.NESW)
             {
                 addExit(row, col, 1);
             }
 
-            if (connectionsCurrent[row - 1, col] == 1 || connectionsCurrent[row - 1, col] == 4 ||
-                connectionsCurrent[row - 1, col] == 5 || connectionsCurrent[row - 1, col] == 9 ||
-                connectionsCurrent[row - 1, col] == 11 || connectionsCurrent[row - 1, col] == 12 ||
-                connectionsCurrent[row - 1, col] == 10 || connectionsCurrent[row - 1, col] == 14)
+            if (connectionsCurrent[row - 1, col] == (int) connect.E || connectionsCurrent[row - 1, col] == (int) connect.NE ||
+                connectionsCurrent[row - 1, col] == (int) connect.SE || connectionsCurrent[row - 1, col] == (int) connect.EW ||
+                connectionsCurrent[row - 1, col] == (int) connect.NES || connectionsCurrent[row - 1, col] == (int) connect.ESW ||
+                connectionsCurrent[row - 1, col] == (int) connect.WNE || connectionsCurrent[row - 1, col] == (int) connect.NESW)
             {
                 addExit(row, col, 3);
             }
@@ -1049,40 +1048,40 @@ public class CreatorMapGen : MonoBehaviour
 
         if (col == 0)
         {
-            if (connectionsCurrent[row, col + 1] == 2 || connectionsCurrent[row, col + 1] == 5 ||
-                connectionsCurrent[row, col + 1] == 6 || connectionsCurrent[row, col + 1] == 8 ||
-                connectionsCurrent[row, col + 1] == 11 || connectionsCurrent[row, col + 1] == 12 ||
-                connectionsCurrent[row, col + 1] == 13 || connectionsCurrent[row, col + 1] == 14)
+            if (connectionsCurrent[row, col + 1] == (int) connect.S || connectionsCurrent[row, col + 1] == (int) connect.SE ||
+                connectionsCurrent[row, col + 1] == (int) connect.SW || connectionsCurrent[row, col + 1] == (int) connect.NS ||
+                connectionsCurrent[row, col + 1] == (int) connect.NES || connectionsCurrent[row, col + 1] == (int) connect.ESW ||
+                connectionsCurrent[row, col + 1] == (int) connect.SWN || connectionsCurrent[row, col + 1] == (int) connect.NESW)
             {
                 addExit(row, col, 0);
             }
         }
         else if (col == savecurrent.height - 1)
         {
-            // 0, 4, 7, 8, 10, 11, 13 and 14 are every connect value that contains N, so the tile
-            // below points up at this one.
-            if (connectionsCurrent[row, col - 1] == 0 || connectionsCurrent[row, col - 1] == 4 ||
-                connectionsCurrent[row, col - 1] == 7 || connectionsCurrent[row, col - 1] == 8 ||
-                connectionsCurrent[row, col - 1] == 11 || connectionsCurrent[row, col - 1] == 13 ||
-                connectionsCurrent[row, col - 1] == 10 || connectionsCurrent[row, col - 1] == 14)
+            // These are every connect value that contains N, so the tile below points up at this
+            // one.
+            if (connectionsCurrent[row, col - 1] == (int) connect.N || connectionsCurrent[row, col - 1] == (int) connect.NE ||
+                connectionsCurrent[row, col - 1] == (int) connect.NW || connectionsCurrent[row, col - 1] == (int) connect.NS ||
+                connectionsCurrent[row, col - 1] == (int) connect.NES || connectionsCurrent[row, col - 1] == (int) connect.SWN ||
+                connectionsCurrent[row, col - 1] == (int) connect.WNE || connectionsCurrent[row, col - 1] == (int) connect.NESW)
             {
                 addExit(row, col, 2);
             }
         }
         else if (col > 0 && col < savecurrent.height - 1)
         {
-            if (connectionsCurrent[row, col + 1] == 2 || connectionsCurrent[row, col + 1] == 5 ||
-                connectionsCurrent[row, col + 1] == 6 || connectionsCurrent[row, col + 1] == 8 ||
-                connectionsCurrent[row, col + 1] == 11 || connectionsCurrent[row, col + 1] == 12 ||
-                connectionsCurrent[row, col + 1] == 13 || connectionsCurrent[row, col + 1] == 14)
+            if (connectionsCurrent[row, col + 1] == (int) connect.S || connectionsCurrent[row, col + 1] == (int) connect.SE ||
+                connectionsCurrent[row, col + 1] == (int) connect.SW || connectionsCurrent[row, col + 1] == (int) connect.NS ||
+                connectionsCurrent[row, col + 1] == (int) connect.NES || connectionsCurrent[row, col + 1] == (int) connect.ESW ||
+                connectionsCurrent[row, col + 1] == (int) connect.SWN || connectionsCurrent[row, col + 1] == (int) connect.NESW)
             {
                 addExit(row, col, 0);
             }
 
-            if (connectionsCurrent[row, col - 1] == 0 || connectionsCurrent[row, col - 1] == 4 ||
-                connectionsCurrent[row, col - 1] == 7 || connectionsCurrent[row, col - 1] == 8 ||
-                connectionsCurrent[row, col - 1] == 11 || connectionsCurrent[row, col - 1] == 13 ||
-                connectionsCurrent[row, col - 1] == 10 || connectionsCurrent[row, col - 1] == 14)
+            if (connectionsCurrent[row, col - 1] == (int) connect.N || connectionsCurrent[row, col - 1] == (int) connect.NE ||
+                connectionsCurrent[row, col - 1] == (int) connect.NW || connectionsCurrent[row, col - 1] == (int) connect.NS ||
+                connectionsCurrent[row, col - 1] == (int) connect.NES || connectionsCurrent[row, col - 1] == (int) connect.SWN ||
+                connectionsCurrent[row, col - 1] == (int) connect.WNE || connectionsCurrent[row, col - 1] == (int) connect.NESW)
             {
                 addExit(row, col, 2);
             }
