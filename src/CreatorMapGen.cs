@@ -556,15 +556,15 @@ public class CreatorMapGen : MonoBehaviour
                 {
                     Safety2Counter++;
                     //this line grabs a random corridor to attempt to move from
-                    int dir2 = Random.Range(0, posCorRow.Count);
+                    int corIndex = Random.Range(0, posCorRow.Count);
 
                     dir = Random.Range(0, 4);
-                    if (!directionIsSafe(dir, posCorRow[dir2], posCorCol[dir2], (int) room.None, roomTypeCurrent)
-                        && directionIsSafe(dir, posCorRow[dir2], posCorCol[dir2], (int) connect.Empty,
+                    if (!directionIsSafe(dir, posCorRow[corIndex], posCorCol[corIndex], (int) room.None, roomTypeCurrent)
+                        && directionIsSafe(dir, posCorRow[corIndex], posCorCol[corIndex], (int) connect.Empty,
                                            connectionsCurrent))
                     {
-                        row = posCorRow[dir2];
-                        col = posCorCol[dir2];
+                        row = posCorRow[corIndex];
+                        col = posCorCol[corIndex];
                         addExit(row, col, dir);
                         corCapCheck(row, col);
                         moveDirection(dir);
