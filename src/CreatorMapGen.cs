@@ -548,11 +548,11 @@ public class CreatorMapGen : MonoBehaviour
             }
             else if (posCorRow.Count > 0)
             {
-                bool Safety2 = false;
+                bool branched = false;
                 int Safety2Counter = 0;
                 // This inner loop keeps going until one branch succeeds and every tile has been
                 // visited, or 1000 attempts are used up.
-                while ((!Safety2 || posCorRow.Count < count) && Safety2Counter < 1000)
+                while ((!branched || posCorRow.Count < count) && Safety2Counter < 1000)
                 {
                     Safety2Counter++;
                     //this line grabs a random corridor to attempt to move from
@@ -575,7 +575,7 @@ public class CreatorMapGen : MonoBehaviour
                         curCount++;
 
                         removeCoords(ref tileRow, ref tileCol, row, col);
-                        Safety2 = true;
+                        branched = true;
                     }
                 }
             }
