@@ -271,8 +271,8 @@ public class CreatorMapGen : MonoBehaviour
 
         // Positive values mean the new grid is larger along that axis than the saved one, negative
         // values mean it is smaller.
-        int heightChange = roomType.GetLength(0) - roomTypeCurrent.GetLength(0);
-        int widthChange = roomType.GetLength(1) - roomTypeCurrent.GetLength(1);
+        int widthChange = roomType.GetLength(0) - roomTypeCurrent.GetLength(0);
+        int heightChange = roomType.GetLength(1) - roomTypeCurrent.GetLength(1);
 
         //these numbers hold how many tiles to grab from the map we saved
         int rowX = 0, colX = 0;
@@ -334,7 +334,7 @@ public class CreatorMapGen : MonoBehaviour
         }
 
         //we're updating the width of the map, so we need to populate both sides of the map
-        if (heightChange != 0)
+        if (widthChange != 0)
         {
             for (int i = 0; i < widthLength; i++)
             {
@@ -357,7 +357,7 @@ public class CreatorMapGen : MonoBehaviour
         }
 
         //we're updating the height of the map, so we need to populate both sides of the array
-        if (widthChange != 0)
+        if (heightChange != 0)
         {
             for (int i = 0; i < roomType.GetLength(0); i++)
             {
