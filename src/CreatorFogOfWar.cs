@@ -197,17 +197,17 @@ using TMPro;
         // Only the latest click spreads, and only when it ended revealed.
         if (clickListX.Count > 0 && fogOfWar[clickListX[clickListX.Count - 1], clickListY[clickListY.Count - 1]] == 0)
         {
-            int temp = (int)fowDistance.value;
+            int limit = (int)fowDistance.value;
             // The limit is clamped to the last row, so k + 1 stays inside the grid.
-            if (clickListY[clickListY.Count - 1] + temp > stationHeight - 1)
+            if (clickListY[clickListY.Count - 1] + limit > stationHeight - 1)
             {
-                temp = stationHeight - 1;
+                limit = stationHeight - 1;
             }
             else
             {
-                temp = clickListY[clickListY.Count - 1] + temp;
+                limit = clickListY[clickListY.Count - 1] + limit;
             }
-            for (int k = clickListY[clickListY.Count - 1] ; k < temp; k++)
+            for (int k = clickListY[clickListY.Count - 1] ; k < limit; k++)
             {
                 if (connections[clickListX[clickListX.Count - 1], k] == (int)connect.N || connections[clickListX[clickListX.Count - 1], k] == (int)connect.NE || connections[clickListX[clickListX.Count - 1], k] == (int)connect.NES || connections[clickListX[clickListX.Count - 1], k] == (int)connect.NESW || connections[clickListX[clickListX.Count - 1], k] == (int)connect.NS || connections[clickListX[clickListX.Count - 1], k] == (int)connect.NW || connections[clickListX[clickListX.Count - 1], k] == (int)connect.SWN || connections[clickListX[clickListX.Count - 1], k] == (int)connect.WNE )
                 {
@@ -228,17 +228,17 @@ using TMPro;
             }
 
 
-             temp = (int)fowDistance.value;
-            if (clickListY[clickListY.Count - 1] - temp < 0)
+             limit = (int)fowDistance.value;
+            if (clickListY[clickListY.Count - 1] - limit < 0)
             {
-                temp = 0;
+                limit = 0;
             }
             else
             {
-                temp = clickListY[clickListY.Count - 1] - temp;
+                limit = clickListY[clickListY.Count - 1] - limit;
             }
             // Same walk southward; it stops at the first tile without a south link.
-            for (int k = clickListY[clickListY.Count - 1]; k > temp; k--)
+            for (int k = clickListY[clickListY.Count - 1]; k > limit; k--)
             {
                 if (connections[clickListX[clickListX.Count - 1], k] == (int)connect.S || connections[clickListX[clickListX.Count - 1], k] == (int)connect.NS || connections[clickListX[clickListX.Count - 1], k] == (int)connect.NES || connections[clickListX[clickListX.Count - 1], k] == (int)connect.ESW || connections[clickListX[clickListX.Count - 1], k] == (int)connect.NESW || connections[clickListX[clickListX.Count - 1], k] == (int)connect.SE || connections[clickListX[clickListX.Count - 1], k] == (int)connect.SW || connections[clickListX[clickListX.Count - 1], k] == (int)connect.SWN)
                 {
@@ -257,16 +257,16 @@ using TMPro;
                 }
             }
 
-            temp = (int)fowDistance.value;
-            if (clickListX[clickListX.Count - 1] + temp > stationWidth - 1)
+            limit = (int)fowDistance.value;
+            if (clickListX[clickListX.Count - 1] + limit > stationWidth - 1)
             {
-                temp = stationWidth - 1;
+                limit = stationWidth - 1;
             }
             else
             {
-                temp = clickListX[clickListX.Count - 1] + temp;
+                limit = clickListX[clickListX.Count - 1] + limit;
             }
-            for (int k = clickListX[clickListX.Count - 1]; k < temp; k++)
+            for (int k = clickListX[clickListX.Count - 1]; k < limit; k++)
             {
                 if (connections[k, clickListY[clickListY.Count - 1]] == (int)connect.E || connections[k, clickListY[clickListY.Count - 1]] == (int)connect.NES || connections[k, clickListY[clickListY.Count - 1]] == (int)connect.ESW || connections[k, clickListY[clickListY.Count - 1]] == (int)connect.EW || connections[k, clickListY[clickListY.Count - 1]] == (int)connect.NESW || connections[k, clickListY[clickListY.Count - 1]] == (int)connect.NE || connections[k, clickListY[clickListY.Count - 1]] == (int)connect.SE || connections[k, clickListY[clickListY.Count - 1]] == (int)connect.WNE)
                 {
@@ -285,17 +285,17 @@ using TMPro;
                 }
             }
 
-            temp = (int)fowDistance.value;
-            if (clickListX[clickListX.Count - 1] - temp < 0)
+            limit = (int)fowDistance.value;
+            if (clickListX[clickListX.Count - 1] - limit < 0)
             {
-                temp = 0;
+                limit = 0;
             }
             else
             {
-                temp = clickListX[clickListX.Count - 1] - temp;
+                limit = clickListX[clickListX.Count - 1] - limit;
             }
             // Walks west; a range of 0 makes every direction loop run zero times.
-            for (int k = clickListX[clickListX.Count - 1]; k > temp; k--)
+            for (int k = clickListX[clickListX.Count - 1]; k > limit; k--)
             {
                 if (connections[k, clickListY[clickListY.Count - 1]] == (int)connect.W || connections[k, clickListY[clickListY.Count - 1]] == (int)connect.EW || connections[k, clickListY[clickListY.Count - 1]] == (int)connect.ESW || connections[k, clickListY[clickListY.Count - 1]] == (int)connect.NW || connections[k, clickListY[clickListY.Count - 1]] == (int)connect.SW || connections[k, clickListY[clickListY.Count - 1]] == (int)connect.SWN || connections[k, clickListY[clickListY.Count - 1]] == (int)connect.WNE || connections[k, clickListY[clickListY.Count - 1]] == (int)connect.NESW)
                 {
