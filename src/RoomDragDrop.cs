@@ -1459,8 +1459,8 @@ public class RoomDragDrop : MonoBehaviour {
     /// </summary>
     private void readFromFile() {
         if (PlayerPrefs.HasKey("GenStation")) {
-            string path = PlayerPrefs.GetString("GenStation");
-            savefile = JsonUtility.FromJson<SaveFile>(path);
+            string json = PlayerPrefs.GetString("GenStation");
+            savefile = JsonUtility.FromJson<SaveFile>(json);
         }
 
         roomType = new int[savefile.width, savefile.height];
