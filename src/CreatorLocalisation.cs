@@ -102,9 +102,9 @@ public class CreatorLocalisation : MonoBehaviour
       } else {
       // On the first run the default (English) config is written out, so the file exists for later
       // saves.
-      StreamWriter generate = File.CreateText(filePathName);
-        generate.WriteLine(JsonUtility.ToJson(configs));
-        generate.Close();
+      StreamWriter file = File.CreateText(filePathName);
+        file.WriteLine(JsonUtility.ToJson(configs));
+        file.Close();
       }
       // Setting isOn to the value it already has raises no change event. changeLanguage is
       // therefore called explicitly below, so the labels are filled in either way.
