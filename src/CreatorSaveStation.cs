@@ -84,17 +84,17 @@ public class CreatorSaveStation : MonoBehaviour
             //Passes the file to the proper names so that later calls to load different stations or files will execute as desired. 
             StreamReader reader = File.OpenText(path);
             // The save is written as a single JSON line, so one ReadLine holds the whole station.
-            string temp = reader.ReadLine();
+            string json = reader.ReadLine();
             reader.Close();
-            SaveFile temp2 = new SaveFile();
-            temp2 = JsonUtility.FromJson<SaveFile>(temp);
+            SaveFile savefile = new SaveFile();
+            savefile = JsonUtility.FromJson<SaveFile>(json);
             // Sliders are set before the station is rebuilt so the editor grid matches the loaded
             // size.
-            width.value = temp2.width;
-            height.value = temp2.height;
+            width.value = savefile.width;
+            height.value = savefile.height;
             // Stored as GenStation so passthrough copies it into SpaceStation before the map is
             // rendered.
-            PlayerPrefs.SetString("GenStation", temp);
+            PlayerPrefs.SetString("GenStation", json);
             GameObject.Find("_Map Gen").GetComponent<CreatorRoomEdit>().passthrough();
             GameObject.Find("_Map Gen").GetComponent<CreatorMapRenderer>().renderStation();
             GameObject.Find("_Map Gen").GetComponent<CreatorMapRenderer>().manageCamera();
