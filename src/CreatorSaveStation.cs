@@ -86,8 +86,7 @@ public class CreatorSaveStation : MonoBehaviour
             // The save is written as a single JSON line, so one ReadLine holds the whole station.
             string json = reader.ReadLine();
             reader.Close();
-            SaveFile savefile = new SaveFile();
-            savefile = JsonUtility.FromJson<SaveFile>(json);
+            SaveFile savefile = JsonUtility.FromJson<SaveFile>(json);
             // Sliders are set before the station is rebuilt so the editor grid matches the loaded
             // size.
             width.value = savefile.width;
