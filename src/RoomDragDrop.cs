@@ -676,7 +676,7 @@ public class RoomDragDrop : MonoBehaviour {
 
         //if all are true
         else if (right && up && left && down) {
-            r = UnityEngine.Random.Range(1, 5); ;
+            r = UnityEngine.Random.Range(1, 5);
             if (r == 1) {
                 connections[row, col] = (int)connect.W;
                 currentCor = connect.W;
