@@ -1172,47 +1172,46 @@ public class CreatorMapGen : MonoBehaviour
     //shrinks the map down to the unassigned rooms with a one tile border
     private void trimExcess()
     {
-        // left and top track the first index and right and bottom track the second index, despite
-        // their names. The seeds are the station width and height, so the minimum search assumes
-        // the free tiles lie inside those bounds.
-        int left = stationWidth;
-        int right = stationHeight;
-        int top = 0;
-        int bottom = 0;
+        // The minimums are seeded with the station width and height, so the search assumes the
+        // free tiles lie inside those bounds.
+        int minRow = stationWidth;
+        int minCol = stationHeight;
+        int maxRow = 0;
+        int maxCol = 0;
 
         //these if's should help to set the dimensions near the inner rooms
         for (int i = 0; i < freeCol.Count; i++)
         {
-            if (freeRow[i] < left)
+            if (freeRow[i] < minRow)
             {
-                left = freeRow[i];
+                minRow = freeRow[i];
             }
 
-            if (freeRow[i] > top)
+            if (freeRow[i] > maxRow)
             {
-                top = freeRow[i];
+                maxRow = freeRow[i];
             }
 
-            if (freeCol[i] < right)
+            if (freeCol[i] < minCol)
             {
-                right = freeCol[i];
+                minCol = freeCol[i];
             }
 
-            if (freeCol[i] > bottom)
+            if (freeCol[i] > maxCol)
             {
-                bottom = freeCol[i];
+                maxCol = freeCol[i];
             }
         }
 
         //create new array sizes with a 1 tile border around the items
-        int[,] newMap = new int[top - left + 3, bottom - right + 3];
-        int[,] newConnections = new int[top - left + 3, bottom - right + 3];
-        int[,] newRotations = new int[top - left + 3, bottom - right + 3];
+        int[,] newMap = new int[maxRow - minRow + 3, maxCol - minCol + 3];
+        int[,] newConnections = new int[maxRow - minRow + 3, maxCol - minCol + 3];
+        int[,] newRotations = new int[maxRow - minRow + 3, maxCol - minCol + 3];
 
         //populate the new map with the current rooms
-        for (int i = 0; i < top - left + 3; i++)
+        for (int i = 0; i < maxRow - minRow + 3; i++)
         {
-            for (int j = 0; j < bottom - right + 3; j++)
+            for (int j = 0; j < maxCol - minCol + 3; j++)
             {
                 if (i == 0 || j == 0)
                 {
@@ -1220,7 +1219,7 @@ public class CreatorMapGen : MonoBehaviour
                     newConnections[i, j] = (int) connect.Empty;
                     newRotations[i, j] = (int) rotations.None;
                 }
-                else if (i == top - left + 2 || j == bottom - right + 2)
+                else if (i == maxRow - minRow + 2 || j == maxCol - minCol + 2)
                 {
                     newMap[i, j] = (int) room.None;
                     newConnections[i, j] = (int) connect.Empty;
@@ -1229,17 +1228,17 @@ public class CreatorMapGen : MonoBehaviour
                 else
                 {
                     // The -1 offsets account for the border, so new cell [1, 1] takes old tile
-                    // [left, right].
-                    newMap[i, j] = roomType[i + left - 1, j + right - 1];
-                    newConnections[i, j] = connections[i + left - 1, j + right - 1];
-                    newRotations[i, j] = roomRotations[i + left - 1, j + right - 1];
+                    // [minRow, minCol].
+                    newMap[i, j] = roomType[i + minRow - 1, j + minCol - 1];
+                    newConnections[i, j] = connections[i + minRow - 1, j + minCol - 1];
+                    newRotations[i, j] = roomRotations[i + minRow - 1, j + minCol - 1];
                 }
             }
         }
 
-        roomType = new int[top - left + 3, bottom - right + 3];
-        connections = new int[top - left + 3, bottom - right + 3];
-        roomRotations = new int[top - left + 3, bottom - right + 3];
+        roomType = new int[maxRow - minRow + 3, maxCol - minCol + 3];
+        connections = new int[maxRow - minRow + 3, maxCol - minCol + 3];
+        roomRotations = new int[maxRow - minRow + 3, maxCol - minCol + 3];
 
         roomType = newMap;
         connections = newConnections;
