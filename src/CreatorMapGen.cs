@@ -766,7 +766,6 @@ public class CreatorMapGen : MonoBehaviour
     /// </summary>
     private bool[] checkNESW(int row, int col)
     {
-        bool[] array;
         bool N = false, E = false, S = false, W = false;
 
         if (row == 0)
@@ -879,9 +878,7 @@ public class CreatorMapGen : MonoBehaviour
             }
         }
 
-        array = new[] {N, E, S, W};
-
-        return array;
+        return new[] {N, E, S, W};
     }
 
     /// <summary>
@@ -890,7 +887,6 @@ public class CreatorMapGen : MonoBehaviour
     /// </summary>
     private bool[] checkNESW(int row, int col, bool noEmpty = true)
     {
-        bool[] array;
         bool N = false, E = false, S = false, W = false;
 
         if (row == 0)
@@ -995,9 +991,7 @@ public class CreatorMapGen : MonoBehaviour
             }
         }
 
-        array = new[] {N, E, S, W};
-
-        return array;
+        return new[] {N, E, S, W};
     }
 
     /// <summary>
