@@ -13,67 +13,67 @@ public class PathMouseOver : MonoBehaviour
     }
     public void drawCorEnter()
     {
-        TMP_Text temp = GameObject.Find("Path Text").GetComponent<TMP_Text>();
+        TMP_Text pathText = GameObject.Find("Path Text").GetComponent<TMP_Text>();
         if (isEnglish.isOn)
         {
-            temp.text = "Draw corridors onto the map by clicking and dragging";
+            pathText.text = "Draw corridors onto the map by clicking and dragging";
         }
         else
         {
-            temp.text = "Erstelle Gänge auf der Karte, indem du klickst und ziehst";
+            pathText.text = "Erstelle Gänge auf der Karte, indem du klickst und ziehst";
         }
         
     }
 
     public void dynamicExitsEnter()
     {
-        TMP_Text temp = GameObject.Find("Path Text").GetComponent<TMP_Text>();
+        TMP_Text pathText = GameObject.Find("Path Text").GetComponent<TMP_Text>();
         if (isEnglish.isOn)
         {
-            temp.text = "Corridors will be created as you drag and drop rooms";
+            pathText.text = "Corridors will be created as you drag and drop rooms";
         }
         else
         {
-            temp.text = "Gänge werden hinzugefügt, wenn du Räume platzierst";
+            pathText.text = "Gänge werden hinzugefügt, wenn du Räume platzierst";
         }
     }
 
     public void overwriteRoomsEnter()
     {
-        TMP_Text temp = GameObject.Find("Path Text").GetComponent<TMP_Text>();
+        TMP_Text pathText = GameObject.Find("Path Text").GetComponent<TMP_Text>();
         if (isEnglish.isOn)
         {
-            temp.text = "Dragging corridors will overwrite any room";
+            pathText.text = "Dragging corridors will overwrite any room";
         }
         else
         {
-            temp.text = "Gänge zu ziehen überschreibt Räume";
+            pathText.text = "Gänge zu ziehen überschreibt Räume";
         }
     }
 
     public void genRoomExitsEnter()
     {
-        TMP_Text temp = GameObject.Find("Path Text").GetComponent<TMP_Text>();
+        TMP_Text pathText = GameObject.Find("Path Text").GetComponent<TMP_Text>();
         if (isEnglish.isOn)
         {
-            temp.text = "Generate exits and walls for any rooms that don't have them";
+            pathText.text = "Generate exits and walls for any rooms that don't have them";
         }
         else
         {
-            temp.text = "Generiere Ausgänge und Wände für alle Räume, die diese noch nicht haben";
+            pathText.text = "Generiere Ausgänge und Wände für alle Räume, die diese noch nicht haben";
         }
     }
 
     public void clearCorsEnter()
     {
-        TMP_Text temp = GameObject.Find("Path Text").GetComponent<TMP_Text>();
+        TMP_Text pathText = GameObject.Find("Path Text").GetComponent<TMP_Text>();
         if (isEnglish.isOn)
         {
-            temp.text = "Clear exits and walls all from rooms on the map";
+            pathText.text = "Clear exits and walls all from rooms on the map";
         }
         else
         {
-            temp.text = "Läsche Ausgänge und Wände von allen Räumen auf der Karte";
+            pathText.text = "Läsche Ausgänge und Wände von allen Räumen auf der Karte";
         }
     }
 
@@ -82,7 +82,7 @@ public class PathMouseOver : MonoBehaviour
     /// </summary>
     public void clearPathExit()
     {
-        TMP_Text temp = GameObject.Find("Path Text").GetComponent<TMP_Text>();
-        temp.text = string.Empty;
+        TMP_Text pathText = GameObject.Find("Path Text").GetComponent<TMP_Text>();
+        pathText.text = string.Empty;
     }
 }
