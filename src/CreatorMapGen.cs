@@ -271,8 +271,8 @@ public class CreatorMapGen : MonoBehaviour
 
         // Positive values mean the new grid is larger along that axis than the saved one, negative
         // values mean it is smaller.
-        int heightChange = roomType.GetLength(0) - roomTypeCurrent.GetLength(0);
-        int widthChange = roomType.GetLength(1) - roomTypeCurrent.GetLength(1);
+        int widthChange = roomType.GetLength(0) - roomTypeCurrent.GetLength(0);
+        int heightChange = roomType.GetLength(1) - roomTypeCurrent.GetLength(1);
 
         //these numbers hold how many tiles to grab from the map we saved
         int rowX = 0, colX = 0;
@@ -334,7 +334,7 @@ public class CreatorMapGen : MonoBehaviour
         }
 
         //we're updating the width of the map, so we need to populate both sides of the map
-        if (heightChange != 0)
+        if (widthChange != 0)
         {
             for (int i = 0; i < widthLength; i++)
             {
@@ -357,7 +357,7 @@ public class CreatorMapGen : MonoBehaviour
         }
 
         //we're updating the height of the map, so we need to populate both sides of the array
-        if (widthChange != 0)
+        if (heightChange != 0)
         {
             for (int i = 0; i < roomType.GetLength(0); i++)
             {
@@ -548,23 +548,23 @@ public class CreatorMapGen : MonoBehaviour
             }
             else if (posCorRow.Count > 0)
             {
-                bool Safety2 = false;
+                bool branched = false;
                 int Safety2Counter = 0;
                 // This inner loop keeps going until one branch succeeds and every tile has been
                 // visited, or 1000 attempts are used up.
-                while ((!Safety2 || posCorRow.Count < count) && Safety2Counter < 1000)
+                while ((!branched || posCorRow.Count < count) && Safety2Counter < 1000)
                 {
                     Safety2Counter++;
                     //this line grabs a random corridor to attempt to move from
-                    int dir2 = Random.Range(0, posCorRow.Count);
+                    int corIndex = Random.Range(0, posCorRow.Count);
 
                     dir = Random.Range(0, 4);
-                    if (!directionIsSafe(dir, posCorRow[dir2], posCorCol[dir2], (int) room.None, roomTypeCurrent)
-                        && directionIsSafe(dir, posCorRow[dir2], posCorCol[dir2], (int) connect.Empty,
+                    if (!directionIsSafe(dir, posCorRow[corIndex], posCorCol[corIndex], (int) room.None, roomTypeCurrent)
+                        && directionIsSafe(dir, posCorRow[corIndex], posCorCol[corIndex], (int) connect.Empty,
                                            connectionsCurrent))
                     {
-                        row = posCorRow[dir2];
-                        col = posCorCol[dir2];
+                        row = posCorRow[corIndex];
+                        col = posCorCol[corIndex];
                         addExit(row, col, dir);
                         corCapCheck(row, col);
                         moveDirection(dir);
@@ -575,7 +575,7 @@ public class CreatorMapGen : MonoBehaviour
                         curCount++;
 
                         removeCoords(ref tileRow, ref tileCol, row, col);
-                        Safety2 = true;
+                        branched = true;
                     }
                 }
             }
@@ -766,7 +766,6 @@ public class CreatorMapGen : MonoBehaviour
     /// </summary>
     private bool[] checkNESW(int row, int col)
     {
-        bool[] array;
         bool N = false, E = false, S = false, W = false;
 
         if (row == 0)
@@ -879,9 +878,7 @@ public class CreatorMapGen : MonoBehaviour
             }
         }
 
-        array = new[] {N, E, S, W};
-
-        return array;
+        return new[] {N, E, S, W};
     }
 
     /// <summary>
@@ -890,7 +887,6 @@ public class CreatorMapGen : MonoBehaviour
     /// </summary>
     private bool[] checkNESW(int row, int col, bool noEmpty = true)
     {
-        bool[] array;
         bool N = false, E = false, S = false, W = false;
 
         if (row == 0)
@@ -995,53 +991,50 @@ public class CreatorMapGen : MonoBehaviour
             }
         }
 
-        array = new[] {N, E, S, W};
-
-        return array;
+        return new[] {N, E, S, W};
     }
 
     /// <summary>
     /// When a neighbour already has an exit pointing at this tile, the matching exit is added here
-    /// so both sides agree. The numeric lists are connect values: for example, the east neighbour
-    /// is checked for a W component, which is W, SW, NW, EW, WNE, ESW, SWN or NESW, that is 3, 6,
-    /// 7, 9, 10, 12, 13 or 14.
+    /// so both sides agree. For example, the east neighbour is checked for a W component, which is
+    /// W, SW, NW, EW, WNE, ESW, SWN or NESW.
     /// </summary>
     private void addNESWCors(int row, int col)
     {
         if (row == 0)
         {
-            if (connectionsCurrent[row + 1, col] == 3 || connectionsCurrent[row + 1, col] == 7 ||
-                connectionsCurrent[row + 1, col] == 6 || connectionsCurrent[row + 1, col] == 9 ||
-                connectionsCurrent[row + 1, col] == 10 || connectionsCurrent[row + 1, col] == 12 ||
-                connectionsCurrent[row + 1, col] == 13 || connectionsCurrent[row + 1, col] == 14)
+            if (connectionsCurrent[row + 1, col] == (int) connect.W || connectionsCurrent[row + 1, col] == (int) connect.NW ||
+                connectionsCurrent[row + 1, col] == (int) connect.SW || connectionsCurrent[row + 1, col] == (int) connect.EW ||
+                connectionsCurrent[row + 1, col] == (int) connect.WNE || connectionsCurrent[row + 1, col] == (int) connect.ESW ||
+                connectionsCurrent[row + 1, col] == (int) connect.SWN || connectionsCurrent[row + 1, col] == (int) connect.NESW)
             {
                 addExit(row, col, 1);
             }
         }
         else if (row == savecurrent.width - 1)
         {
-            if (connectionsCurrent[row - 1, col] == 1 || connectionsCurrent[row - 1, col] == 4 ||
-                connectionsCurrent[row - 1, col] == 5 || connectionsCurrent[row - 1, col] == 9 ||
-                connectionsCurrent[row - 1, col] == 11 || connectionsCurrent[row - 1, col] == 12 ||
-                connectionsCurrent[row - 1, col] == 10 || connectionsCurrent[row - 1, col] == 14)
+            if (connectionsCurrent[row - 1, col] == (int) connect.E || connectionsCurrent[row - 1, col] == (int) connect.NE ||
+                connectionsCurrent[row - 1, col] == (int) connect.SE || connectionsCurrent[row - 1, col] == (int) connect.EW ||
+                connectionsCurrent[row - 1, col] == (int) connect.NES || connectionsCurrent[row - 1, col] == (int) connect.ESW ||
+                connectionsCurrent[row - 1, col] == (int) connect.WNE || connectionsCurrent[row - 1, col] == (int) connect.NESW)
             {
                 addExit(row, col, 3);
             }
         }
         else if (row > 0 && row < savecurrent.width - 1)
         {
-            if (connectionsCurrent[row + 1, col] == 3 || connectionsCurrent[row + 1, col] == 7 ||
-                connectionsCurrent[row + 1, col] == 6 || connectionsCurrent[row + 1, col] == 9 ||
-                connectionsCurrent[row + 1, col] == 10 || connectionsCurrent[row + 1, col] == 12 ||
-                connectionsCurrent[row + 1, col] == 13 || connectionsCurrent[row + 1, col] == 14)
+            if (connectionsCurrent[row + 1, col] == (int) connect.W || connectionsCurrent[row + 1, col] == (int) connect.NW ||
+                connectionsCurrent[row + 1, col] == (int) connect.SW || connectionsCurrent[row + 1, col] == (int) connect.EW ||
+                connectionsCurrent[row + 1, col] == (int) connect.WNE || connectionsCurrent[row + 1, col] == (int) connect.ESW ||
+                connectionsCurrent[row + 1, col] == (int) connect.SWN || connectionsCurrent[row + 1, col] == (int) connect.NESW)
             {
                 addExit(row, col, 1);
             }
 
-            if (connectionsCurrent[row - 1, col] == 1 || connectionsCurrent[row - 1, col] == 4 ||
-                connectionsCurrent[row - 1, col] == 5 || connectionsCurrent[row - 1, col] == 9 ||
-                connectionsCurrent[row - 1, col] == 11 || connectionsCurrent[row - 1, col] == 12 ||
-                connectionsCurrent[row - 1, col] == 10 || connectionsCurrent[row - 1, col] == 14)
+            if (connectionsCurrent[row - 1, col] == (int) connect.E || connectionsCurrent[row - 1, col] == (int) connect.NE ||
+                connectionsCurrent[row - 1, col] == (int) connect.SE || connectionsCurrent[row - 1, col] == (int) connect.EW ||
+                connectionsCurrent[row - 1, col] == (int) connect.NES || connectionsCurrent[row - 1, col] == (int) connect.ESW ||
+                connectionsCurrent[row - 1, col] == (int) connect.WNE || connectionsCurrent[row - 1, col] == (int) connect.NESW)
             {
                 addExit(row, col, 3);
             }
@@ -1049,40 +1042,40 @@ public class CreatorMapGen : MonoBehaviour
 
         if (col == 0)
         {
-            if (connectionsCurrent[row, col + 1] == 2 || connectionsCurrent[row, col + 1] == 5 ||
-                connectionsCurrent[row, col + 1] == 6 || connectionsCurrent[row, col + 1] == 8 ||
-                connectionsCurrent[row, col + 1] == 11 || connectionsCurrent[row, col + 1] == 12 ||
-                connectionsCurrent[row, col + 1] == 13 || connectionsCurrent[row, col + 1] == 14)
+            if (connectionsCurrent[row, col + 1] == (int) connect.S || connectionsCurrent[row, col + 1] == (int) connect.SE ||
+                connectionsCurrent[row, col + 1] == (int) connect.SW || connectionsCurrent[row, col + 1] == (int) connect.NS ||
+                connectionsCurrent[row, col + 1] == (int) connect.NES || connectionsCurrent[row, col + 1] == (int) connect.ESW ||
+                connectionsCurrent[row, col + 1] == (int) connect.SWN || connectionsCurrent[row, col + 1] == (int) connect.NESW)
             {
                 addExit(row, col, 0);
             }
         }
         else if (col == savecurrent.height - 1)
         {
-            // 0, 4, 7, 8, 10, 11, 13 and 14 are every connect value that contains N, so the tile
-            // below points up at this one.
-            if (connectionsCurrent[row, col - 1] == 0 || connectionsCurrent[row, col - 1] == 4 ||
-                connectionsCurrent[row, col - 1] == 7 || connectionsCurrent[row, col - 1] == 8 ||
-                connectionsCurrent[row, col - 1] == 11 || connectionsCurrent[row, col - 1] == 13 ||
-                connectionsCurrent[row, col - 1] == 10 || connectionsCurrent[row, col - 1] == 14)
+            // These are every connect value that contains N, so the tile below points up at this
+            // one.
+            if (connectionsCurrent[row, col - 1] == (int) connect.N || connectionsCurrent[row, col - 1] == (int) connect.NE ||
+                connectionsCurrent[row, col - 1] == (int) connect.NW || connectionsCurrent[row, col - 1] == (int) connect.NS ||
+                connectionsCurrent[row, col - 1] == (int) connect.NES || connectionsCurrent[row, col - 1] == (int) connect.SWN ||
+                connectionsCurrent[row, col - 1] == (int) connect.WNE || connectionsCurrent[row, col - 1] == (int) connect.NESW)
             {
                 addExit(row, col, 2);
             }
         }
         else if (col > 0 && col < savecurrent.height - 1)
         {
-            if (connectionsCurrent[row, col + 1] == 2 || connectionsCurrent[row, col + 1] == 5 ||
-                connectionsCurrent[row, col + 1] == 6 || connectionsCurrent[row, col + 1] == 8 ||
-                connectionsCurrent[row, col + 1] == 11 || connectionsCurrent[row, col + 1] == 12 ||
-                connectionsCurrent[row, col + 1] == 13 || connectionsCurrent[row, col + 1] == 14)
+            if (connectionsCurrent[row, col + 1] == (int) connect.S || connectionsCurrent[row, col + 1] == (int) connect.SE ||
+                connectionsCurrent[row, col + 1] == (int) connect.SW || connectionsCurrent[row, col + 1] == (int) connect.NS ||
+                connectionsCurrent[row, col + 1] == (int) connect.NES || connectionsCurrent[row, col + 1] == (int) connect.ESW ||
+                connectionsCurrent[row, col + 1] == (int) connect.SWN || connectionsCurrent[row, col + 1] == (int) connect.NESW)
             {
                 addExit(row, col, 0);
             }
 
-            if (connectionsCurrent[row, col - 1] == 0 || connectionsCurrent[row, col - 1] == 4 ||
-                connectionsCurrent[row, col - 1] == 7 || connectionsCurrent[row, col - 1] == 8 ||
-                connectionsCurrent[row, col - 1] == 11 || connectionsCurrent[row, col - 1] == 13 ||
-                connectionsCurrent[row, col - 1] == 10 || connectionsCurrent[row, col - 1] == 14)
+            if (connectionsCurrent[row, col - 1] == (int) connect.N || connectionsCurrent[row, col - 1] == (int) connect.NE ||
+                connectionsCurrent[row, col - 1] == (int) connect.NW || connectionsCurrent[row, col - 1] == (int) connect.NS ||
+                connectionsCurrent[row, col - 1] == (int) connect.NES || connectionsCurrent[row, col - 1] == (int) connect.SWN ||
+                connectionsCurrent[row, col - 1] == (int) connect.WNE || connectionsCurrent[row, col - 1] == (int) connect.NESW)
             {
                 addExit(row, col, 2);
             }
@@ -1173,47 +1166,46 @@ public class CreatorMapGen : MonoBehaviour
     //shrinks the map down to the unassigned rooms with a one tile border
     private void trimExcess()
     {
-        // left and top track the first index and right and bottom track the second index, despite
-        // their names. The seeds are the station width and height, so the minimum search assumes
-        // the free tiles lie inside those bounds.
-        int left = stationWidth;
-        int right = stationHeight;
-        int top = 0;
-        int bottom = 0;
+        // The minimums are seeded with the station width and height, so the search assumes the
+        // free tiles lie inside those bounds.
+        int minRow = stationWidth;
+        int minCol = stationHeight;
+        int maxRow = 0;
+        int maxCol = 0;
 
         //these if's should help to set the dimensions near the inner rooms
         for (int i = 0; i < freeCol.Count; i++)
         {
-            if (freeRow[i] < left)
+            if (freeRow[i] < minRow)
             {
-                left = freeRow[i];
+                minRow = freeRow[i];
             }
 
-            if (freeRow[i] > top)
+            if (freeRow[i] > maxRow)
             {
-                top = freeRow[i];
+                maxRow = freeRow[i];
             }
 
-            if (freeCol[i] < right)
+            if (freeCol[i] < minCol)
             {
-                right = freeCol[i];
+                minCol = freeCol[i];
             }
 
-            if (freeCol[i] > bottom)
+            if (freeCol[i] > maxCol)
             {
-                bottom = freeCol[i];
+                maxCol = freeCol[i];
             }
         }
 
         //create new array sizes with a 1 tile border around the items
-        int[,] newMap = new int[top - left + 3, bottom - right + 3];
-        int[,] newConnections = new int[top - left + 3, bottom - right + 3];
-        int[,] newRotations = new int[top - left + 3, bottom - right + 3];
+        int[,] newMap = new int[maxRow - minRow + 3, maxCol - minCol + 3];
+        int[,] newConnections = new int[maxRow - minRow + 3, maxCol - minCol + 3];
+        int[,] newRotations = new int[maxRow - minRow + 3, maxCol - minCol + 3];
 
         //populate the new map with the current rooms
-        for (int i = 0; i < top - left + 3; i++)
+        for (int i = 0; i < maxRow - minRow + 3; i++)
         {
-            for (int j = 0; j < bottom - right + 3; j++)
+            for (int j = 0; j < maxCol - minCol + 3; j++)
             {
                 if (i == 0 || j == 0)
                 {
@@ -1221,7 +1213,7 @@ public class CreatorMapGen : MonoBehaviour
                     newConnections[i, j] = (int) connect.Empty;
                     newRotations[i, j] = (int) rotations.None;
                 }
-                else if (i == top - left + 2 || j == bottom - right + 2)
+                else if (i == maxRow - minRow + 2 || j == maxCol - minCol + 2)
                 {
                     newMap[i, j] = (int) room.None;
                     newConnections[i, j] = (int) connect.Empty;
@@ -1230,17 +1222,17 @@ public class CreatorMapGen : MonoBehaviour
                 else
                 {
                     // The -1 offsets account for the border, so new cell [1, 1] takes old tile
-                    // [left, right].
-                    newMap[i, j] = roomType[i + left - 1, j + right - 1];
-                    newConnections[i, j] = connections[i + left - 1, j + right - 1];
-                    newRotations[i, j] = roomRotations[i + left - 1, j + right - 1];
+                    // [minRow, minCol].
+                    newMap[i, j] = roomType[i + minRow - 1, j + minCol - 1];
+                    newConnections[i, j] = connections[i + minRow - 1, j + minCol - 1];
+                    newRotations[i, j] = roomRotations[i + minRow - 1, j + minCol - 1];
                 }
             }
         }
 
-        roomType = new int[top - left + 3, bottom - right + 3];
-        connections = new int[top - left + 3, bottom - right + 3];
-        roomRotations = new int[top - left + 3, bottom - right + 3];
+        roomType = new int[maxRow - minRow + 3, maxCol - minCol + 3];
+        connections = new int[maxRow - minRow + 3, maxCol - minCol + 3];
+        roomRotations = new int[maxRow - minRow + 3, maxCol - minCol + 3];
 
         roomType = newMap;
         connections = newConnections;

@@ -676,7 +676,7 @@ public class RoomDragDrop : MonoBehaviour {
 
         //if all are true
         else if (right && up && left && down) {
-            r = UnityEngine.Random.Range(1, 5); ;
+            r = UnityEngine.Random.Range(1, 5);
             if (r == 1) {
                 connections[row, col] = (int)connect.W;
                 currentCor = connect.W;
@@ -1459,8 +1459,8 @@ public class RoomDragDrop : MonoBehaviour {
     /// </summary>
     private void readFromFile() {
         if (PlayerPrefs.HasKey("GenStation")) {
-            string path = PlayerPrefs.GetString("GenStation");
-            savefile = JsonUtility.FromJson<SaveFile>(path);
+            string json = PlayerPrefs.GetString("GenStation");
+            savefile = JsonUtility.FromJson<SaveFile>(json);
         }
 
         roomType = new int[savefile.width, savefile.height];
