@@ -986,58 +986,56 @@ public class StationGenRefactored : MonoBehaviour {
 	/// </summary>
 	void trimExcess() {
 
-		// lowestCol/highestCol actually track row (width) values and lowestRow/highestRow track
-		// col (height) values. The names are swapped, but the usage is consistent.
-		int lowestCol = stationWidth;
-		int lowestRow = stationHeight;
+		int lowestRow = stationWidth;
+		int lowestCol = stationHeight;
 
-		int highestCol = 0;
 		int highestRow = 0;
+		int highestCol = 0;
 
 		// check for lowest and highest values in free space
 		for (int a = 0; a < freeCol.Count; a++) {
-			if (freeRow[a] < lowestCol) {
-				lowestCol = freeRow[a];
+			if (freeRow[a] < lowestRow) {
+				lowestRow = freeRow[a];
 			}
-			if (freeRow[a] > highestCol) {
-				highestCol = freeRow[a];
+			if (freeRow[a] > highestRow) {
+				highestRow = freeRow[a];
 			}
 
-			if (freeCol[a] < lowestRow) {
-				lowestRow = freeCol[a];
+			if (freeCol[a] < lowestCol) {
+				lowestCol = freeCol[a];
 			}
-			if (freeCol[a] > highestRow) {
-				highestRow = freeCol[a];
+			if (freeCol[a] > highestCol) {
+				highestCol = freeCol[a];
 			}
 		}
 
-		int[,] newType = new int[(highestCol - lowestCol) + 3, (highestRow - lowestRow) + 3];
-		int[,] newCorridor = new int[(highestCol - lowestCol) + 3, (highestRow - lowestRow) + 3];
-		int[,] newRotation = new int[(highestCol - lowestCol) + 3, (highestRow - lowestRow) + 3];
+		int[,] newType = new int[(highestRow - lowestRow) + 3, (highestCol - lowestCol) + 3];
+		int[,] newCorridor = new int[(highestRow - lowestRow) + 3, (highestCol - lowestCol) + 3];
+		int[,] newRotation = new int[(highestRow - lowestRow) + 3, (highestCol - lowestCol) + 3];
 
-		for (int a = 0; a <= highestCol - lowestCol + 2; a++) {
-			for (int b = 0; b <= highestRow - lowestRow + 2; b++) {
+		for (int a = 0; a <= highestRow - lowestRow + 2; a++) {
+			for (int b = 0; b <= highestCol - lowestCol + 2; b++) {
 				if (a == 0 || b == 0) {	
 					newType[a, b] = (int)room.None;
 					newCorridor[a, b] = (int)connect.Empty;
 					newRotation[a, b] = (int)rotations.None;
 				}
-				else if (a == highestCol - lowestCol + 2 || b == highestRow - lowestRow + 2) {
+				else if (a == highestRow - lowestRow + 2 || b == highestCol - lowestCol + 2) {
 					newType[a, b] = (int)room.None;
 					newCorridor[a, b] = (int)connect.Empty;
 					newRotation[a, b] = (int)rotations.None;
 				}
 				else {
-					newType[a, b] = roomType[a + lowestCol - 1, b + lowestRow - 1];
-					newCorridor[a, b] = connections[a + lowestCol - 1, b + lowestRow - 1];
-					newRotation[a, b] = roomRotations[a + lowestCol - 1, b + lowestRow - 1];
+					newType[a, b] = roomType[a + lowestRow - 1, b + lowestCol - 1];
+					newCorridor[a, b] = connections[a + lowestRow - 1, b + lowestCol - 1];
+					newRotation[a, b] = roomRotations[a + lowestRow - 1, b + lowestCol - 1];
 				}
 			}
 		}
 
-		roomType = new int[(highestCol - lowestCol) + 3, (highestRow - lowestRow) + 3];
-		connections = new int[(highestCol - lowestCol) + 3, (highestRow - lowestRow) + 3];
-		roomRotations = new int[(highestCol - lowestCol) + 3, (highestRow - lowestRow) + 3];
+		roomType = new int[(highestRow - lowestRow) + 3, (highestCol - lowestCol) + 3];
+		connections = new int[(highestRow - lowestRow) + 3, (highestCol - lowestCol) + 3];
+		roomRotations = new int[(highestRow - lowestRow) + 3, (highestCol - lowestCol) + 3];
 
 		roomType = newType;
 		connections = newCorridor;
