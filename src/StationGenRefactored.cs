@@ -1115,18 +1115,18 @@ public class StationGenRefactored : MonoBehaviour {
 			}
 			moveDirection(dir);
 		}
-		List<int> holderA = new List<int>();
-		List<int> holderB = new List<int>();
+		List<int> tempRow = new List<int>();
+		List<int> tempCol = new List<int>();
 
-		// holderA and holderB refer to the same lists as edgeRow and edgeCol. This loop therefore
+		// tempRow and tempCol refer to the same lists as edgeRow and edgeCol. This loop therefore
 		// compares the edge list with itself and leaves one copy of each coordinate the walk
 		// visited more than once.
-		holderB = edgeCol;
-		holderA = edgeRow;
+		tempCol = edgeCol;
+		tempRow = edgeRow;
 
-		for (int a = 0; a < holderB.Count; a++) {
+		for (int a = 0; a < tempCol.Count; a++) {
 			for (int b = 0; b < edgeCol.Count; b++) {
-				if (holderB[a] == edgeCol[b] && holderA[a] == edgeRow[b] && a != b) {
+				if (tempCol[a] == edgeCol[b] && tempRow[a] == edgeRow[b] && a != b) {
 					edgeRow.RemoveAt(b);
 					edgeCol.RemoveAt(b);
 					b--;
