@@ -2196,8 +2196,7 @@ public class StationGenRefactored : MonoBehaviour {
 		for (int col = 0; col < stationHeight; col++) {
 			for (row = 0; row < stationWidth; row++) {
 				if (roomType[row,col] != (int)room.None && roomType[row,col] != (int)room.Corridor) {
-					int number = 0;
-					placeSprite(placeHere, baseSprites[number], 10);
+					placeSprite(placeHere, baseSprites[0], 10);
 				} 
 				else if (roomType[row,col] == (int)room.Corridor) {
 					if (connections[row,col] == (int)connect.NESW) {
@@ -2469,8 +2468,7 @@ public class StationGenRefactored : MonoBehaviour {
 
 				if (roomType[tileRow,tileCol] != (int)room.None && roomType[tileRow,tileCol] != (int)room.Corridor) 
 				{
-					int number = 0;
-					placePixel(ref floorArray, numberInArray, baseSprites[number], row % 128, col % 128);
+					placePixel(ref floorArray, numberInArray, baseSprites[0], row % 128, col % 128);
 				} 
 				else if (roomType[tileRow,tileCol] == (int)room.Corridor) 
 				{
