@@ -2822,8 +2822,8 @@ public class StationGenRefactored : MonoBehaviour {
 		// turn 2D arrays into 1D arrays for saving
 		for (int x = 0; x < stationWidth; x++) {
 			for (int y = 0; y < stationHeight; y++) {
-				saveType[count] = (int)roomType[x, y];
-				saveConnections[count] = (int)connections[x, y];
+				saveType[count] = roomType[x, y];
+				saveConnections[count] = connections[x, y];
 				count++;
 			}
 		}
@@ -2847,8 +2847,8 @@ public class StationGenRefactored : MonoBehaviour {
 		// turn 2D arrays into 1D arrays for saving
 		for (int x = 0; x < stationWidth; x++) {
 			for (int y = 0; y < stationHeight; y++) {
-				saveType[count] = (int)roomType[x, y];
-				saveConnections[count] = (int)connections[x, y];
+				saveType[count] = roomType[x, y];
+				saveConnections[count] = connections[x, y];
 				count++;
 			}
 		}
