@@ -146,10 +146,10 @@ public class MapGen : MonoBehaviour
     public void generateMap()
     {
         setVariables();
-        // 100 is room.None and 15 is connect.Empty, so every cell starts unused and without exits.
-        fillArray(ref roomType, 100);
-        fillArray(ref connections, 15);
-        fillArray(ref roomRotations, 1);
+        // Every cell starts unused and without exits.
+        fillArray(ref roomType, (int)room.None);
+        fillArray(ref connections, (int)connect.Empty);
+        fillArray(ref roomRotations, (int)rotations.None);
         createStructure(genShape);
         trimExcess();
         fillFogOfWar();
