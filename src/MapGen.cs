@@ -225,7 +225,7 @@ public class MapGen : MonoBehaviour
         {
             genShape = (int)shapes.pyramid;
         }
-        int j = sizes.value;
+        int chosenSize = sizes.value;
         sizes.options.Clear();
         if (isEnglish.isOn)
         {
@@ -241,10 +241,10 @@ public class MapGen : MonoBehaviour
             sizes.options.Add(new TMP_Dropdown.OptionData("Groß"));
             sizes.options.Add(new TMP_Dropdown.OptionData("Extragroß"));
         }
-        // The index is set to 1 and then back to j, so the dropdown sees a change and refreshes
+        // The index is set to 1 and then back, so the dropdown sees a change and refreshes
         // its caption with the rebuilt option list.
         sizes.value = 1;
-        sizes.value = j;
+        sizes.value = chosenSize;
         int textureSize = 8192;
         // Each size option draws 128 pixels per tile times a factor (4, 3, 2), and any option
         // whose texture would reach 8192 pixels is removed. For example, width 20 gives 20*128*4 =
