@@ -366,8 +366,8 @@ public class MapGen : MonoBehaviour
         }
         if (genType == (int)shapes.diamond)
         {
-            int crossArmSizeA = 0;
-            int crossArmSizeB = 0;
+            int rowWidth = 0;
+            int rowStart = 0;
 
             area = 0;
             if (stationWidth % 2 == 1)
@@ -379,9 +379,9 @@ public class MapGen : MonoBehaviour
                     // starting at columns 2, 1 and 0.
                     if (row < (stationWidth + 1) / 2)
                     {
-                        crossArmSizeA = row * 2 + 1;
-                        crossArmSizeB = (stationWidth - (row * 2 + 1)) / 2;
-                        for (col = crossArmSizeB; col < crossArmSizeB + crossArmSizeA; col++)
+                        rowWidth = row * 2 + 1;
+                        rowStart = (stationWidth - (row * 2 + 1)) / 2;
+                        for (col = rowStart; col < rowStart + rowWidth; col++)
                         {
                             roomType[row, col] = (int)room.Unreserved;
                             freeRow.Add(row);
@@ -391,9 +391,9 @@ public class MapGen : MonoBehaviour
                     }
                     else if (row >= stationWidth / 2)
                     {
-                        crossArmSizeA = (stationWidth - 1 - row) * 2;
-                        crossArmSizeB = (stationWidth - (stationWidth - 1 - row) * 2 + 1) / 2;
-                        for (col = crossArmSizeB - 1; col < crossArmSizeB + crossArmSizeA; col++)
+                        rowWidth = (stationWidth - 1 - row) * 2;
+                        rowStart = (stationWidth - (stationWidth - 1 - row) * 2 + 1) / 2;
+                        for (col = rowStart - 1; col < rowStart + rowWidth; col++)
                         {
                             roomType[row, col] = (int)room.Unreserved;
                             freeRow.Add(row);
@@ -411,9 +411,9 @@ public class MapGen : MonoBehaviour
                     // has a two-tile-wide middle.
                     if (row < stationWidth / 2)
                     {
-                        crossArmSizeA = row * 2 + 2;
-                        crossArmSizeB = (stationWidth - (row * 2 + 1)) / 2;
-                        for (col = crossArmSizeB; col < crossArmSizeB + crossArmSizeA; col++)
+                        rowWidth = row * 2 + 2;
+                        rowStart = (stationWidth - (row * 2 + 1)) / 2;
+                        for (col = rowStart; col < rowStart + rowWidth; col++)
                         {
                             roomType[row, col] = (int)room.Unreserved;
                             freeRow.Add(row);
@@ -423,9 +423,9 @@ public class MapGen : MonoBehaviour
                     }
                     else if (row >= stationWidth / 2)
                     {
-                        crossArmSizeA = (stationWidth - 1 - row) * 2 + 2;
-                        crossArmSizeB = (stationWidth - (stationWidth - 1 - row) * 2 - 1) / 2;
-                        for (col = crossArmSizeB; col < crossArmSizeB + crossArmSizeA; col++)
+                        rowWidth = (stationWidth - 1 - row) * 2 + 2;
+                        rowStart = (stationWidth - (stationWidth - 1 - row) * 2 - 1) / 2;
+                        for (col = rowStart; col < rowStart + rowWidth; col++)
                         {
                             roomType[row, col] = (int)room.Unreserved;
                             freeRow.Add(row);
@@ -603,8 +603,8 @@ public class MapGen : MonoBehaviour
         }
         if (genShape == (int)shapes.spindle)
         {
-            int crossArmSizeA = 0;
-            int crossArmSizeB = 0;
+            int rowWidth = 0;
+            int rowStart = 0;
             area = 0;
             if (stationWidth % 2 == 1)
             {
@@ -613,9 +613,9 @@ public class MapGen : MonoBehaviour
                 { 
                     // Each column gets a random odd thickness from 1 to the full width, centred on
                     // the middle row. For width 9, Range(0, 5) * 2 + 1 gives 1, 3, 5, 7 or 9.
-                    crossArmSizeA = UnityEngine.Random.Range(0, ((stationWidth + 1) / 2)) * 2 + 1;
-                    crossArmSizeB = (stationWidth - crossArmSizeA) / 2;
-                    for (row = crossArmSizeB; row < crossArmSizeB + crossArmSizeA; row++)
+                    rowWidth = UnityEngine.Random.Range(0, ((stationWidth + 1) / 2)) * 2 + 1;
+                    rowStart = (stationWidth - rowWidth) / 2;
+                    for (row = rowStart; row < rowStart + rowWidth; row++)
                     {
                         roomType[row, col] = (int)room.Unreserved;
                         freeRow.Add(row);
@@ -630,9 +630,9 @@ public class MapGen : MonoBehaviour
                 {
                     // For an even width the thickness is an even number from 4 up to width - 2,
                     // centred.
-                    crossArmSizeA = UnityEngine.Random.Range(2, stationWidth / 2) * 2;
-                    crossArmSizeB = (stationWidth - crossArmSizeA) / 2;
-                    for (row = crossArmSizeB; row < crossArmSizeB + crossArmSizeA; row++)
+                    rowWidth = UnityEngine.Random.Range(2, stationWidth / 2) * 2;
+                    rowStart = (stationWidth - rowWidth) / 2;
+                    for (row = rowStart; row < rowStart + rowWidth; row++)
                     {
                         roomType[row, col] = (int)room.Unreserved;
                         freeRow.Add(row);
@@ -644,17 +644,17 @@ public class MapGen : MonoBehaviour
         }
         if (genType == (int)shapes.pyramid)
         {
-            int crossArmSizeA = 0;
-            int crossArmSizeB = 0;
+            int rowWidth = 0;
+            int rowStart = 0;
             area = 0;
             for (col = 0; col < stationHeight; col++)
             {
                 // Each column is two tiles narrower than the one before, centred. With width 9,
                 // column 0 spans rows 0 to 8 and column 1 spans rows 1 to 7. Once the count
                 // reaches zero or below, the inner loop does not run and the column stays empty.
-                crossArmSizeA =  stationWidth - (col*2);
-                crossArmSizeB = (stationWidth - crossArmSizeA) / 2;
-                for (row = crossArmSizeB; row < crossArmSizeB + crossArmSizeA; row++)
+                rowWidth =  stationWidth - (col*2);
+                rowStart = (stationWidth - rowWidth) / 2;
+                for (row = rowStart; row < rowStart + rowWidth; row++)
                 {
                     roomType[row, col] = (int)room.Unreserved;
                     freeRow.Add(row);
