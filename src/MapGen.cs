@@ -347,12 +347,12 @@ public class MapGen : MonoBehaviour
 
                     while (ownCheck)
                     {
-                        int val = UnityEngine.Random.Range(0, freeCol.Count);
+                        int pickPos = UnityEngine.Random.Range(0, freeCol.Count);
                         dir = UnityEngine.Random.Range(0, 4);
-                        if (directionIsSafe(dir, freeRow[val], freeCol[val], (int)room.None, roomType))
+                        if (directionIsSafe(dir, freeRow[pickPos], freeCol[pickPos], (int)room.None, roomType))
                         {
-                            row = freeRow[val];
-                            col = freeCol[val];
+                            row = freeRow[pickPos];
+                            col = freeCol[pickPos];
                             moveDirection(dir);
                             roomType[row, col] = (int)room.Unreserved;
                             freeRow.Add(row);
@@ -668,14 +668,14 @@ public class MapGen : MonoBehaviour
     /// <summary>
     /// Builds a spanning corridor network over the Unreserved tiles. A walker moves only onto tiles
     /// that have no exits yet, and each move adds matching exits on both sides, so every link is
-    /// two-way. It needs at least one free tile, or freeRow[val] throws.
+    /// two-way. It needs at least one free tile, or freeRow[pickPos] throws.
     /// </summary>
     private void corridorFill()
     {
         int dir = 0;
-        int val = UnityEngine.Random.Range(0, freeCol.Count);
-        row = freeRow[val];
-        col = freeCol[val];
+        int pickPos = UnityEngine.Random.Range(0, freeCol.Count);
+        row = freeRow[pickPos];
+        col = freeCol[pickPos];
         while (freeCorRow.Count < freeRow.Count)
         {
             dir = UnityEngine.Random.Range(0, 4);
@@ -708,12 +708,12 @@ public class MapGen : MonoBehaviour
                 while (ownCheck == false || freeCorRow.Count < freeRow.Count)
                 {
 
-                    int val2 = UnityEngine.Random.Range(0, freeCorRow.Count);
+                    int branchPos = UnityEngine.Random.Range(0, freeCorRow.Count);
                     dir = UnityEngine.Random.Range(0, 4);
-                    if (directionIsSafe(dir, freeCorRow[val2], freeCorCol[val2], (int)room.Unreserved, roomType) && directionIsSafe(dir, freeCorRow[val2], freeCorCol[val2], (int)connect.Empty, connections))
+                    if (directionIsSafe(dir, freeCorRow[branchPos], freeCorCol[branchPos], (int)room.Unreserved, roomType) && directionIsSafe(dir, freeCorRow[branchPos], freeCorCol[branchPos], (int)connect.Empty, connections))
                     {
-                        row = freeCorRow[val2];
-                        col = freeCorCol[val2];
+                        row = freeCorRow[branchPos];
+                        col = freeCorCol[branchPos];
                         addExit(row, col, dir);
                         moveDirection(dir);
                         addExit(row, col, (dir + 2) % 4);
