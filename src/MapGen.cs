@@ -322,8 +322,8 @@ public class MapGen : MonoBehaviour
             // placements.
             area = Mathf.RoundToInt(stationWidth * stationHeight * setDensity.value);
 
-            row = Mathf.RoundToInt((float)(stationWidth / 2));
-            col = Mathf.RoundToInt((float)(stationHeight / 2));
+            row = Mathf.RoundToInt(stationWidth / 2);
+            col = Mathf.RoundToInt(stationHeight / 2);
             for (int i = 0; i < area; i++)
             {
                 // Each successful step places a tile next to the current one. directionIsSafe only
