@@ -6,8 +6,7 @@ using TMPro;
 public class FogOfWar : MonoBehaviour
 {
     /// <summary>
-    /// These values must match the room codes stored in the save. The checks below use 100 directly
-    /// for None.
+    /// These values must match the room codes stored in the save.
     /// </summary>
     private enum room { None = 100, Edge = 101, Unreserved = 102, Landing = 103, Debrief = 104, Corridor = 105, 
     Cargo = 106, Ops = 107, Power = 108, Life = 109, Liv = 110, Med = 111, Mess = 112, 
@@ -113,7 +112,7 @@ public class FogOfWar : MonoBehaviour
             {
                 // Fog values are 0 for clear, 1 for hidden, and 2 for tiles that were hidden and
                 // then revealed by a walk.
-                if(roomType[i,j] != 100 && fogOfWar[i,j] == 0)
+                if(roomType[i,j] != (int)room.None && fogOfWar[i,j] == 0)
                 {
                     clearList = false;
                     break;
@@ -164,7 +163,7 @@ public class FogOfWar : MonoBehaviour
         // Clicks outside the station's grid are ignored.
         if (xLocation < stationWidth && xLocation >= 0 && yLocation < stationHeight && yLocation >= 0)
         {
-            if (roomType[xLocation, yLocation] != 100)
+            if (roomType[xLocation, yLocation] != (int)room.None)
             {
                 clickListX.Add(xLocation);
                 clickListY.Add(yLocation);
