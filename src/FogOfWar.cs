@@ -205,14 +205,14 @@ public class FogOfWar : MonoBehaviour
                 for (j = clickListY[clickListY.Count - 1]; j < distance; j++)
                 {
                     //Checks to make sure each cell has an exit that allows it to pass through other cells
-                    if (connections[clickListX[clickListX.Count - 1], j] == 0
-                        || connections[clickListX[clickListX.Count - 1], j] == 4
-                        || connections[clickListX[clickListX.Count - 1], j] == 11
-                        || connections[clickListX[clickListX.Count - 1], j] == 14
-                        || connections[clickListX[clickListX.Count - 1], j] == 8
-                        || connections[clickListX[clickListX.Count - 1], j] == 7
-                        || connections[clickListX[clickListX.Count - 1], j] == 13
-                        || connections[clickListX[clickListX.Count - 1], j] == 10)
+                    if (connections[clickListX[clickListX.Count - 1], j] == (int)connect.N
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.NE
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.NES
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.NESW
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.NS
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.NW
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.SWN
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.WNE)
                     {
                         if (fogOfWar[clickListX[clickListX.Count - 1], j+1] == 1)
                         {
@@ -246,14 +246,14 @@ public class FogOfWar : MonoBehaviour
                 for (j = clickListY[clickListY.Count - 1]; j > distance; j--)
                 {
                     //Checks to make sure each cell has an exit that allows it to pass through other cells
-                    if (connections[clickListX[clickListX.Count - 1], j] == 12
-                        || connections[clickListX[clickListX.Count - 1], j] == 11
-                        || connections[clickListX[clickListX.Count - 1], j] == 14
-                        || connections[clickListX[clickListX.Count - 1], j] == 8
-                        || connections[clickListX[clickListX.Count - 1], j] == 2
-                        || connections[clickListX[clickListX.Count - 1], j] == 5
-                        || connections[clickListX[clickListX.Count - 1], j] == 6
-                        || connections[clickListX[clickListX.Count - 1], j] == 13)
+                    if (connections[clickListX[clickListX.Count - 1], j] == (int)connect.ESW
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.NES
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.NESW
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.NS
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.S
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.SE
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.SW
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.SWN)
                     {
                         if (fogOfWar[clickListX[clickListX.Count - 1], j - 1] == 1)
                         {
@@ -282,14 +282,14 @@ public class FogOfWar : MonoBehaviour
                 for (j = clickListX[clickListX.Count - 1]; j < distance; j++)
                 {
                     //Checks to make sure each cell has an exit that allows it to pass through other cells
-                    if (connections[j, clickListY[clickListY.Count - 1]] == 1
-                        || connections[j, clickListY[clickListY.Count - 1]] == 12
-                        || connections[j, clickListY[clickListY.Count - 1]] == 9
-                        || connections[j, clickListY[clickListY.Count - 1]] == 4
-                        || connections[j, clickListY[clickListY.Count - 1]] == 11
-                        || connections[j, clickListY[clickListY.Count - 1]] == 14
-                        || connections[j, clickListY[clickListY.Count - 1]] == 5
-                        || connections[j, clickListY[clickListY.Count - 1]] == 10)
+                    if (connections[j, clickListY[clickListY.Count - 1]] == (int)connect.E
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.ESW
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.EW
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.NE
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.NES
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.NESW
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.SE
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.WNE)
                     {
                         if (fogOfWar[j + 1, clickListY[clickListY.Count - 1]] == 1)
                         {
@@ -318,14 +318,14 @@ public class FogOfWar : MonoBehaviour
                 for (j = clickListX[clickListX.Count - 1]; j > distance; j--)
                 {
                     //Checks to make sure each cell has an exit that allows it to pass through other cells
-                    if (connections[j, clickListY[clickListY.Count - 1]] == 12
-                        || connections[j, clickListY[clickListY.Count - 1]] == 9
-                        || connections[j, clickListY[clickListY.Count - 1]] == 14
-                        || connections[j, clickListY[clickListY.Count - 1]] == 7
-                        || connections[j, clickListY[clickListY.Count - 1]] == 6
-                        || connections[j, clickListY[clickListY.Count - 1]] == 13
-                        || connections[j, clickListY[clickListY.Count - 1]] == 3
-                        || connections[j, clickListY[clickListY.Count - 1]] == 10)
+                    if (connections[j, clickListY[clickListY.Count - 1]] == (int)connect.ESW
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.EW
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.NESW
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.NW
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.SW
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.SWN
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.W
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.WNE)
                     {
                         if (fogOfWar[j - 1, clickListY[clickListY.Count - 1]] == 1)
                         {
