@@ -98,11 +98,11 @@ public class FogOfWar : MonoBehaviour
         {
             // Two is taken off the larger side for the edge tiles, so the reveal distance cannot
             // go past the inner part of the station.
-            fowDistance.maxValue = (float)stationHeight-2;
+            fowDistance.maxValue = stationHeight-2;
         }
         else
         {
-            fowDistance.maxValue = (float)stationWidth-2;
+            fowDistance.maxValue = stationWidth-2;
         }
         //Clears the list of clicked tiles if no room tile is currently revealed.
         clearList = true;
