@@ -191,7 +191,7 @@ public class ValueBalancer : MonoBehaviour
         }
         // Example: 50 rooms, 10 taken by counts, weights 8 and 12 give ratio (50-10)/20 = 2, so
         // weight 8 gets 16 rooms. With no weight at all it divides by 1, so every share stays 0.
-        ratio = ((float)maxRooms - takenRooms) / (float)(totalWeight == 0 ? 1 : totalWeight);
+        ratio = ((float)maxRooms - takenRooms) / (totalWeight == 0 ? 1 : totalWeight);
 
         for (int i = 0; i < balanceSlider.Length; i++)
         {
@@ -214,7 +214,7 @@ public class ValueBalancer : MonoBehaviour
                     {
                         sliderWeights[i].text = sliderWeights[i].text.Substring(1); //remove "#"
                         Debug.Log(sliderWeights[i].text);
-                        balanceSlider[i].value = (float)int.Parse(sliderWeights[i].text); //set room count back to weight
+                        balanceSlider[i].value = int.Parse(sliderWeights[i].text); //set room count back to weight
                     }
 
                 }
@@ -241,7 +241,7 @@ public class ValueBalancer : MonoBehaviour
                 //label the number of that room
                 sliderNumbers[i].text = balanceSlider[i].value.ToString();
                 //count the new weight
-                float newRatio = ((float)maxRooms - (takenRooms - balanceSlider[i].value)) / ((float)totalWeight + (balanceSlider[i].value) / ratio);
+                float newRatio = (maxRooms - (takenRooms - balanceSlider[i].value)) / (totalWeight + (balanceSlider[i].value) / ratio);
                 // The shown weight is capped at 10, the weighted slider maximum. A negative result
                 // shows a bare "#". Either way tempWeight becomes 10.
                 if (Mathf.RoundToInt((balanceSlider[i].value) / newRatio) > 10)
