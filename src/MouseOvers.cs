@@ -120,8 +120,8 @@ public class MouseOvers : MonoBehaviour {
         }
 
         // Every atlas is treated as an 8x8 grid, so a tile index n maps to n / 8 in uvRect.
-        int floorTileIndexX = 0;
-        int floorTileIndexY = 0;
+        int roomTileIndexX = 0;
+        int roomTileIndexY = 0;
         // Default floor is a random one of the eight tiles in the top row (y = 7/8); Range with
         // ints excludes 8.
         floorImage.uvRect = new Rect(UnityEngine.Random.Range(0, 8) / 8f, 7f / 8f, 1f / 8f, 1f / 8f);
@@ -135,144 +135,144 @@ public class MouseOvers : MonoBehaviour {
         // or the UI breaks its preview.
         if(roomName.text == "Landing Pad" || roomName.text == "Landeplatz")
         {
-            floorTileIndexX = 0; floorTileIndexY = 0;
+            roomTileIndexX = 0; roomTileIndexY = 0;
 
             wallTileIndexX = 0; wallTileIndexY = 0;
             // The landing pad alone also replaces the default wall tile.
             wallImage.uvRect = new Rect(wallTileIndexX / 8f, wallTileIndexY / 8f, 1 / 8f, 1 / 8f);
 
-            roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
+            roomImage.uvRect = new Rect(roomTileIndexX / 8f, roomTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
         else if (roomName.text == "Briefing" || roomName.text == "Einsatz-\nbesprechung")
         {
             // Rooms fill four columns per row of the room atlas, from row 0 upward; e.g. Briefing
             // is column 1, row 0, a uvRect x of 0.125.
-            floorTileIndexX = 1; floorTileIndexY = 0;
+            roomTileIndexX = 1; roomTileIndexY = 0;
 
-            roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
+            roomImage.uvRect = new Rect(roomTileIndexX / 8f, roomTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
         else if (roomName.text == "Cargo Bay" || roomName.text == "Laderaum")
         {
-            floorTileIndexX = 2; floorTileIndexY = 0;
+            roomTileIndexX = 2; roomTileIndexY = 0;
 
-            roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
+            roomImage.uvRect = new Rect(roomTileIndexX / 8f, roomTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
         else if (roomName.text == "Ops" || roomName.text == "Operations-\nzentrale")
         {
-            floorTileIndexX = 3; floorTileIndexY = 0;
+            roomTileIndexX = 3; roomTileIndexY = 0;
 
-            roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
+            roomImage.uvRect = new Rect(roomTileIndexX / 8f, roomTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
         else if (roomName.text == "Armory" || roomName.text == "Waffenkammer")
         {
-            floorTileIndexX = 0; floorTileIndexY = 1;
+            roomTileIndexX = 0; roomTileIndexY = 1;
 
-            roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
+            roomImage.uvRect = new Rect(roomTileIndexX / 8f, roomTileIndexY / 8f, 1 / 8f, 1 / 8f);
 
         }
         else if (roomName.text == "Barracks" || roomName.text == "Kaserne")
         {
-            floorTileIndexX = 1; floorTileIndexY = 1;
+            roomTileIndexX = 1; roomTileIndexY = 1;
 
-            roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
+            roomImage.uvRect = new Rect(roomTileIndexX / 8f, roomTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
         else if (roomName.text == "Brig" || roomName.text == "Knast")
         {
-            floorTileIndexX = 2; floorTileIndexY = 1;
+            roomTileIndexX = 2; roomTileIndexY = 1;
 
-            roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
+            roomImage.uvRect = new Rect(roomTileIndexX / 8f, roomTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
         else if (roomName.text == "Med Bay" || roomName.text == "Krankenstation")
         {
-            floorTileIndexX = 3; floorTileIndexY = 1;
+            roomTileIndexX = 3; roomTileIndexY = 1;
 
-            roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
+            roomImage.uvRect = new Rect(roomTileIndexX / 8f, roomTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
         else if (roomName.text == "Engineering" || roomName.text == "Maschinenraum")
         {
-            floorTileIndexX = 0; floorTileIndexY = 2;
+            roomTileIndexX = 0; roomTileIndexY = 2;
 
-            roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
+            roomImage.uvRect = new Rect(roomTileIndexX / 8f, roomTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
         else if (roomName.text == "Hydroponics" || roomName.text == "Hydrokultur")
         {
-            floorTileIndexX = 1; floorTileIndexY = 2;
+            roomTileIndexX = 1; roomTileIndexY = 2;
 
-            roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
+            roomImage.uvRect = new Rect(roomTileIndexX / 8f, roomTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
         else if (roomName.text == "Power Gen" || roomName.text == "Kraftwerk")
         {
-            floorTileIndexX = 2; floorTileIndexY = 2;
+            roomTileIndexX = 2; roomTileIndexY = 2;
 
-            roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
+            roomImage.uvRect = new Rect(roomTileIndexX / 8f, roomTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
         else if (roomName.text == "Research" || roomName.text == "Forschung")
         {
-            floorTileIndexX = 3; floorTileIndexY = 2;
+            roomTileIndexX = 3; roomTileIndexY = 2;
 
-            roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
+            roomImage.uvRect = new Rect(roomTileIndexX / 8f, roomTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
         else if (roomName.text == "Lecture Hall" || roomName.text == "Hörsaal")
         {
-            floorTileIndexX = 0; floorTileIndexY = 3;
+            roomTileIndexX = 0; roomTileIndexY = 3;
 
-            roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
+            roomImage.uvRect = new Rect(roomTileIndexX / 8f, roomTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
         else if (roomName.text == "Life Support" || roomName.text == "Lebenserhal-\ntungssysteme")
         {
-            floorTileIndexX = 1; floorTileIndexY = 3;
+            roomTileIndexX = 1; roomTileIndexY = 3;
 
-            roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
+            roomImage.uvRect = new Rect(roomTileIndexX / 8f, roomTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
         else if (roomName.text == "Quarters" || roomName.text == "Wohnbereiche")
         {
-            floorTileIndexX = 2; floorTileIndexY = 3;
+            roomTileIndexX = 2; roomTileIndexY = 3;
 
-            roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
+            roomImage.uvRect = new Rect(roomTileIndexX / 8f, roomTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
         else if (roomName.text == "Servers" || roomName.text == "Zentralserver")
         {
-            floorTileIndexX = 3; floorTileIndexY = 3;
+            roomTileIndexX = 3; roomTileIndexY = 3;
 
-            roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
+            roomImage.uvRect = new Rect(roomTileIndexX / 8f, roomTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
         else if (roomName.text == "Bar" || roomName.text == "Bar")
         {
-            floorTileIndexX = 0; floorTileIndexY = 4;
+            roomTileIndexX = 0; roomTileIndexY = 4;
 
-            roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
+            roomImage.uvRect = new Rect(roomTileIndexX / 8f, roomTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
         else if (roomName.text == "Mess Hall" || roomName.text == "Kantine")
         {
-            floorTileIndexX = 1; floorTileIndexY = 4;
+            roomTileIndexX = 1; roomTileIndexY = 4;
 
-            roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
+            roomImage.uvRect = new Rect(roomTileIndexX / 8f, roomTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
         else if (roomName.text == "Recreation" || roomName.text == "Freizeitzentrum")
         {
-            floorTileIndexX = 2; floorTileIndexY = 4;
+            roomTileIndexX = 2; roomTileIndexY = 4;
 
-            roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
+            roomImage.uvRect = new Rect(roomTileIndexX / 8f, roomTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
         else if (roomName.text == "Shops" || roomName.text == "Geschäfte")
         {
-            floorTileIndexX = 3; floorTileIndexY = 4;
+            roomTileIndexX = 3; roomTileIndexY = 4;
 
-            roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
+            roomImage.uvRect = new Rect(roomTileIndexX / 8f, roomTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
         else if (roomName.text == "Corridors" || roomName.text == "Korridore")
         {
             // Corridors set fixed floor and wall tiles as well, replacing the random floor.
-            floorTileIndexX = 7; floorTileIndexY = 7;
+            roomTileIndexX = 7; roomTileIndexY = 7;
             floorImage.uvRect = new Rect(1 / 8f, 5 / 8f, 1 / 8f, 1 / 8f);
             wallImage.uvRect = new Rect(1 / 8f, 6 / 8f, 1 / 8f, 1 / 8f);
-            roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1f / 8f, 1f / 8f);
+            roomImage.uvRect = new Rect(roomTileIndexX / 8f, roomTileIndexY / 8f, 1f / 8f, 1f / 8f);
         }
         else if (roomName.text == "Unoccupied" || roomName.text == "Unbesetzt")
         {
             // Uses the top-right room tile, the same one as corridors.
-            floorTileIndexX = 7; floorTileIndexY = 7;
-            roomImage.uvRect = new Rect(floorTileIndexX / 8f, floorTileIndexY / 8f, 1 / 8f, 1 / 8f);
+            roomTileIndexX = 7; roomTileIndexY = 7;
+            roomImage.uvRect = new Rect(roomTileIndexX / 8f, roomTileIndexY / 8f, 1 / 8f, 1 / 8f);
         }
     }
 
