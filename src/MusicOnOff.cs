@@ -12,7 +12,7 @@ public class MusicOnOff : MonoBehaviour {
     public Image musicButton;
     public GameObject musicSource;
     public AudioClip[] tracks;
-    private int i;
+    private int trackIndex;
     private AudioSource musicAudio;
 
     public Sprite rumbleOn;
@@ -31,7 +31,7 @@ public class MusicOnOff : MonoBehaviour {
         musicAudio = musicSource.GetComponent<AudioSource>();
         // The starting track is random; tracks must hold at least one clip, or the modulo in
         // Update fails.
-        i = Random.Range(0, tracks.Length);
+        trackIndex = Random.Range(0, tracks.Length);
     }
 	
 	// Update is called once per frame
@@ -41,8 +41,8 @@ public class MusicOnOff : MonoBehaviour {
 		// with 3 tracks 2 goes to 0.
 		if(!musicAudio.isPlaying)
         {
-            musicAudio.PlayOneShot(tracks[i], .3f);
-            i = (i + 1) % tracks.Length;
+            musicAudio.PlayOneShot(tracks[trackIndex], .3f);
+            trackIndex = (trackIndex + 1) % tracks.Length;
         }
 	}
 
