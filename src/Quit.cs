@@ -92,17 +92,17 @@ public class Quit : MonoBehaviour
         stationHeight = savefile.height;
         maxCorridors = savefile.maxCorridors;
         totalEdge = savefile.numberOfEdgeTiles;
-        int num = 0;
+        int index = 0;
         for (int i = 0; i < savefile.width; i++)
         {
             for (int j = 0; j < savefile.height; j++)
             {
                 // The flat arrays must hold at least width*height entries, or indexing throws.
-                roomType[i, j] = savefile.roomsTiles[num];
-                connections[i, j] = savefile.connections[num];
-                roomRotations[i, j] = savefile.rotations[num];
-                fogOfWar[i, j] = savefile.fogofwar[num];
-                num++;
+                roomType[i, j] = savefile.roomsTiles[index];
+                connections[i, j] = savefile.connections[index];
+                roomRotations[i, j] = savefile.rotations[index];
+                fogOfWar[i, j] = savefile.fogofwar[index];
+                index++;
             }
         }
         freeCol.Clear();
@@ -130,16 +130,16 @@ public class Quit : MonoBehaviour
         save.freeCol.Clear();
         save.freeRow.Clear();
 
-        int num = 0;
+        int index = 0;
         for (int i = 0; i < stationWidth; i++)
         {
             for (int j = 0; j < stationHeight; j++)
             {
-                save.roomsTiles[num] = roomType[i, j];
-                save.connections[num] = connections[i, j];
-                save.rotations[num] = roomRotations[i, j];
-                save.fogofwar[num] = fogOfWar[i, j];
-                num++;
+                save.roomsTiles[index] = roomType[i, j];
+                save.connections[index] = connections[i, j];
+                save.rotations[index] = roomRotations[i, j];
+                save.fogofwar[index] = fogOfWar[i, j];
+                index++;
             }
         }
         save.freeCol.Clear();
