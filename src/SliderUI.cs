@@ -263,7 +263,7 @@ public class SliderUI : MonoBehaviour
 
             // The inner diameter slider stores half-steps. Its range is rebuilt from the outer
             // width every frame, so it tracks width changes.
-            int x;
+            int maxDiameter;
             
             // Odd width: the upper limit is (w-4)/2 rounded, and the label shows (v-0.5)*2,
             // clamped at 0. Example: width 11 gives a max of 4, and a slider value of 3 reads "5".
@@ -271,9 +271,9 @@ public class SliderUI : MonoBehaviour
             // unchanged.
             if (stationWidth.value % 2 == 1)
             {
-                x = (int)((stationWidth.value - 4) / 2 + 0.5f);
+                maxDiameter = (int)((stationWidth.value - 4) / 2 + 0.5f);
                 innerDiameter.minValue = 0;
-                innerDiameter.maxValue = x;
+                innerDiameter.maxValue = maxDiameter;
                 if (((innerDiameter.value - 0.5f) * 2) < 0)
                     innerDiameterText.text = "0";
                 else
@@ -283,9 +283,9 @@ public class SliderUI : MonoBehaviour
             {
                 // Even width: the upper limit is (w-4)/2 and the label shows v*2. Example: width
                 // 10 gives a max of 3, and a slider value of 2 reads "4".
-                x = (int)((stationWidth.value - 4) / 2);
+                maxDiameter = (int)((stationWidth.value - 4) / 2);
                 innerDiameter.minValue = 0;
-                innerDiameter.maxValue = x;
+                innerDiameter.maxValue = maxDiameter;
                 innerDiameterText.text = (innerDiameter.value * 2) + "";
             }
         }
