@@ -585,15 +585,15 @@ public class PresetsController : MonoBehaviour
 
         // After the renaming above the name should differ from every option, but this check still
         // stops a duplicate entry.
-        bool yep = true;
+        bool notListed = true;
         for (int i = 0; i < presetter.options.Count; i++)
         {
             if(presetter.options[i].text == prst.name)
             {
-                yep = false;
+                notListed = false;
             }
         }
-        if(yep)
+        if(notListed)
         {
             presetter.options.Add(new TMP_Dropdown.OptionData(prst.name));
         }
