@@ -733,23 +733,23 @@ public class MapGen : MonoBehaviour
             {
                 for (col = 0; col < stationHeight; col++)
                 {
-                    if (directionIsSafe(1, (stationWidth-1)/2, col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.E, (stationWidth-1)/2, col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth - 1) / 2, col, 1);
-                        addExit(((stationWidth - 1) / 2) + 1, col, 3);
+                        addExit((stationWidth - 1) / 2, col, (int)connect.E);
+                        addExit(((stationWidth - 1) / 2) + 1, col, (int)connect.W);
                     }
-                    if (directionIsSafe(2, (stationWidth - 1) / 2, col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.S, (stationWidth - 1) / 2, col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth - 1) / 2, col, 2);
+                        addExit((stationWidth - 1) / 2, col, (int)connect.S);
                     }
-                    if (directionIsSafe(3, (stationWidth - 1) / 2, col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.W, (stationWidth - 1) / 2, col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth - 1) / 2, col, 3);
-                        addExit(((stationWidth - 1) / 2) - 1, col, 1);
+                        addExit((stationWidth - 1) / 2, col, (int)connect.W);
+                        addExit(((stationWidth - 1) / 2) - 1, col, (int)connect.E);
                     }
-                    if (directionIsSafe(0, (stationWidth - 1) / 2, col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.N, (stationWidth - 1) / 2, col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth - 1) / 2, col, 0);
+                        addExit((stationWidth - 1) / 2, col, (int)connect.N);
                     }
                 }
             }
@@ -757,41 +757,41 @@ public class MapGen : MonoBehaviour
             {
                 for (col = 0; col < stationHeight; col++)
                 {
-                    if (directionIsSafe(1, (stationWidth/2)-1, col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.E, (stationWidth/2)-1, col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth / 2) - 1, col, 1);
-                        addExit(((stationWidth / 2) - 1) + 1, col, 3);
+                        addExit((stationWidth / 2) - 1, col, (int)connect.E);
+                        addExit(((stationWidth / 2) - 1) + 1, col, (int)connect.W);
                     }
-                    if (directionIsSafe(2, (stationWidth / 2) - 1, col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.S, (stationWidth / 2) - 1, col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth / 2) - 1, col, 2);
+                        addExit((stationWidth / 2) - 1, col, (int)connect.S);
                     }
-                    if (directionIsSafe(3, (stationWidth / 2) - 1, col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.W, (stationWidth / 2) - 1, col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth / 2) - 1, col, 3);
-                        addExit(((stationWidth / 2) - 1) - 1, col, 1);
+                        addExit((stationWidth / 2) - 1, col, (int)connect.W);
+                        addExit(((stationWidth / 2) - 1) - 1, col, (int)connect.E);
                     }
-                    if (directionIsSafe(0, (stationWidth / 2) - 1, col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.N, (stationWidth / 2) - 1, col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth / 2) - 1, col, 0); 
+                        addExit((stationWidth / 2) - 1, col, (int)connect.N); 
                     }
-                    if (directionIsSafe(1, (stationWidth / 2), col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.E, (stationWidth / 2), col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth / 2), col, 1);
-                        addExit(((stationWidth / 2)) + 1, col, 3);
+                        addExit((stationWidth / 2), col, (int)connect.E);
+                        addExit(((stationWidth / 2)) + 1, col, (int)connect.W);
                     }
-                    if (directionIsSafe(2, (stationWidth - 1) / 2, col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.S, (stationWidth - 1) / 2, col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth / 2), col, 2);
+                        addExit((stationWidth / 2), col, (int)connect.S);
                     }
-                    if (directionIsSafe(3, (stationWidth / 2), col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.W, (stationWidth / 2), col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth / 2), col, 3);
-                        addExit(((stationWidth / 2)) - 1, col, 1);
+                        addExit((stationWidth / 2), col, (int)connect.W);
+                        addExit(((stationWidth / 2)) - 1, col, (int)connect.E);
                     }
-                    if (directionIsSafe(0, (stationWidth / 2), col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.N, (stationWidth / 2), col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth / 2), col, 0);
+                        addExit((stationWidth / 2), col, (int)connect.N);
                     }
                 }
             }
