@@ -6,8 +6,7 @@ using TMPro;
 public class FogOfWar : MonoBehaviour
 {
     /// <summary>
-    /// These values must match the room codes stored in the save. The checks below use 100 directly
-    /// for None.
+    /// These values must match the room codes stored in the save.
     /// </summary>
     private enum room { None = 100, Edge = 101, Unreserved = 102, Landing = 103, Debrief = 104, Corridor = 105, 
     Cargo = 106, Ops = 107, Power = 108, Life = 109, Liv = 110, Med = 111, Mess = 112, 
@@ -99,11 +98,11 @@ public class FogOfWar : MonoBehaviour
         {
             // Two is taken off the larger side for the edge tiles, so the reveal distance cannot
             // go past the inner part of the station.
-            fowDistance.maxValue = (float)stationHeight-2;
+            fowDistance.maxValue = stationHeight-2;
         }
         else
         {
-            fowDistance.maxValue = (float)stationWidth-2;
+            fowDistance.maxValue = stationWidth-2;
         }
         //Clears the list of clicked tiles if no room tile is currently revealed.
         clearList = true;
@@ -113,7 +112,7 @@ public class FogOfWar : MonoBehaviour
             {
                 // Fog values are 0 for clear, 1 for hidden, and 2 for tiles that were hidden and
                 // then revealed by a walk.
-                if(roomType[i,j] != 100 && fogOfWar[i,j] == 0)
+                if(roomType[i,j] != (int)room.None && fogOfWar[i,j] == 0)
                 {
                     clearList = false;
                     break;
@@ -164,7 +163,7 @@ public class FogOfWar : MonoBehaviour
         // Clicks outside the station's grid are ignored.
         if (xLocation < stationWidth && xLocation >= 0 && yLocation < stationHeight && yLocation >= 0)
         {
-            if (roomType[xLocation, yLocation] != 100)
+            if (roomType[xLocation, yLocation] != (int)room.None)
             {
                 clickListX.Add(xLocation);
                 clickListY.Add(yLocation);
@@ -206,14 +205,14 @@ public class FogOfWar : MonoBehaviour
                 for (j = clickListY[clickListY.Count - 1]; j < distance; j++)
                 {
                     //Checks to make sure each cell has an exit that allows it to pass through other cells
-                    if (connections[clickListX[clickListX.Count - 1], j] == 0
-                        || connections[clickListX[clickListX.Count - 1], j] == 4
-                        || connections[clickListX[clickListX.Count - 1], j] == 11
-                        || connections[clickListX[clickListX.Count - 1], j] == 14
-                        || connections[clickListX[clickListX.Count - 1], j] == 8
-                        || connections[clickListX[clickListX.Count - 1], j] == 7
-                        || connections[clickListX[clickListX.Count - 1], j] == 13
-                        || connections[clickListX[clickListX.Count - 1], j] == 10)
+                    if (connections[clickListX[clickListX.Count - 1], j] == (int)connect.N
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.NE
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.NES
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.NESW
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.NS
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.NW
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.SWN
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.WNE)
                     {
                         if (fogOfWar[clickListX[clickListX.Count - 1], j+1] == 1)
                         {
@@ -247,14 +246,14 @@ public class FogOfWar : MonoBehaviour
                 for (j = clickListY[clickListY.Count - 1]; j > distance; j--)
                 {
                     //Checks to make sure each cell has an exit that allows it to pass through other cells
-                    if (connections[clickListX[clickListX.Count - 1], j] == 12
-                        || connections[clickListX[clickListX.Count - 1], j] == 11
-                        || connections[clickListX[clickListX.Count - 1], j] == 14
-                        || connections[clickListX[clickListX.Count - 1], j] == 8
-                        || connections[clickListX[clickListX.Count - 1], j] == 2
-                        || connections[clickListX[clickListX.Count - 1], j] == 5
-                        || connections[clickListX[clickListX.Count - 1], j] == 6
-                        || connections[clickListX[clickListX.Count - 1], j] == 13)
+                    if (connections[clickListX[clickListX.Count - 1], j] == (int)connect.ESW
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.NES
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.NESW
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.NS
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.S
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.SE
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.SW
+                        || connections[clickListX[clickListX.Count - 1], j] == (int)connect.SWN)
                     {
                         if (fogOfWar[clickListX[clickListX.Count - 1], j - 1] == 1)
                         {
@@ -283,14 +282,14 @@ public class FogOfWar : MonoBehaviour
                 for (j = clickListX[clickListX.Count - 1]; j < distance; j++)
                 {
                     //Checks to make sure each cell has an exit that allows it to pass through other cells
-                    if (connections[j, clickListY[clickListY.Count - 1]] == 1
-                        || connections[j, clickListY[clickListY.Count - 1]] == 12
-                        || connections[j, clickListY[clickListY.Count - 1]] == 9
-                        || connections[j, clickListY[clickListY.Count - 1]] == 4
-                        || connections[j, clickListY[clickListY.Count - 1]] == 11
-                        || connections[j, clickListY[clickListY.Count - 1]] == 14
-                        || connections[j, clickListY[clickListY.Count - 1]] == 5
-                        || connections[j, clickListY[clickListY.Count - 1]] == 10)
+                    if (connections[j, clickListY[clickListY.Count - 1]] == (int)connect.E
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.ESW
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.EW
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.NE
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.NES
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.NESW
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.SE
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.WNE)
                     {
                         if (fogOfWar[j + 1, clickListY[clickListY.Count - 1]] == 1)
                         {
@@ -319,14 +318,14 @@ public class FogOfWar : MonoBehaviour
                 for (j = clickListX[clickListX.Count - 1]; j > distance; j--)
                 {
                     //Checks to make sure each cell has an exit that allows it to pass through other cells
-                    if (connections[j, clickListY[clickListY.Count - 1]] == 12
-                        || connections[j, clickListY[clickListY.Count - 1]] == 9
-                        || connections[j, clickListY[clickListY.Count - 1]] == 14
-                        || connections[j, clickListY[clickListY.Count - 1]] == 7
-                        || connections[j, clickListY[clickListY.Count - 1]] == 6
-                        || connections[j, clickListY[clickListY.Count - 1]] == 13
-                        || connections[j, clickListY[clickListY.Count - 1]] == 3
-                        || connections[j, clickListY[clickListY.Count - 1]] == 10)
+                    if (connections[j, clickListY[clickListY.Count - 1]] == (int)connect.ESW
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.EW
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.NESW
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.NW
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.SW
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.SWN
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.W
+                        || connections[j, clickListY[clickListY.Count - 1]] == (int)connect.WNE)
                     {
                         if (fogOfWar[j - 1, clickListY[clickListY.Count - 1]] == 1)
                         {

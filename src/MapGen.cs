@@ -146,10 +146,10 @@ public class MapGen : MonoBehaviour
     public void generateMap()
     {
         setVariables();
-        // 100 is room.None and 15 is connect.Empty, so every cell starts unused and without exits.
-        fillArray(ref roomType, 100);
-        fillArray(ref connections, 15);
-        fillArray(ref roomRotations, 1);
+        // Every cell starts unused and without exits.
+        fillArray(ref roomType, (int)room.None);
+        fillArray(ref connections, (int)connect.Empty);
+        fillArray(ref roomRotations, (int)rotations.None);
         createStructure(genShape);
         trimExcess();
         fillFogOfWar();
@@ -225,7 +225,7 @@ public class MapGen : MonoBehaviour
         {
             genShape = (int)shapes.pyramid;
         }
-        int j = sizes.value;
+        int chosenSize = sizes.value;
         sizes.options.Clear();
         if (isEnglish.isOn)
         {
@@ -241,10 +241,10 @@ public class MapGen : MonoBehaviour
             sizes.options.Add(new TMP_Dropdown.OptionData("Groß"));
             sizes.options.Add(new TMP_Dropdown.OptionData("Extragroß"));
         }
-        // The index is set to 1 and then back to j, so the dropdown sees a change and refreshes
+        // The index is set to 1 and then back, so the dropdown sees a change and refreshes
         // its caption with the rebuilt option list.
         sizes.value = 1;
-        sizes.value = j;
+        sizes.value = chosenSize;
         int textureSize = 8192;
         // Each size option draws 128 pixels per tile times a factor (4, 3, 2), and any option
         // whose texture would reach 8192 pixels is removed. For example, width 20 gives 20*128*4 =
@@ -322,8 +322,8 @@ public class MapGen : MonoBehaviour
             // placements.
             area = Mathf.RoundToInt(stationWidth * stationHeight * setDensity.value);
 
-            row = Mathf.RoundToInt((float)(stationWidth / 2));
-            col = Mathf.RoundToInt((float)(stationHeight / 2));
+            row = Mathf.RoundToInt(stationWidth / 2);
+            col = Mathf.RoundToInt(stationHeight / 2);
             for (int i = 0; i < area; i++)
             {
                 // Each successful step places a tile next to the current one. directionIsSafe only
@@ -347,12 +347,12 @@ public class MapGen : MonoBehaviour
 
                     while (ownCheck)
                     {
-                        int val = UnityEngine.Random.Range(0, freeCol.Count);
+                        int pickPos = UnityEngine.Random.Range(0, freeCol.Count);
                         dir = UnityEngine.Random.Range(0, 4);
-                        if (directionIsSafe(dir, freeRow[val], freeCol[val], (int)room.None, roomType))
+                        if (directionIsSafe(dir, freeRow[pickPos], freeCol[pickPos], (int)room.None, roomType))
                         {
-                            row = freeRow[val];
-                            col = freeCol[val];
+                            row = freeRow[pickPos];
+                            col = freeCol[pickPos];
                             moveDirection(dir);
                             roomType[row, col] = (int)room.Unreserved;
                             freeRow.Add(row);
@@ -366,8 +366,8 @@ public class MapGen : MonoBehaviour
         }
         if (genType == (int)shapes.diamond)
         {
-            int crossArmSizeA = 0;
-            int crossArmSizeB = 0;
+            int rowWidth = 0;
+            int rowStart = 0;
 
             area = 0;
             if (stationWidth % 2 == 1)
@@ -379,9 +379,9 @@ public class MapGen : MonoBehaviour
                     // starting at columns 2, 1 and 0.
                     if (row < (stationWidth + 1) / 2)
                     {
-                        crossArmSizeA = row * 2 + 1;
-                        crossArmSizeB = (stationWidth - (row * 2 + 1)) / 2;
-                        for (col = crossArmSizeB; col < crossArmSizeB + crossArmSizeA; col++)
+                        rowWidth = row * 2 + 1;
+                        rowStart = (stationWidth - (row * 2 + 1)) / 2;
+                        for (col = rowStart; col < rowStart + rowWidth; col++)
                         {
                             roomType[row, col] = (int)room.Unreserved;
                             freeRow.Add(row);
@@ -391,9 +391,9 @@ public class MapGen : MonoBehaviour
                     }
                     else if (row >= stationWidth / 2)
                     {
-                        crossArmSizeA = (stationWidth - 1 - row) * 2;
-                        crossArmSizeB = (stationWidth - (stationWidth - 1 - row) * 2 + 1) / 2;
-                        for (col = crossArmSizeB - 1; col < crossArmSizeB + crossArmSizeA; col++)
+                        rowWidth = (stationWidth - 1 - row) * 2;
+                        rowStart = (stationWidth - (stationWidth - 1 - row) * 2 + 1) / 2;
+                        for (col = rowStart - 1; col < rowStart + rowWidth; col++)
                         {
                             roomType[row, col] = (int)room.Unreserved;
                             freeRow.Add(row);
@@ -411,9 +411,9 @@ public class MapGen : MonoBehaviour
                     // has a two-tile-wide middle.
                     if (row < stationWidth / 2)
                     {
-                        crossArmSizeA = row * 2 + 2;
-                        crossArmSizeB = (stationWidth - (row * 2 + 1)) / 2;
-                        for (col = crossArmSizeB; col < crossArmSizeB + crossArmSizeA; col++)
+                        rowWidth = row * 2 + 2;
+                        rowStart = (stationWidth - (row * 2 + 1)) / 2;
+                        for (col = rowStart; col < rowStart + rowWidth; col++)
                         {
                             roomType[row, col] = (int)room.Unreserved;
                             freeRow.Add(row);
@@ -423,9 +423,9 @@ public class MapGen : MonoBehaviour
                     }
                     else if (row >= stationWidth / 2)
                     {
-                        crossArmSizeA = (stationWidth - 1 - row) * 2 + 2;
-                        crossArmSizeB = (stationWidth - (stationWidth - 1 - row) * 2 - 1) / 2;
-                        for (col = crossArmSizeB; col < crossArmSizeB + crossArmSizeA; col++)
+                        rowWidth = (stationWidth - 1 - row) * 2 + 2;
+                        rowStart = (stationWidth - (stationWidth - 1 - row) * 2 - 1) / 2;
+                        for (col = rowStart; col < rowStart + rowWidth; col++)
                         {
                             roomType[row, col] = (int)room.Unreserved;
                             freeRow.Add(row);
@@ -603,8 +603,8 @@ public class MapGen : MonoBehaviour
         }
         if (genShape == (int)shapes.spindle)
         {
-            int crossArmSizeA = 0;
-            int crossArmSizeB = 0;
+            int rowWidth = 0;
+            int rowStart = 0;
             area = 0;
             if (stationWidth % 2 == 1)
             {
@@ -613,9 +613,9 @@ public class MapGen : MonoBehaviour
                 { 
                     // Each column gets a random odd thickness from 1 to the full width, centred on
                     // the middle row. For width 9, Range(0, 5) * 2 + 1 gives 1, 3, 5, 7 or 9.
-                    crossArmSizeA = UnityEngine.Random.Range(0, ((stationWidth + 1) / 2)) * 2 + 1;
-                    crossArmSizeB = (stationWidth - crossArmSizeA) / 2;
-                    for (row = crossArmSizeB; row < crossArmSizeB + crossArmSizeA; row++)
+                    rowWidth = UnityEngine.Random.Range(0, ((stationWidth + 1) / 2)) * 2 + 1;
+                    rowStart = (stationWidth - rowWidth) / 2;
+                    for (row = rowStart; row < rowStart + rowWidth; row++)
                     {
                         roomType[row, col] = (int)room.Unreserved;
                         freeRow.Add(row);
@@ -630,9 +630,9 @@ public class MapGen : MonoBehaviour
                 {
                     // For an even width the thickness is an even number from 4 up to width - 2,
                     // centred.
-                    crossArmSizeA = UnityEngine.Random.Range(2, stationWidth / 2) * 2;
-                    crossArmSizeB = (stationWidth - crossArmSizeA) / 2;
-                    for (row = crossArmSizeB; row < crossArmSizeB + crossArmSizeA; row++)
+                    rowWidth = UnityEngine.Random.Range(2, stationWidth / 2) * 2;
+                    rowStart = (stationWidth - rowWidth) / 2;
+                    for (row = rowStart; row < rowStart + rowWidth; row++)
                     {
                         roomType[row, col] = (int)room.Unreserved;
                         freeRow.Add(row);
@@ -644,17 +644,17 @@ public class MapGen : MonoBehaviour
         }
         if (genType == (int)shapes.pyramid)
         {
-            int crossArmSizeA = 0;
-            int crossArmSizeB = 0;
+            int rowWidth = 0;
+            int rowStart = 0;
             area = 0;
             for (col = 0; col < stationHeight; col++)
             {
                 // Each column is two tiles narrower than the one before, centred. With width 9,
                 // column 0 spans rows 0 to 8 and column 1 spans rows 1 to 7. Once the count
                 // reaches zero or below, the inner loop does not run and the column stays empty.
-                crossArmSizeA =  stationWidth - (col*2);
-                crossArmSizeB = (stationWidth - crossArmSizeA) / 2;
-                for (row = crossArmSizeB; row < crossArmSizeB + crossArmSizeA; row++)
+                rowWidth =  stationWidth - (col*2);
+                rowStart = (stationWidth - rowWidth) / 2;
+                for (row = rowStart; row < rowStart + rowWidth; row++)
                 {
                     roomType[row, col] = (int)room.Unreserved;
                     freeRow.Add(row);
@@ -668,14 +668,14 @@ public class MapGen : MonoBehaviour
     /// <summary>
     /// Builds a spanning corridor network over the Unreserved tiles. A walker moves only onto tiles
     /// that have no exits yet, and each move adds matching exits on both sides, so every link is
-    /// two-way. It needs at least one free tile, or freeRow[val] throws.
+    /// two-way. It needs at least one free tile, or freeRow[pickPos] throws.
     /// </summary>
     private void corridorFill()
     {
         int dir = 0;
-        int val = UnityEngine.Random.Range(0, freeCol.Count);
-        row = freeRow[val];
-        col = freeCol[val];
+        int pickPos = UnityEngine.Random.Range(0, freeCol.Count);
+        row = freeRow[pickPos];
+        col = freeCol[pickPos];
         while (freeCorRow.Count < freeRow.Count)
         {
             dir = UnityEngine.Random.Range(0, 4);
@@ -708,12 +708,12 @@ public class MapGen : MonoBehaviour
                 while (ownCheck == false || freeCorRow.Count < freeRow.Count)
                 {
 
-                    int val2 = UnityEngine.Random.Range(0, freeCorRow.Count);
+                    int branchPos = UnityEngine.Random.Range(0, freeCorRow.Count);
                     dir = UnityEngine.Random.Range(0, 4);
-                    if (directionIsSafe(dir, freeCorRow[val2], freeCorCol[val2], (int)room.Unreserved, roomType) && directionIsSafe(dir, freeCorRow[val2], freeCorCol[val2], (int)connect.Empty, connections))
+                    if (directionIsSafe(dir, freeCorRow[branchPos], freeCorCol[branchPos], (int)room.Unreserved, roomType) && directionIsSafe(dir, freeCorRow[branchPos], freeCorCol[branchPos], (int)connect.Empty, connections))
                     {
-                        row = freeCorRow[val2];
-                        col = freeCorCol[val2];
+                        row = freeCorRow[branchPos];
+                        col = freeCorCol[branchPos];
                         addExit(row, col, dir);
                         moveDirection(dir);
                         addExit(row, col, (dir + 2) % 4);
@@ -733,23 +733,23 @@ public class MapGen : MonoBehaviour
             {
                 for (col = 0; col < stationHeight; col++)
                 {
-                    if (directionIsSafe(1, (stationWidth-1)/2, col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.E, (stationWidth-1)/2, col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth - 1) / 2, col, 1);
-                        addExit(((stationWidth - 1) / 2) + 1, col, 3);
+                        addExit((stationWidth - 1) / 2, col, (int)connect.E);
+                        addExit(((stationWidth - 1) / 2) + 1, col, (int)connect.W);
                     }
-                    if (directionIsSafe(2, (stationWidth - 1) / 2, col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.S, (stationWidth - 1) / 2, col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth - 1) / 2, col, 2);
+                        addExit((stationWidth - 1) / 2, col, (int)connect.S);
                     }
-                    if (directionIsSafe(3, (stationWidth - 1) / 2, col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.W, (stationWidth - 1) / 2, col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth - 1) / 2, col, 3);
-                        addExit(((stationWidth - 1) / 2) - 1, col, 1);
+                        addExit((stationWidth - 1) / 2, col, (int)connect.W);
+                        addExit(((stationWidth - 1) / 2) - 1, col, (int)connect.E);
                     }
-                    if (directionIsSafe(0, (stationWidth - 1) / 2, col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.N, (stationWidth - 1) / 2, col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth - 1) / 2, col, 0);
+                        addExit((stationWidth - 1) / 2, col, (int)connect.N);
                     }
                 }
             }
@@ -757,41 +757,41 @@ public class MapGen : MonoBehaviour
             {
                 for (col = 0; col < stationHeight; col++)
                 {
-                    if (directionIsSafe(1, (stationWidth/2)-1, col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.E, (stationWidth/2)-1, col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth / 2) - 1, col, 1);
-                        addExit(((stationWidth / 2) - 1) + 1, col, 3);
+                        addExit((stationWidth / 2) - 1, col, (int)connect.E);
+                        addExit(((stationWidth / 2) - 1) + 1, col, (int)connect.W);
                     }
-                    if (directionIsSafe(2, (stationWidth / 2) - 1, col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.S, (stationWidth / 2) - 1, col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth / 2) - 1, col, 2);
+                        addExit((stationWidth / 2) - 1, col, (int)connect.S);
                     }
-                    if (directionIsSafe(3, (stationWidth / 2) - 1, col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.W, (stationWidth / 2) - 1, col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth / 2) - 1, col, 3);
-                        addExit(((stationWidth / 2) - 1) - 1, col, 1);
+                        addExit((stationWidth / 2) - 1, col, (int)connect.W);
+                        addExit(((stationWidth / 2) - 1) - 1, col, (int)connect.E);
                     }
-                    if (directionIsSafe(0, (stationWidth / 2) - 1, col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.N, (stationWidth / 2) - 1, col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth / 2) - 1, col, 0); 
+                        addExit((stationWidth / 2) - 1, col, (int)connect.N); 
                     }
-                    if (directionIsSafe(1, (stationWidth / 2), col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.E, (stationWidth / 2), col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth / 2), col, 1);
-                        addExit(((stationWidth / 2)) + 1, col, 3);
+                        addExit((stationWidth / 2), col, (int)connect.E);
+                        addExit(((stationWidth / 2)) + 1, col, (int)connect.W);
                     }
-                    if (directionIsSafe(2, (stationWidth - 1) / 2, col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.S, (stationWidth - 1) / 2, col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth / 2), col, 2);
+                        addExit((stationWidth / 2), col, (int)connect.S);
                     }
-                    if (directionIsSafe(3, (stationWidth / 2), col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.W, (stationWidth / 2), col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth / 2), col, 3);
-                        addExit(((stationWidth / 2)) - 1, col, 1);
+                        addExit((stationWidth / 2), col, (int)connect.W);
+                        addExit(((stationWidth / 2)) - 1, col, (int)connect.E);
                     }
-                    if (directionIsSafe(0, (stationWidth / 2), col, (int)room.Unreserved, roomType))
+                    if (directionIsSafe((int)connect.N, (stationWidth / 2), col, (int)room.Unreserved, roomType))
                     {
-                        addExit((stationWidth / 2), col, 0);
+                        addExit((stationWidth / 2), col, (int)connect.N);
                     }
                 }
             }

@@ -986,58 +986,56 @@ public class StationGenRefactored : MonoBehaviour {
 	/// </summary>
 	void trimExcess() {
 
-		// lowestCol/highestCol actually track row (width) values and lowestRow/highestRow track
-		// col (height) values. The names are swapped, but the usage is consistent.
-		int lowestCol = stationWidth;
-		int lowestRow = stationHeight;
+		int lowestRow = stationWidth;
+		int lowestCol = stationHeight;
 
-		int highestCol = 0;
 		int highestRow = 0;
+		int highestCol = 0;
 
 		// check for lowest and highest values in free space
 		for (int a = 0; a < freeCol.Count; a++) {
-			if (freeRow[a] < lowestCol) {
-				lowestCol = freeRow[a];
+			if (freeRow[a] < lowestRow) {
+				lowestRow = freeRow[a];
 			}
-			if (freeRow[a] > highestCol) {
-				highestCol = freeRow[a];
+			if (freeRow[a] > highestRow) {
+				highestRow = freeRow[a];
 			}
 
-			if (freeCol[a] < lowestRow) {
-				lowestRow = freeCol[a];
+			if (freeCol[a] < lowestCol) {
+				lowestCol = freeCol[a];
 			}
-			if (freeCol[a] > highestRow) {
-				highestRow = freeCol[a];
+			if (freeCol[a] > highestCol) {
+				highestCol = freeCol[a];
 			}
 		}
 
-		int[,] newType = new int[(highestCol - lowestCol) + 3, (highestRow - lowestRow) + 3];
-		int[,] newCorridor = new int[(highestCol - lowestCol) + 3, (highestRow - lowestRow) + 3];
-		int[,] newRotation = new int[(highestCol - lowestCol) + 3, (highestRow - lowestRow) + 3];
+		int[,] newType = new int[(highestRow - lowestRow) + 3, (highestCol - lowestCol) + 3];
+		int[,] newCorridor = new int[(highestRow - lowestRow) + 3, (highestCol - lowestCol) + 3];
+		int[,] newRotation = new int[(highestRow - lowestRow) + 3, (highestCol - lowestCol) + 3];
 
-		for (int a = 0; a <= highestCol - lowestCol + 2; a++) {
-			for (int b = 0; b <= highestRow - lowestRow + 2; b++) {
+		for (int a = 0; a <= highestRow - lowestRow + 2; a++) {
+			for (int b = 0; b <= highestCol - lowestCol + 2; b++) {
 				if (a == 0 || b == 0) {	
 					newType[a, b] = (int)room.None;
 					newCorridor[a, b] = (int)connect.Empty;
 					newRotation[a, b] = (int)rotations.None;
 				}
-				else if (a == highestCol - lowestCol + 2 || b == highestRow - lowestRow + 2) {
+				else if (a == highestRow - lowestRow + 2 || b == highestCol - lowestCol + 2) {
 					newType[a, b] = (int)room.None;
 					newCorridor[a, b] = (int)connect.Empty;
 					newRotation[a, b] = (int)rotations.None;
 				}
 				else {
-					newType[a, b] = roomType[a + lowestCol - 1, b + lowestRow - 1];
-					newCorridor[a, b] = connections[a + lowestCol - 1, b + lowestRow - 1];
-					newRotation[a, b] = roomRotations[a + lowestCol - 1, b + lowestRow - 1];
+					newType[a, b] = roomType[a + lowestRow - 1, b + lowestCol - 1];
+					newCorridor[a, b] = connections[a + lowestRow - 1, b + lowestCol - 1];
+					newRotation[a, b] = roomRotations[a + lowestRow - 1, b + lowestCol - 1];
 				}
 			}
 		}
 
-		roomType = new int[(highestCol - lowestCol) + 3, (highestRow - lowestRow) + 3];
-		connections = new int[(highestCol - lowestCol) + 3, (highestRow - lowestRow) + 3];
-		roomRotations = new int[(highestCol - lowestCol) + 3, (highestRow - lowestRow) + 3];
+		roomType = new int[(highestRow - lowestRow) + 3, (highestCol - lowestCol) + 3];
+		connections = new int[(highestRow - lowestRow) + 3, (highestCol - lowestCol) + 3];
+		roomRotations = new int[(highestRow - lowestRow) + 3, (highestCol - lowestCol) + 3];
 
 		roomType = newType;
 		connections = newCorridor;
@@ -1117,18 +1115,18 @@ public class StationGenRefactored : MonoBehaviour {
 			}
 			moveDirection(dir);
 		}
-		List<int> holderA = new List<int>();
-		List<int> holderB = new List<int>();
+		List<int> tempRow = new List<int>();
+		List<int> tempCol = new List<int>();
 
-		// holderA and holderB refer to the same lists as edgeRow and edgeCol. This loop therefore
+		// tempRow and tempCol refer to the same lists as edgeRow and edgeCol. This loop therefore
 		// compares the edge list with itself and leaves one copy of each coordinate the walk
 		// visited more than once.
-		holderB = edgeCol;
-		holderA = edgeRow;
+		tempCol = edgeCol;
+		tempRow = edgeRow;
 
-		for (int a = 0; a < holderB.Count; a++) {
+		for (int a = 0; a < tempCol.Count; a++) {
 			for (int b = 0; b < edgeCol.Count; b++) {
-				if (holderB[a] == edgeCol[b] && holderA[a] == edgeRow[b] && a != b) {
+				if (tempCol[a] == edgeCol[b] && tempRow[a] == edgeRow[b] && a != b) {
 					edgeRow.RemoveAt(b);
 					edgeCol.RemoveAt(b);
 					b--;
@@ -2198,8 +2196,7 @@ public class StationGenRefactored : MonoBehaviour {
 		for (int col = 0; col < stationHeight; col++) {
 			for (row = 0; row < stationWidth; row++) {
 				if (roomType[row,col] != (int)room.None && roomType[row,col] != (int)room.Corridor) {
-					int number = 0;
-					placeSprite(placeHere, baseSprites[number], 10);
+					placeSprite(placeHere, baseSprites[0], 10);
 				} 
 				else if (roomType[row,col] == (int)room.Corridor) {
 					if (connections[row,col] == (int)connect.NESW) {
@@ -2471,8 +2468,7 @@ public class StationGenRefactored : MonoBehaviour {
 
 				if (roomType[tileRow,tileCol] != (int)room.None && roomType[tileRow,tileCol] != (int)room.Corridor) 
 				{
-					int number = 0;
-					placePixel(ref floorArray, numberInArray, baseSprites[number], row % 128, col % 128);
+					placePixel(ref floorArray, numberInArray, baseSprites[0], row % 128, col % 128);
 				} 
 				else if (roomType[tileRow,tileCol] == (int)room.Corridor) 
 				{
@@ -2826,8 +2822,8 @@ public class StationGenRefactored : MonoBehaviour {
 		// turn 2D arrays into 1D arrays for saving
 		for (int x = 0; x < stationWidth; x++) {
 			for (int y = 0; y < stationHeight; y++) {
-				saveType[count] = (int)roomType[x, y];
-				saveConnections[count] = (int)connections[x, y];
+				saveType[count] = roomType[x, y];
+				saveConnections[count] = connections[x, y];
 				count++;
 			}
 		}
@@ -2851,8 +2847,8 @@ public class StationGenRefactored : MonoBehaviour {
 		// turn 2D arrays into 1D arrays for saving
 		for (int x = 0; x < stationWidth; x++) {
 			for (int y = 0; y < stationHeight; y++) {
-				saveType[count] = (int)roomType[x, y];
-				saveConnections[count] = (int)connections[x, y];
+				saveType[count] = roomType[x, y];
+				saveConnections[count] = connections[x, y];
 				count++;
 			}
 		}
