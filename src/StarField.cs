@@ -22,8 +22,8 @@ public class StarField : MonoBehaviour
         // Recentres the field on the camera at z 0, so stars only need wrapping when they leave a
         // 100-unit square around it.
         transform.position = new Vector3(cam.position.x, cam.position.y, 0.0f);
-        int num = starField.GetParticles(starParticles);
-		for (int i = 0; i < num; i++)
+        int particleCount = starField.GetParticles(starParticles);
+		for (int i = 0; i < particleCount; i++)
 		{
 			// A star 50 or more past an edge jumps 100 to the opposite side, giving a seamless
 			// tile. Each axis is tested in both directions, so one jump per axis per frame.
@@ -37,6 +37,6 @@ public class StarField : MonoBehaviour
                 starParticles[i].position = new Vector3(starParticles[i].position.x, starParticles[i].position.y + 100, starParticles[i].position.z);
         }
 		// Writes back only the live count, so unused buffer slots don't create particles.
-		starField.SetParticles(starParticles, num);
+		starField.SetParticles(starParticles, particleCount);
 	}
 }

@@ -22,17 +22,17 @@ public class StarParallax : MonoBehaviour
 
     void Update()
     {
-        int num = starField.GetParticles(starParticles);
+        int particleCount = starField.GetParticles(starParticles);
         // Particles are rewritten only when the camera moves.
         if (oldCam != cam.transform.position)
         {
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < particleCount; i++)
             {
                 // Shifts stars against camera motion by parallaxSpeed: at 0.25, a camera move of 4
                 // units moves stars back 1, and z is left unchanged.
                 starParticles[i].position = new Vector3(starParticles[i].position.x - ((cam.position.x - oldCam.x) * parallaxSpeed), starParticles[i].position.y - ((cam.position.y - oldCam.y) * parallaxSpeed), starParticles[i].position.z);
             }
-            starField.SetParticles(starParticles, num);
+            starField.SetParticles(starParticles, particleCount);
         }
         oldCam = cam.transform.position;
     }
