@@ -377,29 +377,29 @@ public class DemoMapGen : MonoBehaviour {
         // The span plus 3 keeps a one-tile None border on every side. For rows 10..20 the new
         // width is 20 - 10 + 3 = 13. This border keeps the row±1 and col±1 lookups in
         // findEdgeTiles inside the array.
-        int[,] temp = new int[maxWidth - leastWidth + 3, maxHeight - leastHeight + 3], temp2 = new int[maxWidth - leastWidth + 3, maxHeight - leastHeight + 3], tempRotations = new int[maxWidth - leastWidth + 3, maxHeight - leastHeight + 3];
+        int[,] tempRoomType = new int[maxWidth - leastWidth + 3, maxHeight - leastHeight + 3], tempConnections = new int[maxWidth - leastWidth + 3, maxHeight - leastHeight + 3], tempRotations = new int[maxWidth - leastWidth + 3, maxHeight - leastHeight + 3];
         for (int i = 0; i <= maxWidth - leastWidth + 2; i++)
         {
             for (int j = 0; j <= maxHeight - leastHeight + 2; j++)
             {
                 if(i == 0 || j == 0)
                 {
-                    temp[i, j] = (int)room.None;
-                    temp2[i, j] = (int)connect.Empty;
+                    tempRoomType[i, j] = (int)room.None;
+                    tempConnections[i, j] = (int)connect.Empty;
                     tempRotations[i, j] = (int)rotations.None;
                 }
                 else if (i == maxWidth - leastWidth + 2 || j == maxHeight - leastHeight + 2)
                 {
-                    temp[i, j] = (int)room.None;
-                    temp2[i, j] = (int)connect.Empty;
+                    tempRoomType[i, j] = (int)room.None;
+                    tempConnections[i, j] = (int)connect.Empty;
                     tempRotations[i, j] = (int)rotations.None;
                 }
                 else
                 {
                     // Interior index i maps back to source row i + leastWidth - 1, so i = 1 is the
                     // smallest claimed row.
-                    temp[i, j] = roomType[i + leastWidth - 1, j + leastHeight - 1];
-                    temp2[i, j] = connections[i + leastWidth - 1, j + leastHeight - 1];
+                    tempRoomType[i, j] = roomType[i + leastWidth - 1, j + leastHeight - 1];
+                    tempConnections[i, j] = connections[i + leastWidth - 1, j + leastHeight - 1];
                     tempRotations[i, j] = roomRotations[i + leastWidth - 1, j + leastHeight - 1];
                 }
                  
@@ -410,8 +410,8 @@ public class DemoMapGen : MonoBehaviour {
 
         roomRotations = new int[maxWidth - leastWidth + 3, maxHeight - leastHeight + 3];
 
-        roomType = temp;
-        connections = temp2;
+        roomType = tempRoomType;
+        connections = tempConnections;
         roomRotations = tempRotations;
         // The width and height now describe the trimmed grid, and every later pass relies on them.
         stationWidth = roomType.GetLength(0);
