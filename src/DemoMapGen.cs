@@ -500,17 +500,17 @@ public class DemoMapGen : MonoBehaviour {
 
         //The code above works, except for when the edge of the room is isn't exactly square. To fix this, we need to remove 
         //any edge "tiles" that are actually just middle tiles.
-        List<int> temp = new List<int>(), temp2 = new List<int>();
-        // temp and temp2 point at the same lists as edgeRow and edgeCol. The loop therefore
+        List<int> tempRow = new List<int>(), tempCol = new List<int>();
+        // tempRow and tempCol point at the same lists as edgeRow and edgeCol. The loop therefore
         // compares the path with itself and keeps the first occurrence of each tile.
-        temp2 = edgeCol;
-        temp = edgeRow;
-        for (int i = 0; i < temp2.Count; i++)
+        tempCol = edgeCol;
+        tempRow = edgeRow;
+        for (int i = 0; i < tempCol.Count; i++)
         {
             for (int j = 0; j < edgeCol.Count; j++)
             {
-                //is not first item of temp2
-                if (temp2[i] == edgeCol[j] && temp[i] == edgeRow[j] && i != j)
+                //is not first item of tempCol
+                if (tempCol[i] == edgeCol[j] && tempRow[i] == edgeRow[j] && i != j)
                 { 
                     //is in the same position, but not overlapping itself. Can now be removed, as it is a duplicate    
                     edgeRow.RemoveAt(j);
