@@ -194,8 +194,8 @@ public class DemoMapGen : MonoBehaviour {
                 {
                     // When the walk is boxed in, it keeps drawing random claimed tiles and random
                     // directions until one has a None neighbour, then grows from there.
-                    bool assigned = true;
-                    while (assigned)
+                    bool searching = true;
+                    while (searching)
                     {
                         // This is reached only after a first step has succeeded, so freeCol is not
                         // empty here.
@@ -208,7 +208,7 @@ public class DemoMapGen : MonoBehaviour {
                             roomType[row, col] = (int)room.Unreserved;
                             freeRow.Add(row);
                             freeCol.Add(col);
-                            assigned = false;
+                            searching = false;
                         }
                     }
                 }
