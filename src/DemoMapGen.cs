@@ -251,8 +251,8 @@ public class DemoMapGen : MonoBehaviour {
 
                     }
             }else if(freeCorRow.Count > 0) {
-                bool infWhile = false;
-                while (!infWhile|| freeCorRow.Count < freeRow.Count)
+                bool placed = false;
+                while (!placed|| freeCorRow.Count < freeRow.Count)
                 {
                     rand = Random.Range(0, freeCorRow.Count);
 
@@ -268,7 +268,7 @@ public class DemoMapGen : MonoBehaviour {
                             addExit(row, col, (dir + 2) % 4);
                             freeCorRow.Add(row);
                             freeCorCol.Add(col);
-                            infWhile = true;
+                            placed = true;
                         }
                     }
                 }
