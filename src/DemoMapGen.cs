@@ -121,8 +121,7 @@ public class DemoMapGen : MonoBehaviour {
 
         // Removes any station object built earlier before a new map is generated. Unity carries
         // out Destroy at the end of the frame.
-        GameObject destroy = GameObject.Find("SpaceStation");
-        Destroy(destroy);
+        Destroy(GameObject.Find("SpaceStation"));
 
         stationWidth = 50;
         stationHeight = 25;
