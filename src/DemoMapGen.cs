@@ -724,12 +724,12 @@ public class DemoMapGen : MonoBehaviour {
             // Each tile spans 1.28 world units, and orthographicSize is half the view height,
             // hence the division by 2. For example, 30 tiles at resMultiplier 1 gives (30 + 1) *
             // 1.28 / 2 = 19.84.
-            cameraSizeMultiplier = (float)(stationHeight * resMultiplier + 1) * 1.28f / 2;
+            cameraSizeMultiplier = (stationHeight * resMultiplier + 1) * 1.28f / 2;
             mainCam.orthographicSize = cameraSizeMultiplier * 1;
         }
         else if (stationWidth > stationHeight)
         {
-            cameraSizeMultiplier = (float)(stationWidth * resMultiplier + 1) * 1.28f / 2;
+            cameraSizeMultiplier = (stationWidth * resMultiplier + 1) * 1.28f / 2;
             mainCam.orthographicSize = cameraSizeMultiplier * 1;
         }
 
