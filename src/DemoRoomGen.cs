@@ -271,8 +271,7 @@ public class DemoRoomGen : MonoBehaviour
         // Expects a JSON SaveFile under "MapGen" that already holds a grid, its random state and
         // its free-tile lists. The result is written under a different key, "SpaceStation", so the
         // input is left as it was.
-        string sr = PlayerPrefs.GetString("MapGen");
-        savefile = JsonUtility.FromJson<SaveFile>(sr);
+        savefile = JsonUtility.FromJson<SaveFile>(PlayerPrefs.GetString("MapGen"));
         roomType = new int[savefile.width, savefile.height];
         connections = new int[savefile.width, savefile.height];
         roomRotations = new int[savefile.width, savefile.height];
