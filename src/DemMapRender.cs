@@ -162,8 +162,7 @@ public class DemMapRender : MonoBehaviour
         // When the key is missing, the previous savefile contents are kept and reused as is.
         if (PlayerPrefs.HasKey("SpaceStation"))
         {
-            var saveFile = PlayerPrefs.GetString("SpaceStation");
-            savefile = JsonUtility.FromJson<SaveFile>(saveFile);
+            savefile = JsonUtility.FromJson<SaveFile>(PlayerPrefs.GetString("SpaceStation"));
         }
 
         // The grids are reallocated on every read, so a save with a different size replaces the
