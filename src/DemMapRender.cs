@@ -269,11 +269,11 @@ public class DemMapRender : MonoBehaviour
         int[] indices = new int[tileCount * 6];
 
         MeshFilter wallFilter = wallsRenderer.GetComponent<MeshFilter>();
-        Mesh mesh = new Mesh();
+        Mesh wallMesh = new Mesh();
 
         Destroy(wallFilter.mesh);
-        wallFilter.mesh = mesh;
-        mesh.Clear();
+        wallFilter.mesh = wallMesh;
+        wallMesh.Clear();
         int indexCount2 = 0;
         int vertCount2 = 0;
 
@@ -1422,10 +1422,10 @@ public class DemMapRender : MonoBehaviour
         // each cell uses 4, that allows about 16383 tiles, so a 128x128 grid exceeds it.
         floor.RecalculateNormals();
 
-        mesh.vertices = vertices;
-        mesh.triangles = indices;
+        wallMesh.vertices = vertices;
+        wallMesh.triangles = indices;
         wallFilter.mesh.uv = wallsUV;
-        mesh.RecalculateNormals();
+        wallMesh.RecalculateNormals();
 
         roomMesh.vertices = roomVertices;
         roomMesh.triangles = roomIndices;
