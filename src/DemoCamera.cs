@@ -86,7 +86,7 @@ public class DemoCamera : MonoBehaviour
         // scene other than "Demo".
         if (Input.anyKeyDown && currScene.name == "Demo") 
         {
-            AsyncOperation asyncLoad = SceneManager.LoadSceneAsync("Menu");
+            SceneManager.LoadSceneAsync("Menu");
         }  
     }
     //Rounds the orthographic size so the camera stays pixel perfect.
