@@ -162,8 +162,7 @@ public class DemMapRender : MonoBehaviour
         // When the key is missing, the previous savefile contents are kept and reused as is.
         if (PlayerPrefs.HasKey("SpaceStation"))
         {
-            var saveFile = PlayerPrefs.GetString("SpaceStation");
-            savefile = JsonUtility.FromJson<SaveFile>(saveFile);
+            savefile = JsonUtility.FromJson<SaveFile>(PlayerPrefs.GetString("SpaceStation"));
         }
 
         // The grids are reallocated on every read, so a save with a different size replaces the
@@ -270,11 +269,11 @@ public class DemMapRender : MonoBehaviour
         int[] indices = new int[tileCount * 6];
 
         MeshFilter wallFilter = wallsRenderer.GetComponent<MeshFilter>();
-        Mesh mesh = new Mesh();
+        Mesh wallMesh = new Mesh();
 
         Destroy(wallFilter.mesh);
-        wallFilter.mesh = mesh;
-        mesh.Clear();
+        wallFilter.mesh = wallMesh;
+        wallMesh.Clear();
         int indexCount2 = 0;
         int vertCount2 = 0;
 
@@ -1423,10 +1422,10 @@ public class DemMapRender : MonoBehaviour
         // each cell uses 4, that allows about 16383 tiles, so a 128x128 grid exceeds it.
         floor.RecalculateNormals();
 
-        mesh.vertices = vertices;
-        mesh.triangles = indices;
+        wallMesh.vertices = vertices;
+        wallMesh.triangles = indices;
         wallFilter.mesh.uv = wallsUV;
-        mesh.RecalculateNormals();
+        wallMesh.RecalculateNormals();
 
         roomMesh.vertices = roomVertices;
         roomMesh.triangles = roomIndices;

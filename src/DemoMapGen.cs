@@ -121,8 +121,7 @@ public class DemoMapGen : MonoBehaviour {
 
         // Removes any station object built earlier before a new map is generated. Unity carries
         // out Destroy at the end of the frame.
-        GameObject destroy = GameObject.Find("SpaceStation");
-        Destroy(destroy);
+        Destroy(GameObject.Find("SpaceStation"));
 
         stationWidth = 50;
         stationHeight = 25;
@@ -194,8 +193,8 @@ public class DemoMapGen : MonoBehaviour {
                 {
                     // When the walk is boxed in, it keeps drawing random claimed tiles and random
                     // directions until one has a None neighbour, then grows from there.
-                    bool assigned = true;
-                    while (assigned)
+                    bool searching = true;
+                    while (searching)
                     {
                         // This is reached only after a first step has succeeded, so freeCol is not
                         // empty here.
@@ -208,7 +207,7 @@ public class DemoMapGen : MonoBehaviour {
                             roomType[row, col] = (int)room.Unreserved;
                             freeRow.Add(row);
                             freeCol.Add(col);
-                            assigned = false;
+                            searching = false;
                         }
                     }
                 }
@@ -251,8 +250,8 @@ public class DemoMapGen : MonoBehaviour {
 
                     }
             }else if(freeCorRow.Count > 0) {
-                bool infWhile = false;
-                while (!infWhile|| freeCorRow.Count < freeRow.Count)
+                bool placed = false;
+                while (!placed|| freeCorRow.Count < freeRow.Count)
                 {
                     rand = Random.Range(0, freeCorRow.Count);
 
@@ -268,7 +267,7 @@ public class DemoMapGen : MonoBehaviour {
                             addExit(row, col, (dir + 2) % 4);
                             freeCorRow.Add(row);
                             freeCorCol.Add(col);
-                            infWhile = true;
+                            placed = true;
                         }
                     }
                 }
@@ -377,29 +376,29 @@ public class DemoMapGen : MonoBehaviour {
         // The span plus 3 keeps a one-tile None border on every side. For rows 10..20 the new
         // width is 20 - 10 + 3 = 13. This border keeps the row±1 and col±1 lookups in
         // findEdgeTiles inside the array.
-        int[,] temp = new int[maxWidth - leastWidth + 3, maxHeight - leastHeight + 3], temp2 = new int[maxWidth - leastWidth + 3, maxHeight - leastHeight + 3], tempRotations = new int[maxWidth - leastWidth + 3, maxHeight - leastHeight + 3];
+        int[,] tempRoomType = new int[maxWidth - leastWidth + 3, maxHeight - leastHeight + 3], tempConnections = new int[maxWidth - leastWidth + 3, maxHeight - leastHeight + 3], tempRotations = new int[maxWidth - leastWidth + 3, maxHeight - leastHeight + 3];
         for (int i = 0; i <= maxWidth - leastWidth + 2; i++)
         {
             for (int j = 0; j <= maxHeight - leastHeight + 2; j++)
             {
                 if(i == 0 || j == 0)
                 {
-                    temp[i, j] = (int)room.None;
-                    temp2[i, j] = (int)connect.Empty;
+                    tempRoomType[i, j] = (int)room.None;
+                    tempConnections[i, j] = (int)connect.Empty;
                     tempRotations[i, j] = (int)rotations.None;
                 }
                 else if (i == maxWidth - leastWidth + 2 || j == maxHeight - leastHeight + 2)
                 {
-                    temp[i, j] = (int)room.None;
-                    temp2[i, j] = (int)connect.Empty;
+                    tempRoomType[i, j] = (int)room.None;
+                    tempConnections[i, j] = (int)connect.Empty;
                     tempRotations[i, j] = (int)rotations.None;
                 }
                 else
                 {
                     // Interior index i maps back to source row i + leastWidth - 1, so i = 1 is the
                     // smallest claimed row.
-                    temp[i, j] = roomType[i + leastWidth - 1, j + leastHeight - 1];
-                    temp2[i, j] = connections[i + leastWidth - 1, j + leastHeight - 1];
+                    tempRoomType[i, j] = roomType[i + leastWidth - 1, j + leastHeight - 1];
+                    tempConnections[i, j] = connections[i + leastWidth - 1, j + leastHeight - 1];
                     tempRotations[i, j] = roomRotations[i + leastWidth - 1, j + leastHeight - 1];
                 }
                  
@@ -410,8 +409,8 @@ public class DemoMapGen : MonoBehaviour {
 
         roomRotations = new int[maxWidth - leastWidth + 3, maxHeight - leastHeight + 3];
 
-        roomType = temp;
-        connections = temp2;
+        roomType = tempRoomType;
+        connections = tempConnections;
         roomRotations = tempRotations;
         // The width and height now describe the trimmed grid, and every later pass relies on them.
         stationWidth = roomType.GetLength(0);
@@ -500,17 +499,17 @@ public class DemoMapGen : MonoBehaviour {
 
         //The code above works, except for when the edge of the room is isn't exactly square. To fix this, we need to remove 
         //any edge "tiles" that are actually just middle tiles.
-        List<int> temp = new List<int>(), temp2 = new List<int>();
-        // temp and temp2 point at the same lists as edgeRow and edgeCol. The loop therefore
+        List<int> tempRow = new List<int>(), tempCol = new List<int>();
+        // tempRow and tempCol point at the same lists as edgeRow and edgeCol. The loop therefore
         // compares the path with itself and keeps the first occurrence of each tile.
-        temp2 = edgeCol;
-        temp = edgeRow;
-        for (int i = 0; i < temp2.Count; i++)
+        tempCol = edgeCol;
+        tempRow = edgeRow;
+        for (int i = 0; i < tempCol.Count; i++)
         {
             for (int j = 0; j < edgeCol.Count; j++)
             {
-                //is not first item of temp2
-                if (temp2[i] == edgeCol[j] && temp[i] == edgeRow[j] && i != j)
+                //is not first item of tempCol
+                if (tempCol[i] == edgeCol[j] && tempRow[i] == edgeRow[j] && i != j)
                 { 
                     //is in the same position, but not overlapping itself. Can now be removed, as it is a duplicate    
                     edgeRow.RemoveAt(j);
@@ -725,12 +724,12 @@ public class DemoMapGen : MonoBehaviour {
             // Each tile spans 1.28 world units, and orthographicSize is half the view height,
             // hence the division by 2. For example, 30 tiles at resMultiplier 1 gives (30 + 1) *
             // 1.28 / 2 = 19.84.
-            cameraSizeMultiplier = (float)(stationHeight * resMultiplier + 1) * 1.28f / 2;
+            cameraSizeMultiplier = (stationHeight * resMultiplier + 1) * 1.28f / 2;
             mainCam.orthographicSize = cameraSizeMultiplier * 1;
         }
         else if (stationWidth > stationHeight)
         {
-            cameraSizeMultiplier = (float)(stationWidth * resMultiplier + 1) * 1.28f / 2;
+            cameraSizeMultiplier = (stationWidth * resMultiplier + 1) * 1.28f / 2;
             mainCam.orthographicSize = cameraSizeMultiplier * 1;
         }
 
